@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using OpenNETCF.WindowsCE.Messaging;
+using OpenNETCF.SqlBridge.DataObjects.Entities;
+using OpenNETCF.IO;
+
+namespace OpenNETCF.SqlBridge.DataObjects.Commands
+{
+    /// <summary>
+    /// Same as GetWeldSequenceState but follows StartPowerRampID, so it returns the start-ramp
+    /// phase of the weld.
+    /// </summary>
+    internal class GetStartRampSequenceState : Command
+    {
+        public GetStartRampSequenceState(Message msg)
+            : base(msg.MessageBytes)
+        {
+        }
+
+        /// <summary>
+        /// The view name starts at byte 6, after the weld number at bytes 4 to 7.
+        /// </summary>
+        public override int GetViewNameOffset()
+        {
+            return 6;
+        }
+
+        const int WELD_NUMBER_OFFSET = 4;
+        private int WELD_NUMBER
+        {
+            get { return BitConverter.ToInt32(MessageBytes, WELD_NUMBER_OFFSET); }
+        }
+
+        /// <summary>
+        /// Joins on StartPowerRampID instead of Weld1ID; the rest of the row layout is the same
+        /// SequenceStateList.
+        /// </summary>
+        const string SQL = @"SELECT     SequenceStateList.* FROM       WeldList INNER JOIN SequenceStateList ON         WeldList.StartPowerRampID = SequenceStateList.SequenceStateID WHERE     (WeldList.Weld_Number = {0})";
+
+        /// <summary>
+        /// Returns null when no row matches, and the last row when several match.
+        /// </summary>
+        public static StartRampSequenceState GetState(int weld_number)
+        {
+            using (SqlCeCommand cmd = new SqlCeCommand(string.Format(SQL, weld_number), DataStore.Connection))
+            {
+                List<StartRampSequenceState> states = new List<StartRampSequenceState>();
+                StartRampSequenceState state = null;
+                using (SqlCeResultSet rs = cmd.ExecuteResultSet(ResultSetOptions.Scrollable))
+                {
+                    // Rows overwrite one another, so only the final matching row is kept.
+                    while (rs.Read())
+                    {
+                        // retrieve all nullable columns (reason they are nullable is due to schema merging)                        
+
+                        short sequenceID = rs.IsDBNull(0) ? (short)0 : rs.GetInt16(0);
+                        // Column indexes depend on SequenceStateList column order; a schema change
+                        // that reorders columns shifts every field.
+                        short motionPortNumber = rs.IsDBNull(1) ? (short)0 : rs.GetInt16(1);
+                        short[] profileDeterminant = new short[4];
+                        profileDeterminant[0] = rs.IsDBNull(2) ? (short)0 : rs.GetInt16(2);
+                        profileDeterminant[1] = rs.IsDBNull(3) ? (short)0 : rs.GetInt16(3);
+                        profileDeterminant[2] = rs.IsDBNull(4) ? (short)0 : rs.GetInt16(4);
+                        profileDeterminant[3] = rs.IsDBNull(5) ? (short)0 : rs.GetInt16(5);
+
+                        short parameterNumber = rs.IsDBNull(6) ? (short)0 : rs.GetInt16(6);
+                        short inductanceAverage = rs.IsDBNull(7) ? (short)0 : rs.GetInt16(7);
+                        short inductancePercentilePower = rs.IsDBNull(8) ? (short)0 : rs.GetInt16(8);
+                        short pressureOrProcessVelocity = rs.IsDBNull(9) ? (short)0 : rs.GetInt16(9);
+                        short realMotion = rs.IsDBNull(10) ? (short)0 : rs.GetInt16(10);
+						
+                        short voltageMax = rs.IsDBNull(11) ? (short)0 : rs.GetInt16(11);
+                        short voltageMin = rs.IsDBNull(12) ? (short)0 : rs.GetInt16(12);
+                        short voltageSetpoint = rs.IsDBNull(13) ? (short)0 : rs.GetInt16(13);
+                        short currentMax = rs.IsDBNull(14) ? (short)0 : rs.GetInt16(14);
+                        short currentMin = rs.IsDBNull(15) ? (short)0 : rs.GetInt16(15);
+						
+                        short currentSetpoint = rs.IsDBNull(16) ? (short)0 : rs.GetInt16(16);
+                        short processControl = rs.IsDBNull(17) ? (short)0 : rs.GetInt16(17);
+                        short stickavoid = rs.IsDBNull(18) ? (short)0 : rs.GetInt16(18);
+                        short burnback = rs.IsDBNull(19) ? (short)0 : rs.GetInt16(19);
+                        short finalVelocity = rs.IsDBNull(20) ? (short)0 : rs.GetInt16(20);
+
+                        short ignoreArcOut = rs.IsDBNull(21) ? (short)0 : rs.GetInt16(21);
+                        short linearVelocity = rs.IsDBNull(22) ? (short)0 : rs.GetInt16(22);
+
+                        short ignoreArcOut2 = rs.IsDBNull(23) ? (short)0 : rs.GetInt16(23);
+                        // Only column 24 is boolean; nulls in all columns fall back to zero or
+                        // false.
+                        bool limitVelocity = rs.IsDBNull(24) ? false : rs.GetBoolean(24);
+                        short plasma = rs.IsDBNull(25) ? (short)0 : rs.GetInt16(25);
+
+                        short probeCheck = rs.IsDBNull(26) ? (short)0 : rs.GetInt16(26);
+                        short sensingVelocity = rs.IsDBNull(27) ? (short)0 : rs.GetInt16(27);
+                        short recoveryVelocity = rs.IsDBNull(28) ? (short)0 : rs.GetInt16(28);
+                        short skipMotion = rs.IsDBNull(29) ? (short)0 : rs.GetInt16(29);
+                        short time = rs.IsDBNull(30) ? (short)0 : rs.GetInt16(30);
+
+                        short timer1 = rs.IsDBNull(31) ? (short)0 : rs.GetInt16(31);
+                        short timer2 = rs.IsDBNull(32) ? (short)0 : rs.GetInt16(32);
+                        short weldProcess = rs.IsDBNull(33) ? (short)0 : rs.GetInt16(33);
+
+                        state = new StartRampSequenceState(
+                            sequenceID, motionPortNumber, profileDeterminant, parameterNumber,
+                            inductanceAverage, inductancePercentilePower, pressureOrProcessVelocity,
+                            realMotion, voltageMax, voltageMin, voltageSetpoint, currentMax, currentMin,
+                            currentSetpoint, processControl, stickavoid, burnback, finalVelocity,
+                            ignoreArcOut, linearVelocity, ignoreArcOut2, limitVelocity, plasma, 
+                            probeCheck, sensingVelocity, recoveryVelocity, skipMotion, time, 
+                            timer1, timer2, weldProcess);
+                    }
+                    rs.Close();
+                    return state;
+                }
+            }
+        }
+
+        public override ProcessResult Process()
+        {
+            ProcessResult results = new ProcessResult();
+
+            int weld_number = WELD_NUMBER;
+
+            // get the view and initialize it
+            MemoryMappedFile mf;
+            // The view is opened before the database read, so it is claimed even if the query
+            // throws.
+            results.viewNumber = ViewManager.GetView(ViewName, out mf);
+
+            // get the state from the DB
+            StartRampSequenceState state = GetState(weld_number);
+            // Counted as one record whether or not a state was found.
+            results.recordsAffected++;
+
+            // serialize it into the view
+            byte[] buffer = state.Serialize();
+            // A single record at offset 0, written without a Flush.
+            mf.Write(buffer, 0, buffer.Length);
+
+            return results;
+        }        
+    }
+}
