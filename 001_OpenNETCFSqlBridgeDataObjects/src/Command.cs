@@ -18,6 +18,11 @@ namespace OpenNETCF.SqlBridge.DataObjects
         public abstract int GetViewNameOffset();
 
         /// <summary>
+        /// The view of the commands that keep it in a field rather than a local
+        /// </summary>
+        protected OpenNETCF.IO.MemoryMappedFile view;
+
+        /// <summary>
         /// Performs the processing on the command object
         /// </summary>
         public abstract ProcessResult Process();

@@ -27,7 +27,7 @@ namespace OpenNETCF.SqlBridge.DataObjects
         {
             ProcessResult result = new ProcessResult();
             
-			using (SqlCeCommand command = new SqlCeCommand(string.Format(SQL), this.DataStore.Connection))
+			using (SqlCeCommand command = new SqlCeCommand(string.Format(SQL), DataStore.Connection))
 			{
 				// ExecuteScalar takes the first matching row; with no selected row it returns
 				// null, which Convert.ToInt16 turns into 0.

@@ -1,8 +1,6 @@
 using System;
 
 // User includes.
-using WeldMonitoringModule.NodeList;
-using WeldMonitoringModule.SQLServerRedirect;
 using WeldMonitoringModule;
 
 namespace WeldMonitoringModule

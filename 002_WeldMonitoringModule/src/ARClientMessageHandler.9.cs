@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlServerCe;
 using OpenNETCF.WindowsCE.Messaging;
-using System.Windows.Forms;
 
 
 using System.IO.Ports;

@@ -1,4 +1,3 @@
-using OpenNETCF.SqlBridge.DataObjects.Data;
 using OpenNETCF.WindowsCE.Messaging;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands

@@ -42,11 +42,11 @@ WHERE         (ComboID > 6999) AND
             ProcessResult rVal = new ProcessResult();
             // The flag is inserted exactly as given, so only rows whose Visible equals it are
             // returned. For example, 1 returns visible programs and 0 returns hidden ones.
-            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, visible), base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, visible), DataStore.Connection))
             using (SqlCeResultSet resultSet = selectCommand.ExecuteResultSet(ResultSetOptions.Insensitive))
             {
                 MemoryMappedFile file;
-                rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+                rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
                 while (resultSet.Read())
                 {

@@ -1,5 +1,4 @@
 using System;
-using OpenNETCF.SqlBridge.DataObjects.Data;
 using OpenNETCF.SqlBridge.DataObjects.Entities;
 using OpenNETCF.WindowsCE.Messaging;
 

@@ -44,11 +44,11 @@ WHERE        (WeldList.Weld_Number = {0})";
             ProcessResult rVal = new ProcessResult();
             // The joins can match any number of rows: none, one, or several. The caller uses the
             // record count to tell.
-            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, Weld_Number), base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, Weld_Number), DataStore.Connection))
             using (SqlCeResultSet resultSet = selectCommand.ExecuteResultSet(ResultSetOptions.Insensitive))
             {
                 MemoryMappedFile file;
-                rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+                rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
                 while (resultSet.Read())
                 {

@@ -4,7 +4,6 @@ using OpenNETCF;
 using OpenNETCF.WindowsCE.Messaging;
 using OpenNETCF.SqlBridge.DataObjects.Entities;
 using OpenNETCF.IO;
-using OpenNETCF.Logging;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands
 {

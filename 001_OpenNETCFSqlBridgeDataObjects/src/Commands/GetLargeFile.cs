@@ -60,11 +60,11 @@ ORDER BY   Combinations.ProcessProgramID";
             // Rows are kept when Machine is at or below the engine size, so one request can return
             // several machine classes. For example, engine size 3 returns rows whose Machine is 0
             // to 3.
-            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, EngineSize, MetricOnOff), base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL, EngineSize, MetricOnOff), DataStore.Connection))
             using (SqlCeResultSet resultSet = selectCommand.ExecuteResultSet(ResultSetOptions.Insensitive))
             {
                 MemoryMappedFile file;
-                rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+                rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
                 while (resultSet.Read())
                 {

@@ -37,7 +37,7 @@ ORDER BY [Name ID]";
             using (var results = cmd.ExecuteResultSet(ResultSetOptions.Scrollable))
             {
                 MemoryMappedFile viewObject;
-                returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+                returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
                 while (results.Read())
                 {
                     var entity = new ProcessName();

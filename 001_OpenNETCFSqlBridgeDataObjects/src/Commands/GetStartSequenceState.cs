@@ -111,7 +111,7 @@ WHERE     (WeldList.Weld_Number = @weldNumber)";
             int weld_number = WELD_NUMBER;
 
             MemoryMappedFile viewObject;
-            returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+            returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
 
             // entity is null when no weld matches, so Serialize throws rather than writing an
             // empty record.

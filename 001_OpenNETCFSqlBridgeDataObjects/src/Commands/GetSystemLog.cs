@@ -4,7 +4,6 @@ using OpenNETCF.IO;
 using OpenNETCF.SqlBridge.DataObjects.Entities;
 using OpenNETCF.WindowsCE.Messaging;
 using OpenNETCF.Win32;
-using OpenNETCF.DebugMessages;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands 
 {
@@ -35,11 +34,11 @@ ORDER BY   [TimeStamp] DESC";
         {
             ProcessResult rVal = new ProcessResult();
 
-            using (SqlCeCommand selectCommand = new SqlCeCommand(SQL, base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(SQL, DataStore.Connection))
             using (SqlCeResultSet resultSet = selectCommand.ExecuteResultSet(ResultSetOptions.Insensitive))
             {
                 MemoryMappedFile file;
-                rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+                rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
                 while (resultSet.Read())
                 {

@@ -28,7 +28,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             return 4;
         }
 
-        public override OpenNETCF.SqlBridge.DataObjects.Commands.ProcessResult Process()
+        public override ProcessResult Process()
         {
             ProcessResult retVal = new ProcessResult();
 

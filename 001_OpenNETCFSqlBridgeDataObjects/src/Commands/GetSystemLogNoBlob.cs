@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using OpenNETCF.WindowsCE.Messaging;
 using OpenNETCF.SqlBridge.DataObjects.Entities;
 using System.Diagnostics;
-using Queue = OpenNETCF.Collections.Generic.TransientQueue<OpenNETCF.WindowsCE.Messaging.BridgeMessage>;
 using OpenNETCF.IO;
 using System.Data.SqlServerCe;
 

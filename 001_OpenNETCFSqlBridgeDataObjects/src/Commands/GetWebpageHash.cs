@@ -3,7 +3,6 @@ using System.Data.SqlServerCe;
 using OpenNETCF.IO;
 using OpenNETCF.SqlBridge.DataObjects.Entities;
 using OpenNETCF.WindowsCE.Messaging;
-using OpenNETCF.DebugMessages;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands 
 {
@@ -35,11 +34,11 @@ FROM          AuthenticationLookup INNER JOIN
         {
             ProcessResult rVal = new ProcessResult();
             // The statement has no placeholders, so the format call leaves it unchanged.
-            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL), base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(String.Format(SQL), DataStore.Connection))
             using (SqlCeResultSet resultSet = selectCommand.ExecuteResultSet(ResultSetOptions.Insensitive))
             {
                 MemoryMappedFile file;
-                rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+                rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
                 while (resultSet.Read())
                 {

@@ -44,7 +44,7 @@ WHERE         ([Bank Number ID] = @bankNumberId)";
                 using (var results = cmd.ExecuteResultSet(ResultSetOptions.Scrollable))
                 {
                     MemoryMappedFile viewObject;
-                    returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+                    returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
                     while (results.Read())
                     {
                         var entity = new WeldListTagDescAll();

@@ -39,7 +39,7 @@ FROM       WeldList INNER JOIN SequenceStateList ON
                 MemoryMappedFile viewObject;
                 // The view is opened before the loop, so records are written back to back in query
                 // order.
-                returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+                returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
                 while (results.Read())
                 {
                     var entity = new WeldOneID();

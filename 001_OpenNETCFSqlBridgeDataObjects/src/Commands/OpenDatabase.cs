@@ -33,6 +33,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         public OpenDatabase(Message msg) : base(msg.MessageBytes) { }
         #endregion
 
+        public override int GetViewNameOffset() { throw new NotSupportedException(); }
+
         public override ProcessResult Process()
         {
             ProcessResult result = new ProcessResult();

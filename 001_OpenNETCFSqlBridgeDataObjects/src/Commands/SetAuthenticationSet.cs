@@ -42,7 +42,7 @@ WHERE     ([Index] = {0}) ";
         {
             ProcessResult rVal = new ProcessResult();
             OpenNETCF.IO.MemoryMappedFile file;
-            rVal.viewNumber = base.ViewManager.GetView(base.ViewName, out file);
+            rVal.viewNumber = ViewManager.GetView(base.ViewName, out file);
 
             byte[] data = new byte[2];
             file.Read(data, 0, data.Length);
@@ -53,7 +53,7 @@ WHERE     ([Index] = {0}) ";
             // is passed but not used by the format string.
             sql = string.Format(UPDATE_SQL, AuthenticationNumber, authentication.selected);  
 
-            using (SqlCeCommand selectCommand = new SqlCeCommand(sql, base.DataStore.Connection))
+            using (SqlCeCommand selectCommand = new SqlCeCommand(sql, DataStore.Connection))
             {
                 // Zero means no entry has that index.
                 rVal.recordsAffected = selectCommand.ExecuteNonQuery();

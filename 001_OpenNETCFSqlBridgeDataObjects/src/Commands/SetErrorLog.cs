@@ -30,7 +30,7 @@ VALUES      (@timeStamp, @bankNumber, @weldFileNumber, @sequenceState, @errorTyp
         {
             var returnValue = new ProcessResult();
             MemoryMappedFile viewObject;
-            returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+            returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
 
             // One ErrorLog record takes 544 bytes in the view.
             var data = new byte[544];

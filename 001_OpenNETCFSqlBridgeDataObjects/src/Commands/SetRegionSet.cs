@@ -36,7 +36,7 @@ WHERE     (RegionID = @regionId) ";
         {
             var returnValue = new ProcessResult();
             MemoryMappedFile viewObject;
-            returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+            returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
 
             // Two bytes are read from the view and deserialized, but the WHERE clause uses
             // RegionNumber from the message, not this entity.

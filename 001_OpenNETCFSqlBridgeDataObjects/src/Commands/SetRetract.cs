@@ -41,7 +41,7 @@ WHERE     SequenceStateID = @seqStateId";
         {
             var returnValue = new ProcessResult();
             MemoryMappedFile viewObject;
-            returnValue.viewNumber = base.ViewManager.GetView(this.ViewName, out viewObject);
+            returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
 
             var data = new byte[Retract.Length];
             // Reads exactly one Retract record from the start of the view.

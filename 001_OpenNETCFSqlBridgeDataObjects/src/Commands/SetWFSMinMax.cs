@@ -13,7 +13,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 	/// <summary>
 	/// Updates the WFS and retract limits of one sequence state, taken from the record in the view.
 	/// </summary>
-	internal class SetWFSMinMax : OpenNETCF.SqlBridge.DataObjects.Commands.Command
+	internal class SetWFSMinMax : Command
 	{
 		
 		private const int c_seqStateIdOffset = 4;

@@ -12,7 +12,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 	/// Inserts or updates a WeldConfig row from the record in the view. An ID of -1 in the message
 	/// header means insert.
 	/// </summary>
-	internal class SetWeldFileConfig : OpenNETCF.SqlBridge.DataObjects.Commands.Command
+	internal class SetWeldFileConfig : Command
 	{
 		
 		private const int c_weldConfigIDOffset = 4;

@@ -74,7 +74,7 @@ WHERE  PCode = {0}";
             ProcessResult result = new ProcessResult();
 
             // look for existing PCode
-            SqlCeCommand data = new SqlCeCommand(string.Format(SELECT_SQL, PCode), this.DataStore.Connection);
+            SqlCeCommand data = new SqlCeCommand(string.Format(SELECT_SQL, PCode), DataStore.Connection);
             using (data)
             {
                 // ExecuteScalar returns the matched PCode, not a row count; null from no match
@@ -99,7 +99,7 @@ WHERE  PCode = {0}";
                 sqlCommand = string.Format(INSERT_SQL, PCode, Value);
             }
 
-            data = new SqlCeCommand(sqlCommand, this.DataStore.Connection);
+            data = new SqlCeCommand(sqlCommand, DataStore.Connection);
             using (data)
             {
                 // Execute the SQL

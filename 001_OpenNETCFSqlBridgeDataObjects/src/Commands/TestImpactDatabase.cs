@@ -13,6 +13,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     {
     }
 
+    public override int GetViewNameOffset() { throw new NotSupportedException(); }
+
     public override ProcessResult Process()
     {
       ProcessResult result = new ProcessResult();
