@@ -78,7 +78,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             string sql = string.Empty;
             // An empty time stamp in the message means the row is new and is inserted. Otherwise
             // the existing row is found by the time stamp from the view record.
-            if (this.TimeStamp == SystemTime.Empty)
+            if (System.Linq.Enumerable.SequenceEqual(this.TimeStamp.ToByteArray(), SystemTime.Empty.ToByteArray()))
             {
                 //insert new log entry
                 sql = String.Format(INSERT_SQL,

@@ -59,8 +59,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 				using(SqlCeCommand cmd = new SqlCeCommand(LAST_ID, DataStore.Connection))
 				{
 					// The new ID is the current maximum plus one. On an empty table, MAX returns
-					// DBNull, and Convert.ToInt16 of that gives 0, so the first ID is 1.
-					short lastId = Convert.ToInt16(cmd.ExecuteScalar());
+					// DBNull, which counts as 0, so the first ID is 1.
+					short lastId = ConvertDBNull<short>(cmd.ExecuteScalar(), 0);
 					lastId++;
 					sqlLong = string.Format(INSERT_SQL, lastId);
 					result.newId = lastId;

@@ -79,7 +79,7 @@ WHERE  PCode = {0}";
             {
                 // ExecuteScalar returns the matched PCode, not a row count; null from no match
                 // becomes 0.
-                int count = (int)(data.ExecuteScalar() ?? 0);
+                int count = Convert.ToInt32(data.ExecuteScalar() ?? 0);
                 // Matching the returned code against the request decides between update and
                 // insert; PCode 0 with no row reads as found, so an update touches nothing and
                 // returns 0.

@@ -6,13 +6,13 @@ using OpenNETCF.SqlBridge.DataObjects.Entities;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands
 {
-	#region GetProgramTriggerDataWithPreflowTime
+	#region GetProgramTriggerDataWithPreflowTimeA
 
 	/// <summary>
 	/// Joins a weld's config with its preflow sequence state and writes one record per matching row
 	/// into the view.
 	/// </summary>
-	public class GetProgramTriggerDataWithPreflowTime : Command
+	public class GetProgramTriggerDataWithPreflowTimeA : Command
 	{
 
 		private const int WELD_NUMBER_OFFSET = 4;
@@ -27,7 +27,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 								   "        WeldList.PreflowID = SequenceStateList.SequenceStateID " +
 								   "WHERE      (WeldList.Weld_Number = {0})";
 
-		public GetProgramTriggerDataWithPreflowTime(Message msg) : base(msg.MessageBytes)
+		public GetProgramTriggerDataWithPreflowTimeA(Message msg) : base(msg.MessageBytes)
 		{
 		}
 		

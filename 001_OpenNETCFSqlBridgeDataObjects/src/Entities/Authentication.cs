@@ -1,0 +1,28 @@
+using System;
+
+namespace OpenNETCF.SqlBridge.DataObjects.Entities
+{
+    /// <summary>
+    /// The 2-byte record that SetAuthentication and SetAuthenticationSet read from the view: the selected flag.
+    /// </summary>
+    public class Authentication : IEntity
+    {
+        public const int Length = 2;
+
+        public Int16 selected;
+
+        public byte[] Serialize()
+        {
+            byte[] data = new byte[Length];
+            Buffer.BlockCopy(BitConverter.GetBytes(this.selected), 0, data, 0, sizeof(Int16));
+            return data;
+        }
+
+        public static Authentication Deserialize(byte[] data)
+        {
+            Authentication item = new Authentication();
+            item.selected = BitConverter.ToInt16(data, 0);
+            return item;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace OpenNETCF.SqlBridge.DataObjects.Entities
+{
+    /// <summary>
+    /// The 2-byte record that SetEncryption and SetEncryptionSet read from the view: the selected flag.
+    /// </summary>
+    public class Encryption : IEntity
+    {
+        public const int Length = 2;
+
+        public Int16 selected;
+
+        public byte[] Serialize()
+        {
+            byte[] data = new byte[Length];
+            Buffer.BlockCopy(BitConverter.GetBytes(this.selected), 0, data, 0, sizeof(Int16));
+            return data;
+        }
+
+        public static Encryption Deserialize(byte[] data)
+        {
+            Encryption item = new Encryption();
+            item.selected = BitConverter.ToInt16(data, 0);
+            return item;
+        }
+    }
+}

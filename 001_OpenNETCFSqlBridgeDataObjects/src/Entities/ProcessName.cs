@@ -1,0 +1,28 @@
+using System;
+using System.Text;
+
+namespace OpenNETCF.SqlBridge.DataObjects.Entities
+{
+    /// <summary>
+    /// A 6-byte record like WireType: 1 ID byte, up to 4 ASCII bytes of the process tag, then zero padding.
+    /// </summary>
+    public class ProcessName : IEntity
+    {
+        public const int Length = 6;
+
+        public string Name;
+        public byte NameID;
+
+        public byte[] Serialize()
+        {
+            byte[] data = new byte[Length];
+            data[0] = NameID;
+
+            byte[] name = Encoding.ASCII.GetBytes(Name);
+            // Names longer than 4 bytes are cut to 4; the last byte always stays zero.
+            Buffer.BlockCopy(name, 0, data, 1, name.Length <= 4 ? name.Length : 4);
+
+            return data;
+        }
+    }
+}

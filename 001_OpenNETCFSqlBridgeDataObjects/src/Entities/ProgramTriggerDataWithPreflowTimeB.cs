@@ -1,0 +1,11 @@
+using System;
+
+namespace OpenNETCF.SqlBridge.DataObjects.Entities
+{
+    /// <summary>
+    /// The same 76-byte record as ProgramTriggerDataWithPreflowTime, for the B channel.
+    /// </summary>
+    public class ProgramTriggerDataWithPreflowTimeB : ProgramTriggerDataWithPreflowTime
+    {
+    }
+}
