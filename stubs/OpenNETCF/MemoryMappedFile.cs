@@ -13,8 +13,10 @@ namespace OpenNETCF.IO
         MemoryMappedFile(string name)
         {
             Name = name;
+            // Unbuffered (buffer size 1): a write reaches the file at once, as it reaches shared
+            // memory, so the other process sees the records without a Flush.
             stream = new FileStream(OpenNETCF.IpcFolder.PathOf(name, ".view"), FileMode.OpenOrCreate,
-                FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete);
+                FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete, 1);
         }
 
         public string Name { get; private set; }

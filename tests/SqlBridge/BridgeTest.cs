@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using Microsoft.Data.Sqlite;
+using OpenNETCF;
 using OpenNETCF.IO;
 using OpenNETCF.SqlBridge.DataObjects;
 using OpenNETCF.WindowsCE.Messaging;

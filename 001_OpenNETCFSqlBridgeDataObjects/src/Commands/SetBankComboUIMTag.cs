@@ -13,7 +13,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     public class SetBankComboUIMTag : Command
     {
         private const string UPDATE_SQL = @"UPDATE    BankCombos
-SET       WeldTAG = @WeldTAG , AlloySelect = {2}WHERE     (ComboNumber = {1}) AND
+SET       WeldTAG = @WeldTAG , AlloySelect = {2} WHERE     (ComboNumber = {1}) AND
        (BankNumber = {0})";
 
         private const int BANK_OFFSET = 4;

@@ -62,9 +62,10 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
                 short id;
                 try
                 {
-                    // On an empty table MAX returns DBNull, Convert.ToInt16 gives 0, so the first
-                    // new ID is 1. The increment overflows once MAX reaches short.MaxValue.
-                    id = Convert.ToInt16(cmd.ExecuteScalar());
+                    // On an empty table MAX returns DBNull, taken as 0, so the first new ID is 1.
+                    // The increment overflows once MAX reaches short.MaxValue.
+                    object max = cmd.ExecuteScalar();
+                    id = max is DBNull ? (short)0 : Convert.ToInt16(max);
                 }
                 finally
                 {

@@ -62,8 +62,9 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 				using(SqlCeCommand cmd = new SqlCeCommand(LAST_ID, DataStore.Connection))
 				{
 					// The new ID is the current maximum plus one. On an empty table, DBNull
-					// converts to 0, which gives an ID of 1.
-					short lastId = Convert.ToInt16(cmd.ExecuteScalar());
+					// is taken as 0, which gives an ID of 1.
+					object max = cmd.ExecuteScalar();
+					short lastId = max is DBNull ? (short)0 : Convert.ToInt16(max);
 					lastId++;
 					// The boolean fields are stored as 1 or 0 because they are formatted straight
 					// into the SQL text.
