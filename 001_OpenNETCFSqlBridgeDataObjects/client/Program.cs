@@ -73,7 +73,7 @@ namespace OpenNETCF.SqlBridge.Client
                     BitConverter.ToInt32(a, 4), BitConverter.ToInt32(a, 8), BitConverter.ToInt32(a, 12));
             }
 
-            if (isView && record == null)
+            if (isView && record == null && File.Exists(IpcFolder.PathOf(name, ".view")))
                 Console.WriteLine("view {0}: {1}", name, Convert.ToHexString(File.ReadAllBytes(IpcFolder.PathOf(name, ".view"))));
             return 0;
         }
