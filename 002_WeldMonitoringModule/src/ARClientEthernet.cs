@@ -341,7 +341,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public void CloseARClientConnection(GlobalVariables.ETHERNET_STATUS iTemp)
         {
-            if (this._sockets == null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
+            if (this._sockets != null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
             {
                 this._sockets.RemoveAt(0);  //disconnectes listening socket
             }

@@ -12,13 +12,8 @@ namespace WeldMonitoringModule
     /// bMessageArray strictly in order with a running index, so the field order here is the wire
     /// layout.
     /// </summary>
-    class ARClientMessageHandler
+    partial class ARClientMessageHandler
     {
-        /// <summary>
-        /// Holds the received message, including its 7 leading bytes, which both handlers skip. It
-        /// must be filled before either handler runs.
-        /// </summary>
-        private byte[] bMessageArray;
         #region *** Weld Setup Messaging Handlers ***        
         /// <summary>
         /// Unpacks a reduced weld configuration into the weld slot at usTempPartIndex and

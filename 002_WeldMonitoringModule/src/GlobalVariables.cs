@@ -1604,6 +1604,41 @@ public float fCurrentThreshold;
 
    public static TORCH_DISABLE_SOURCE eTorchDisableStatus;
 
+   /// <summary>
+   /// Signals the advance settings say are wired. Gun_Trigger is the bit that asks for the torch
+   /// to be stopped when the PC client's link drops (AS_DISABLE_TORCH_ON_CP_DISCONNECT).
+   /// </summary>
+   public enum SIGNAL_AVAILABLE : byte
+   {
+   Gun_Trigger = AS_DISABLE_TORCH_ON_CP_DISCONNECT
+   };
+
+   /// <summary>
+   /// Torch control states sent to the power source; RTA_EIP_RESET_ESTOP_STATE is the stopped
+   /// (disabled) state, the same value the logout path sends as 1.
+   /// </summary>
+   public enum RTA_eIP_CONTROL_STATE : byte
+   {
+   RTA_EIP_RESET_ESTOP_STATE = 1
+   };
+
+   /// <summary>
+   /// Bits of sRTAtEIPStruct.bControlByte1 beyond the bRTAtEIPControlByte1_* constants.
+   /// </summary>
+   public enum RTA_eIP_CONTROL1 : byte
+   {
+   RTA_EIP_GUNSTATUS_BIT = 0x40
+   };
+
+   /// <summary>
+   /// Operational modes (bOperationalMode). NUMBER_OF_WELDS_MODE is the non part tracking mode,
+   /// whose single part keeps the fixed number of welds BuildNonPT_PartandWelds gives it.
+   /// </summary>
+   public enum WMM_OPERATIONAL_MODE : byte
+   {
+   NUMBER_OF_WELDS_MODE = MODE_NON_PART_TRACKING
+   };
+
     public static int iStartTicks;
 
   //TEMP WORK ON POLLING SENSORS
@@ -1872,8 +1907,6 @@ public float fCurrentThreshold;
 
   public static CellStateClass objCellState = new CellStateClass();
 
-  public static PartTracking objPartTracking = new PartTracking();
-
 
    public static CircularList<int>	iErrorTable = new CircularList<int>(250);
    public static CircularList<int>	iSAErrorTable = new CircularList<int>(250);
@@ -1941,6 +1974,8 @@ public float fCurrentThreshold;
    public static TableWeldClass objActiveWeldClassTable = new TableWeldClass();
    public static TableWeldFaultClass objActiveWeldFaultClass = new TableWeldFaultClass();
    public static TableGeneralStuff objActiveGeneralStuffTable = new TableGeneralStuff();
+
+  public static PartTracking objPartTracking = new PartTracking();
 
    public static List<WeldClass>	lActiveWeldClassList =	new List<WeldClass>();
 

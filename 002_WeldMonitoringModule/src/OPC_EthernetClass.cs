@@ -321,7 +321,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public void OPCCloseARClientConnection(GlobalVariables.ETHERNET_STATUS iTemp)
         {
-            if (this._sockets == null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
+            if (this._sockets != null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
             {
                 this._sockets.RemoveAt(0);  //disconnectes listening socket
             }

@@ -3,7 +3,6 @@ namespace WeldMonitoringModule
     using System;
     using System.Data.SqlServerCe;
     using System.Text;
-    using System.Windows.Forms;
 
     /// <summary>
     /// Tracks one part from clamp to unclamp. StartNewPart resets the counters and loads the weld

@@ -306,7 +306,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public void RTA460CloseARClientConnection(GlobalVariables.ETHERNET_STATUS iTemp)
         {
-            if (_sockets == null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
+            if (_sockets != null && iTemp == GlobalVariables.ETHERNET_STATUS.listening)
             {
                 _sockets.RemoveAt(0);
             }

@@ -1,0 +1,96 @@
+using System.Data.SqlServerCe;
+using OpenNETCF.SqlBridge.DataObjects;
+
+namespace WeldMonitoringModule
+{
+    /// <summary>
+    /// The parts, one row of tblPart per part ID, with the fields of PartClass as columns.
+    /// </summary>
+    public class TablePart
+    {
+        private static readonly string[] sKeys = { "usPartID" };
+
+        public ushort usPartID;
+        public ushort usNumberOfWelds;
+        private PartClass objPart = new PartClass();
+
+        /// <summary>
+        /// A part with no welds and the default settings, an empty name and bar code.
+        /// </summary>
+        public void InitPartTableToDefaults()
+        {
+            objPart = new PartClass();
+            objPart.sPartName.Append(GlobalVariables.emptystring);
+            objPart.sPartBarCode.Append(GlobalVariables.emptystring);
+            usPartID = 0;
+            usNumberOfWelds = 0;
+        }
+
+        /// <summary>
+        /// Stores this part under usPartID.
+        /// </summary>
+        public void WriteTablePart()
+        {
+            objPart.usPartID = usPartID;
+            objPart.usNumberOfWelds = usNumberOfWelds;
+            TableRecord.Write("tblPart", sKeys, new object[] { usPartID }, objPart);
+        }
+
+        /// <summary>
+        /// Gives objTarget this part's ID, weld count, name, bar code and settings.
+        /// </summary>
+        public PartClass CopyTablePartSettingsToPartClass(PartClass objTarget)
+        {
+            objTarget.usPartID = usPartID;
+            objTarget.usNumberOfWelds = usNumberOfWelds;
+            objTarget.sPartName.Length = 0;
+            objTarget.sPartName.Append(objPart.sPartName.ToString());
+            objTarget.sPartBarCode.Length = 0;
+            objTarget.sPartBarCode.Append(objPart.sPartBarCode.ToString());
+            objTarget.bMode = objPart.bMode;
+            objTarget.bAlarmEnable = objPart.bAlarmEnable;
+            objTarget.fOEEIdealCycleTime = objPart.fOEEIdealCycleTime;
+            objTarget.fClampTimeUpperLimit = objPart.fClampTimeUpperLimit;
+            objTarget.fClampTimeLowerLimit = objPart.fClampTimeLowerLimit;
+            objTarget.fTotalArcTimeUpperLimit = objPart.fTotalArcTimeUpperLimit;
+            objTarget.fTotalArcTimeLowerLimit = objPart.fTotalArcTimeLowerLimit;
+            objTarget.fWireUsedUpperLimit = objPart.fWireUsedUpperLimit;
+            objTarget.fWireUsedLowerLimit = objPart.fWireUsedLowerLimit;
+            objTarget.fGasUsedUpperLimit = objPart.fGasUsedUpperLimit;
+            objTarget.fGasUsedLowerLimit = objPart.fGasUsedLowerLimit;
+            objTarget.usPartAccessLevel = objPart.usPartAccessLevel;
+            return objTarget;
+        }
+
+        /// <summary>
+        /// Stores a part the PC client or the panel changed, under its own ID.
+        /// </summary>
+        public void WritePartConfigDownloadMessageToDatabase(PartClass objSource)
+        {
+            TableRecord.Write("tblPart", sKeys, new object[] { objSource.usPartID }, objSource);
+        }
+
+        /// <summary>
+        /// Sets the stored weld count of one part.
+        /// </summary>
+        public void UpdateTablePart(ushort usWelds, ushort usTempPartID)
+        {
+            using (SqlCeCommand cmd = new SqlCeCommand("UPDATE [tblPart] SET [usNumberOfWelds] = @welds WHERE [usPartID] = @part", DataStore.Connection))
+            {
+                cmd.Parameters.AddWithValue("@welds", usWelds);
+                cmd.Parameters.AddWithValue("@part", usTempPartID);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        public void DeleteSpecificPartFromTblPart(ushort usTempPartID)
+        {
+            TableRecord.Delete("tblPart", sKeys, new object[] { usTempPartID });
+        }
+
+        public void DeleteAllFromTblPart()
+        {
+            TableRecord.Delete("tblPart", new string[0], new object[0]);
+        }
+    }
+}
