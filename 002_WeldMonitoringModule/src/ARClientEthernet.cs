@@ -17,7 +17,7 @@ namespace WeldMonitoringModule
         /// Index 0 is always the listener and an accepted client comes after it. The connected
         /// branch relies on this order.
         /// </summary>
-        private Thread _listThread = null;
+        internal Thread _listThread = null;
         private System.Collections.Generic.List<Socket> _sockets = null;
         StateObject state = new StateObject();
 

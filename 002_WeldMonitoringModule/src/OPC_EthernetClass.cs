@@ -19,7 +19,7 @@ namespace WeldMonitoringModule
         /// Socket list kept in this order: index 0 is the listener and any accepted client follows
         /// it. The connected branch drops index 0 to get only the clients.
         /// </summary>
-        private Thread _listThread = null;
+        internal Thread _listThread = null;
         private System.Collections.Generic.List<Socket> _sockets = null;
         StateObject state = new StateObject();
 

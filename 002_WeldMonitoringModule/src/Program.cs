@@ -179,22 +179,24 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// A listener thread ends after a disconnect, a socket error or a failed bind, setting its
-        /// kill flag; it is started again, and binds and listens anew.
+        /// A listener thread ends after a disconnect, a socket error or a failed bind; it is
+        /// started again, and binds and listens anew. The kill flags alone are not enough: a
+        /// listener sets its flag for a while during its bind, so only a thread that has ended is
+        /// started again, and never two at once.
         /// </summary>
         private static void RestartEndedListeners()
         {
-            if (GlobalVariables.bKillListenThread)
+            if (!objARClientEthernet._listThread.IsAlive)
             {
                 Thread.Sleep(100);
                 objARClientEthernet.StartListening();
             }
-            if (GlobalVariables.bRTA460KillListenThread)
+            if (!objRTA_Ethernet._listThread.IsAlive)
             {
                 Thread.Sleep(100);
                 objRTA_Ethernet.StartListening();
             }
-            if (GlobalVariables.bOPCKillListenThread)
+            if (!objOPC_Ethernet._listThread.IsAlive)
             {
                 Thread.Sleep(100);
                 objOPC_Ethernet.StartListening();

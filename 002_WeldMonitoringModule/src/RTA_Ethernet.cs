@@ -344,7 +344,7 @@ namespace WeldMonitoringModule
         }
         // data
         static Socket _listener;
-        private Thread _listThread;
+        internal Thread _listThread;
         private List<Socket> _sockets;
         StateObject state = new StateObject();
     }// class RTA_Ethernet
