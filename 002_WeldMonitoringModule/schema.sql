@@ -1,5 +1,6 @@
 -- The Weld Monitoring Module's database (SQLite, through the SqlServerCe stand-in). Each table
--- belongs to one Table* class; its columns are named after the fields they hold.
+-- belongs to one Table* class; its columns are named after the fields they hold. The current and
+-- voltage limit unions of a schedule (uGMAW_PGMAW1/2) are kept as their 16 bytes.
 
 CREATE TABLE [tblGeneral] (
     [bAdvanceSettings] tinyint,
@@ -128,6 +129,8 @@ CREATE TABLE [tblWeldSchedule] (
     [bNGAEnable] tinyint,
     [usWeldStartDelayTime] int,
     [usWeldEndDelayTime] int,
+    [uGMAW_PGMAW1] varbinary(16),
+    [uGMAW_PGMAW2] varbinary(16),
     [fWireSpeedUpperLimit] real,
     [bWireSpeedUpperLimitMargin] tinyint,
     [fWireSpeedLowerLimit] real,
@@ -189,6 +192,8 @@ CREATE TABLE [tblWeldClass] (
     [bNGAEnable] tinyint,
     [usWeldStartDelayTime] int,
     [usWeldEndDelayTime] int,
+    [uGMAW_PGMAW1] varbinary(16),
+    [uGMAW_PGMAW2] varbinary(16),
     [fWireSpeedUpperLimit] real,
     [bWireSpeedUpperLimitMargin] tinyint,
     [fWireSpeedLowerLimit] real,

@@ -6,9 +6,8 @@ namespace WeldMonitoringModule
 		/// Appends one weld-class upload message to the Ethernet send buffer at its current write
 		/// position. The message is a seven-byte header followed by 235 bytes, from the class ID
 		/// through the end byte, for 242 bytes in all. Multi-byte integers go low byte first. The
-		/// class is looked up by ID in lActiveWeldClassList. If the ID is absent, only the seven
-		/// header bytes are appended and nothing after them, though the length field still reads
-		/// 235.
+		/// class is looked up by ID in lActiveWeldClassList. If the ID is absent, nothing is
+		/// appended.
 		/// </summary>
 		public void BuildWeldClassUpload(byte bTempWeldClassID)
 		{
@@ -21,9 +20,12 @@ namespace WeldMonitoringModule
 			ushort usTemp;
 			bool blFlag = false;
 
+			if (!GlobalVariables.lActiveWeldClassList.Exists(c => c.bWeldClassID == bTempWeldClassID))
+			{
+				return;
+			}
 			// Header, offsets 0-6: two sync bytes, source address, two length bytes, product ID
-			// and message type. These are written before the class lookup, so they go out whether
-			// or not the ID is found.
+			// and message type.
 			bTemp = 170;			// SYNC 0xAA
 			GlobalVariables.bEthernetSendBuffer.Value = bTemp;
 			GlobalVariables.bEthernetSendBuffer.NextWrite();

@@ -69,6 +69,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy1 = bMessageArray[index++];// Convert bytes to Float
             GlobalVariables.uDummy.bDummy2 = bMessageArray[index++];// Convert bytes to Float
             GlobalVariables.uDummy.bDummy3 = bMessageArray[index++];// Convert bytes to Float
+            GlobalVariables.objActiveGeneralTable.fWeldStartCurrentLevel = GlobalVariables.uDummy.fDummy;// WeldStartCurrentLevel
             
             bReceivedByte = bMessageArray[index++];// IgnoreWeldStartUnder_8
 
@@ -496,7 +497,7 @@ namespace WeldMonitoringModule
             {
                 bool newClientAllocated = false;
 
-                for (i = 0; i < GlobalVariables.sUserLoginStruct.Length; i++)
+                for (i = 1; i < GlobalVariables.sUserLoginStruct.Length; i++)
                 {
                     if (newClientAllocated)
                     {
@@ -580,7 +581,7 @@ namespace WeldMonitoringModule
             }
             else
             {
-                byte[] tempUserNameBuffer = new byte[20];
+                byte[] tempUserNameBuffer = new byte[GlobalVariables.sUserLoginStruct[0].bUserName.Length];
                 string userNameRequestedToLogout, savedUserName;
                
                 bool statusChangedToFalse = false;

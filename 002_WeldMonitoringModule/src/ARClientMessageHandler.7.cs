@@ -456,9 +456,9 @@ namespace WeldMonitoringModule
 
             //BYTE-SERIALIZER#29,28
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcDisturbanceContributors = bMessageArray[bData_index++];
-            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcDisturbanceContributors |= Convert.ToInt16(bMessageArray[bData_index++] << Constants.SHIFT_BITS_8);
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcDisturbanceContributors |= bMessageArray[bData_index++] << Constants.SHIFT_BITS_8;
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcInconsistencyContributors = bMessageArray[bData_index++];
-            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcInconsistencyContributors |= Convert.ToInt16(bMessageArray[bData_index++] << Constants.SHIFT_BITS_8);
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[slWeldScheduleIndex].iArcInconsistencyContributors |= bMessageArray[bData_index++] << Constants.SHIFT_BITS_8;
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldClassID = bMessageArray[bData_index++];
             // The weld number is 16-bit little-endian, low byte first.
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].usWeldNumber = bMessageArray[bData_index++];

@@ -640,6 +640,7 @@ namespace WeldMonitoringModule
                                                                     {
                                                                         if (GlobalVariables.lActivePartList[i].usPartID == usTempValue)
                                                                         {
+                                                                            tmpIndex = i;
                                                                             bIDFound = true;
                                                                             break;
                                                                         }
@@ -791,6 +792,7 @@ namespace WeldMonitoringModule
                                                             }
                                                             HandleWeldConfigReducedDownload(iListIndex, iWeldIndex);
                                                             GlobalVariables.objDLWeldTable.WriteWeldConfigDownloadToDatabase((GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex]), usTempValue);
+                                                            GlobalVariables.objDLWeldScheduleTable.WriteWeldScheduleDownloadToDatabase(GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex].lScheduleList[0], usTempValue, usTempValue2);
                                                             break;
                                                         case ARCLIENT_CMIID.PART_TRACKING_UP:
                                                             HandlePartTrackingGeneralUpload();
@@ -806,14 +808,16 @@ namespace WeldMonitoringModule
                                                             //get part ID 
                                                             usTempValue = bMessageArray[iIndex++];
                                                             usTempValue = (UInt16)(usTempValue | (bMessageArray[iIndex++] << 8));
-                                                            //convert to index                                                        
-                                                            usTempValue--;
                                                             //get weld id
                                                             usTempValue2 = bMessageArray[iIndex++];
                                                             usTempValue2 = (UInt16)(usTempValue2 | (bMessageArray[iIndex++] << 8));
-                                                            //convert to index
-                                                            usTempValue2--;
-                                                            BuildWeldConfigUpload(usTempValue, usTempValue2);
+                                                            //convert to indexes; nothing is sent for an unknown part or weld
+                                                            iListIndex = GlobalVariables.lActivePartList.FindIndex(p => p.usPartID == usTempValue);
+                                                            iWeldIndex = iListIndex < 0 ? -1 : GlobalVariables.lActivePartList[iListIndex].lWeldList.FindIndex(w => w.usWeldID == usTempValue2);
+                                                            if (iWeldIndex >= 0)
+                                                            {
+                                                                BuildWeldConfigUpload((UInt16)iListIndex, (UInt16)iWeldIndex);
+                                                            }
                                                             break;
                                                         case ARCLIENT_CMIID.GENERAL_CONFIG_UP:
                                                             BuildGeneralConfigUpload();

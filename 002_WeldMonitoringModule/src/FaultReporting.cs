@@ -2,7 +2,8 @@ namespace WeldMonitoringModule
 {
     /// <summary>
     /// Torch and alarm control (GlobalVariables.objFaultReporting). The torch is the power
-    /// source's trigger: enabled with TriggerControl(0), disabled with TriggerControl(1). The fault
+    /// source's trigger: enabled with TriggerControl(0), disabled with TriggerControl(1); the
+    /// operator panel's trigger lock follows it (0 unlocked, 1 locked). The fault
     /// state goes to the PC client as WMM state FaultState, bit 1 for a weld fault and bit 2 for a
     /// part fault.
     /// </summary>
@@ -12,6 +13,7 @@ namespace WeldMonitoringModule
         {
             GlobalVariables.eTorchDisableStatus = GlobalVariables.TORCH_DISABLE_SOURCE.none;
             Program.dNet1.TriggerControl(0);
+            Program.objMWCI.BuildMWCITriggerControl(0);
         }
 
         /// <summary>
@@ -20,6 +22,7 @@ namespace WeldMonitoringModule
         public void DisableTorch(int bSource)
         {
             Program.dNet1.TriggerControl(1);
+            Program.objMWCI.BuildMWCITriggerControl(1);
         }
 
         /// <summary>

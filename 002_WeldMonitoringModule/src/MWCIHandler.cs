@@ -110,9 +110,6 @@ namespace WeldMonitoringModule
                             k = GlobalVariables.bMWCIReceiveBuffer.NextTempIndex(k);
                             if (bHeader >= 0 && bHeader <= 255)
                             {
-                                bHeader = GlobalVariables.bMWCIReceiveBuffer.GetDataAtLocation(k);
-                                bMessageArray[iMessageIndex++] = bHeader;
-                                k = GlobalVariables.bMWCIReceiveBuffer.NextTempIndex(k);
                                 // The body length is sent low byte first. Example: bytes 0x27,
                                 // 0x00 give 39, and 0x00, 0x02 give 512.
                                 i = bHeader;
@@ -2757,9 +2754,8 @@ namespace WeldMonitoringModule
                             else if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_run_part_display)
                             {
 
-                                // Maps list position to a part ID by adding 1. Example: index 0
-                                // gives part ID 1.
-                                GlobalVariables.usCurrentPartID = (ushort)(((byte)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable) + 1);
+                                // Selects the ID of the part shown at the list position.
+                                GlobalVariables.usCurrentPartID = GlobalVariables.lActivePartList[(byte)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable].usPartID;
                             }
                         }
                     }
@@ -2850,8 +2846,8 @@ namespace WeldMonitoringModule
                     TableWeld tempTableWeld = new TableWeld();
                     tempTableWeld.InitWeldTableToDefaults();
                     tempTableWeld.usPartID = GlobalVariables.lActivePartList[ipsIndex].usPartID;
-                    tempTableWeld.usWeldID = (ushort)(i + 1);
-                    tempTableWeld.usWeldNumber = (ushort)(i + 1);
+                    tempTableWeld.usWeldID = 1;
+                    tempTableWeld.usWeldNumber = 1;
                     tempTableWeld.WriteTableWeld();
                     Weld tempWeld = new Weld();
                     tempWeld = tempTableWeld.CopyTableWeldSettingsToWeld(tempWeld);
@@ -2860,7 +2856,7 @@ namespace WeldMonitoringModule
                     TableWeldSchedule tempTableWeldSchedule = new TableWeldSchedule();
                     tempTableWeldSchedule.InitWeldScheduleTableToDefaults();
                     tempTableWeldSchedule.usPartID = GlobalVariables.lActivePartList[ipsIndex].usPartID;
-                    tempTableWeldSchedule.usWeldID = (ushort)(i + 1);
+                    tempTableWeldSchedule.usWeldID = 1;
                     tempTableWeldSchedule.WriteTableWeldSchedule();
                     WeldSchedule tempWeldSchedule = new WeldSchedule();
 

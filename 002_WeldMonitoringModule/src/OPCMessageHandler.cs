@@ -92,6 +92,7 @@ namespace WeldMonitoringModule
                                             break;
 
                                         default:
+                                            GlobalVariables.bOPCEthernetReceiveBuffer.CurrentReadIndex = iTemp1;
                                             break;
                                     }
                                 }
@@ -167,7 +168,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)(iDataLength >> 8);//MSB
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = (byte)Checksum(iStartIndex, 4);
+            bSendByte = (byte)Checksum(iStartIndex, 0);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -212,7 +213,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
                 GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             }
-            bSendByte = (byte)Checksum(iStartIndex, 34);
+            bSendByte = (byte)Checksum(iStartIndex, 30);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -301,7 +302,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
 
-            bSendByte = (byte)Checksum(iStartIndex, 46);
+            bSendByte = (byte)Checksum(iStartIndex, 42);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -417,7 +418,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = (byte)Checksum(iStartIndex, 36);
+            bSendByte = (byte)Checksum(iStartIndex, 32);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -522,7 +523,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = (byte)Checksum(iStartIndex, 36);
+            bSendByte = (byte)Checksum(iStartIndex, 32);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -595,7 +596,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = (byte)Checksum(iStartIndex, 20);
+            bSendByte = (byte)Checksum(iStartIndex, 16);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;
@@ -663,7 +664,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = (byte)Checksum(iStartIndex, 20);
+            bSendByte = (byte)Checksum(iStartIndex, 16);
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x55;

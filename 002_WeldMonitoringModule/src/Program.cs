@@ -63,10 +63,8 @@ namespace WeldMonitoringModule
 
             if (sPanelPort.Length > 0)
             {
-                objMWCI.MWCILoadScreens();
                 spPanel = new SerialPort(sPanelPort, 9600, Parity.None, 8, StopBits.One);
                 spPanel.Open();
-                objMWCI.BuildMWCIPowerUpReport();
             }
 
             objARClientEthernet = new ARClientEthernet();
@@ -82,7 +80,8 @@ namespace WeldMonitoringModule
             while (true)
             {
                 RestartEndedListeners();
-                if (spPanel != null)
+                bool bPanel = spPanel != null && PanelScreensLoaded();
+                if (bPanel)
                 {
                     MovePanelBytes();
                 }
@@ -90,7 +89,8 @@ namespace WeldMonitoringModule
                 objARClientMessageHandler.ProcessARClientMessage();
                 objRTA460MessageHandler.ProcessRTA460Message();
                 objOPCMessageHandler.ProcessOPCMessage();
-                if (spPanel != null)
+                GlobalVariables.objWeldProcess.ProcessWeld();
+                if (bPanel)
                 {
                     objMWCI.MWCIMessageHandler();
                     objMWCI.MWCIScreenNavigator();
@@ -176,18 +176,26 @@ namespace WeldMonitoringModule
             GlobalVariables.sActivePartName.Append(GlobalVariables.emptystring);
             GlobalVariables.objCurrentPart.sPartName.Append(GlobalVariables.emptystring);
             GlobalVariables.objCurrentPart.sPartBarCode.Append(GlobalVariables.emptystring);
+            // Every path that sets the current part leaves it at least one weld (a part with none
+            // gets the temporary weld and schedule); the panel's status screen reads it.
+            GeneralStatic.TemporaryWeldandSchedule();
         }
 
         /// <summary>
         /// A listener thread ends after a disconnect, a socket error or a failed bind; it is
         /// started again, and binds and listens anew. The kill flags alone are not enough: a
         /// listener sets its flag for a while during its bind, so only a thread that has ended is
-        /// started again, and never two at once.
+        /// started again, and never two at once. A listener that the heartbeat stopped while its
+        /// peer was still connected is closed here first, once no other thread uses its sockets.
         /// </summary>
         private static void RestartEndedListeners()
         {
             if (!objARClientEthernet._listThread.IsAlive)
             {
+                if (GlobalVariables.eEthernetStatus == GlobalVariables.ETHERNET_STATUS.connected_complete)
+                {
+                    objARClientEthernet.CloseARClientConnection(GlobalVariables.ETHERNET_STATUS.connected_complete);
+                }
                 Thread.Sleep(100);
                 objARClientEthernet.StartListening();
             }
@@ -198,9 +206,29 @@ namespace WeldMonitoringModule
             }
             if (!objOPC_Ethernet._listThread.IsAlive)
             {
+                if (GlobalVariables.eOPCEthernetStatus == GlobalVariables.ETHERNET_STATUS.connected_complete)
+                {
+                    objOPC_Ethernet.OPCCloseARClientConnection(GlobalVariables.ETHERNET_STATUS.connected_complete);
+                }
                 Thread.Sleep(100);
                 objOPC_Ethernet.StartListening();
             }
+        }
+
+        /// <summary>
+        /// The panel's screens show the configured parts, and building them reads the first part
+        /// (the weld-count screen), so they are built, and the power-up report sent, once a part
+        /// is configured: at the start when the database holds parts, else when the PC client
+        /// downloads the first one. Until then the panel's bytes wait in the port.
+        /// </summary>
+        private static bool PanelScreensLoaded()
+        {
+            if (GlobalVariables.lMWCIScreenList.Count == 0 && GlobalVariables.lActivePartList.Count != 0)
+            {
+                objMWCI.MWCILoadScreens();
+                objMWCI.BuildMWCIPowerUpReport();
+            }
+            return GlobalVariables.lMWCIScreenList.Count != 0;
         }
 
         /// <summary>
@@ -278,7 +306,7 @@ namespace WeldMonitoringModule
         /// <summary>
         /// Every ALIVE_PERIOD_MS: a link still waiting for its answer is asked again; on a complete
         /// link each request counts the heartbeat down, an answer sets it back to 3, and at 0 the
-        /// link is closed.
+        /// link's listener thread is stopped (RestartEndedListeners closes and restarts it).
         /// </summary>
         private static void SendAliveRequests()
         {
@@ -291,7 +319,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.iHeartBeatPolling--;
                 if (GlobalVariables.iHeartBeatPolling <= 0)
                 {
-                    objARClientEthernet.CloseARClientConnection(GlobalVariables.ETHERNET_STATUS.connected_complete);
+                    GlobalVariables.bKillListenThread = true;
                 }
                 else
                 {
@@ -308,7 +336,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.iOPCHeartBeatPolling--;
                 if (GlobalVariables.iOPCHeartBeatPolling <= 0)
                 {
-                    objOPC_Ethernet.OPCCloseARClientConnection(GlobalVariables.ETHERNET_STATUS.connected_complete);
+                    GlobalVariables.bOPCKillListenThread = true;
                 }
                 else
                 {
@@ -318,12 +346,13 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// Logs every user out: login slots 1 to 4 (slot 0 stays unused) are emptied, with their
-        /// name and badge arrays ready for the next login.
+        /// Logs every user out: login slots 1 to 4 are emptied, with their name and badge arrays
+        /// ready for the next login. Slot 0 stays unused, but its arrays give the logout the name
+        /// and badge lengths.
         /// </summary>
         public static void ClearUserLoginArray()
         {
-            for (int i = 1; i < GlobalVariables.sUserLoginStruct.Length; i++)
+            for (int i = 0; i < GlobalVariables.sUserLoginStruct.Length; i++)
             {
                 GlobalVariables.sUserLoginStruct[i].bStatus = false;
                 GlobalVariables.sUserLoginStruct[i].bUserName = new byte[USER_NAME_LENGTH];

@@ -346,9 +346,12 @@ namespace WeldMonitoringModule
             myChar = 0x2c;
             GlobalVariables.bRTA460EthernetSendBuffer.Value = myChar;
             GlobalVariables.bRTA460EthernetSendBuffer.NextWrite();
-            myChar = (byte) (GlobalVariables.usJobID + 0x30);
-            GlobalVariables.bRTA460EthernetSendBuffer.Value = myChar;
-            GlobalVariables.bRTA460EthernetSendBuffer.NextWrite();
+            bytesString = GlobalVariables.usJobID.ToString();
+            for (counter = 0; counter < bytesString.Length; counter++)
+            {
+                GlobalVariables.bRTA460EthernetSendBuffer.Value = (byte) bytesString[counter];
+                GlobalVariables.bRTA460EthernetSendBuffer.NextWrite();
+            }
             myChar = 0x2c;
             GlobalVariables.bRTA460EthernetSendBuffer.Value = myChar;
             GlobalVariables.bRTA460EthernetSendBuffer.NextWrite();

@@ -83,14 +83,25 @@ namespace WeldMonitoringModule
             }
         }
 
+        /// <summary>
+        /// Deletes one part with its welds and their schedules, so that a part downloaded again
+        /// under the same ID starts with no welds, as it does in lActivePartList.
+        /// </summary>
         public void DeleteSpecificPartFromTblPart(ushort usTempPartID)
         {
             TableRecord.Delete("tblPart", sKeys, new object[] { usTempPartID });
+            TableRecord.Delete("tblWeld", sKeys, new object[] { usTempPartID });
+            TableRecord.Delete("tblWeldSchedule", sKeys, new object[] { usTempPartID });
         }
 
+        /// <summary>
+        /// Deletes every part with its welds and their schedules.
+        /// </summary>
         public void DeleteAllFromTblPart()
         {
             TableRecord.Delete("tblPart", new string[0], new object[0]);
+            TableRecord.Delete("tblWeld", new string[0], new object[0]);
+            TableRecord.Delete("tblWeldSchedule", new string[0], new object[0]);
         }
     }
 }

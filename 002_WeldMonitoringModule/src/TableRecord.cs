@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using OpenNETCF.SqlBridge.DataObjects;
 
@@ -10,8 +11,9 @@ namespace WeldMonitoringModule
     /// <summary>
     /// Moves the settings of the Table* classes between their objects and the module's database
     /// (DataStore.Connection, opened by Program). A column holds the public field of the same
-    /// name: numbers, bool, and text (string, StringBuilder, char[]); fields with no column of
-    /// their name, and columns with no field, are left alone.
+    /// name: numbers, bool, text (string, StringBuilder, char[]), and structures (the limit unions
+    /// of WeldSchedule) as their bytes; fields with no column of their name, and columns with no
+    /// field, are left alone.
     /// </summary>
     internal static class TableRecord
     {
@@ -69,21 +71,17 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// Replaces the row of table with these key values by one made from the objects' fields.
+        /// Stores the objects' fields in the row of table with these key values: an existing row
+        /// is updated in place, so the rows keep the order they were first written in (the order
+        /// Program loads the lists in); a missing one is added.
         /// </summary>
         public static void Write(string sTable, string[] sKeys, object[] oValues, params object[] objSources)
         {
-            Delete(sTable, sKeys, oValues);
             List<string> lNames = new List<string>();
             List<object> lValues = new List<object>();
-            for (int i = 0; i < sKeys.Length; i++)
-            {
-                lNames.Add(sKeys[i]);
-                lValues.Add(oValues[i]);
-            }
             foreach (string sColumn in Columns(sTable))
             {
-                if (lNames.Contains(sColumn))
+                if (Array.IndexOf(sKeys, sColumn) >= 0)
                 {
                     continue;
                 }
@@ -98,20 +96,39 @@ namespace WeldMonitoringModule
                     }
                 }
             }
+            StringBuilder sSet = new StringBuilder("UPDATE [" + sTable + "] SET ");
+            for (int i = 0; i < lNames.Count; i++)
+            {
+                sSet.Append((i > 0 ? ", [" : "[") + lNames[i] + "] = @p" + i);
+            }
+            using (SqlCeCommand cmd = new SqlCeCommand(sSet + Where(sKeys), DataStore.Connection))
+            {
+                AddKeys(cmd, sKeys, oValues);
+                AddValues(cmd, lValues);
+                if (cmd.ExecuteNonQuery() > 0)
+                {
+                    return;
+                }
+            }
             StringBuilder sSql = new StringBuilder("INSERT INTO [" + sTable + "] (");
             StringBuilder sParams = new StringBuilder();
             for (int i = 0; i < lNames.Count; i++)
             {
-                sSql.Append((i > 0 ? ", [" : "[") + lNames[i] + "]");
-                sParams.Append((i > 0 ? ", @p" : "@p") + i);
+                sSql.Append("[" + lNames[i] + "], ");
+                sParams.Append("@p" + i + ", ");
             }
+            for (int i = 0; i < sKeys.Length; i++)
+            {
+                sSql.Append("[" + sKeys[i] + "], ");
+                sParams.Append("@k" + i + ", ");
+            }
+            sSql.Length -= 2;
+            sParams.Length -= 2;
             sSql.Append(") VALUES (" + sParams + ")");
             using (SqlCeCommand cmd = new SqlCeCommand(sSql.ToString(), DataStore.Connection))
             {
-                for (int i = 0; i < lValues.Count; i++)
-                {
-                    cmd.Parameters.AddWithValue("@p" + i, lValues[i]);
-                }
+                AddKeys(cmd, sKeys, oValues);
+                AddValues(cmd, lValues);
                 cmd.ExecuteNonQuery();
             }
         }
@@ -146,6 +163,14 @@ namespace WeldMonitoringModule
             }
         }
 
+        private static void AddValues(SqlCeCommand cmd, List<object> lValues)
+        {
+            for (int i = 0; i < lValues.Count; i++)
+            {
+                cmd.Parameters.AddWithValue("@p" + i, lValues[i]);
+            }
+        }
+
         private static List<string> Columns(string sTable)
         {
             List<string> lColumns = new List<string>();
@@ -173,6 +198,20 @@ namespace WeldMonitoringModule
             {
                 return oValue.ToString();
             }
+            if (oValue != null && oValue.GetType().IsValueType && !oValue.GetType().IsPrimitive)
+            {
+                byte[] bValue = new byte[Marshal.SizeOf(oValue)];
+                GCHandle hValue = GCHandle.Alloc(bValue, GCHandleType.Pinned);
+                try
+                {
+                    Marshal.StructureToPtr(oValue, hValue.AddrOfPinnedObject(), false);
+                }
+                finally
+                {
+                    hValue.Free();
+                }
+                return bValue;
+            }
             return oValue;
         }
 
@@ -197,6 +236,18 @@ namespace WeldMonitoringModule
                 for (int i = 0; i < cField.Length; i++)
                 {
                     cField[i] = i < sValue.Length ? sValue[i] : ' ';
+                }
+            }
+            else if (t.IsValueType && !t.IsPrimitive && oValue is byte[])
+            {
+                GCHandle hValue = GCHandle.Alloc(oValue, GCHandleType.Pinned);
+                try
+                {
+                    fi.SetValue(objTarget, Marshal.PtrToStructure(hValue.AddrOfPinnedObject(), t));
+                }
+                finally
+                {
+                    hValue.Free();
                 }
             }
             else if (t.IsPrimitive || t == typeof(string))
