@@ -472,7 +472,7 @@ namespace WeldMonitoringModule
                                                             {
                                                                 InstigateJoin(bTemp);
                                                             }
-                                                            if (GlobalVariables.iCapabilityLevel >= 1)
+                                                            if (GlobalVariables.iCapabilityLevel >= 1 && GlobalVariables.iCapabilityLevel != 0xff)
                                                             {
                                                                 if (bTemp == 33)
                                                                 {

@@ -3,9 +3,10 @@ namespace WeldMonitoringModule
     /// <summary>
     /// Torch and alarm control (GlobalVariables.objFaultReporting). The torch is the power
     /// source's trigger: enabled with TriggerControl(0), disabled with TriggerControl(1); the
-    /// operator panel's trigger lock follows it (0 unlocked, 1 locked). The fault
-    /// state goes to the PC client as WMM state FaultState, bit 1 for a weld fault and bit 2 for a
-    /// part fault.
+    /// operator panel's trigger lock follows it (0 unlocked, 1 locked). The fault state goes to
+    /// the PC client as WMM state FaultState (bFaultMinorState: ERROR_WELD_FAULT,
+    /// ERROR_PART_FAULT); why the torch is held off goes as WMM state TriggerDisable
+    /// (bTriggerDisableMinorState: WELD_FAULT, PART_FAULT and the other reasons).
     /// </summary>
     public class FaultReporting
     {
@@ -28,69 +29,81 @@ namespace WeldMonitoringModule
         /// <summary>
         /// At a part's end (bEvent 1) or a joint's end (bEvent 3): when the part, or the joint at
         /// iJointIndex, has a fault and the general settings ask for it (bPartFaultTorchControl,
-        /// bWeldFaultTorchControl), the torch is disabled until the alarm is reset, and eSource is
-        /// kept as the reason.
+        /// bWeldFaultTorchControl), the torch is disabled until the alarm is reset, with eSource
+        /// kept as the reason and PART_FAULT or WELD_FAULT reported as the trigger disable reason.
         /// </summary>
         public void HandleTorchControl(int bEvent, int iJointIndex, GlobalVariables.TORCH_DISABLE_SOURCE eSource)
         {
             bool bFault = false;
             bool bEnabled = false;
+            byte bReason = 0;
             if (bEvent == 1)
             {
                 bFault = GlobalVariables.objPartTracking.iPartError != 0;
                 bEnabled = GlobalVariables.objActiveGeneralTable.bPartFaultTorchControl != 0;
+                bReason = GlobalVariables.PART_FAULT;
             }
             else if (bEvent == 3)
             {
                 JointClass objJoint = GlobalVariables.lJointList[iJointIndex];
                 bFault = objJoint.usProcessFault != 0 || objJoint.usSAProcessFault != 0 || objJoint.bSPProcessFault != 0 || objJoint.bSPProcessFault2 != 0;
                 bEnabled = GlobalVariables.objActiveGeneralTable.bWeldFaultTorchControl != 0;
+                bReason = GlobalVariables.WELD_FAULT;
             }
             if (bFault && bEnabled)
             {
                 GlobalVariables.eTorchDisableStatus = eSource;
+                GlobalVariables.bTriggerDisableMinorState |= bReason;
+                Program.objARClientMessageHandler.BuildWMM_StateMessage(GlobalVariables.WMM_STATE_MAJOR.TriggerDisable, GlobalVariables.bTriggerDisableMinorState);
                 DisableTorch(bEvent == 1 ? GlobalVariables.TORCH_DISABLE_PART_END : GlobalVariables.TORCH_DISABLE_OPERATOR_EVENT);
             }
         }
 
         /// <summary>
-        /// The PC client's alarm reset: clears the weld and part faults.
+        /// The PC client's alarm reset (bResetAlarmSource 1): clears the weld and part faults.
         /// </summary>
         public void GlobalResetAlarm()
         {
-            ResetFaults(0x03);
+            ResetFaults(true, true);
         }
 
         /// <summary>
-        /// The PLC's reset bits: 0 clears the weld fault, 1 the part fault.
+        /// The PLC's reset bits (bResetAlarmSource 2): 0 clears the weld fault, 1 the part fault.
         /// </summary>
         public void GlobalResetAlarmSpecificallyFromDIO(int bWhich)
         {
-            ResetFaults(bWhich == 0 ? (byte)0x01 : (byte)0x02);
+            ResetFaults(bWhich == 0, bWhich != 0);
         }
 
         /// <summary>
-        /// Clears the fault bits given, their PLC result outputs, reports the new fault state and
-        /// enables a torch that a fault had disabled.
+        /// Clears the faults given: their fault state and trigger disable bits and their PLC result
+        /// outputs; a part fault reset also clears the part error that holds off the next part
+        /// start (bPartFaultRequiredEnable). The new fault state is reported, and a torch that a
+        /// fault had disabled is enabled once nothing else holds it off.
         /// </summary>
-        private void ResetFaults(byte bBits)
+        private void ResetFaults(bool bWeld, bool bPart)
         {
-            GlobalVariables.bFaultMinorState = (byte)(GlobalVariables.bFaultMinorState & ~bBits);
-            if ((bBits & 0x01) != 0)
+            if (bWeld)
             {
+                GlobalVariables.bFaultMinorState &= unchecked((byte)~GlobalVariables.ERROR_WELD_FAULT);
+                GlobalVariables.bTriggerDisableMinorState &= unchecked((byte)~GlobalVariables.WELD_FAULT);
                 Program.objRTA460MessageHandler.RTA_ClearWeldFaults();
                 GlobalVariables.sRTAtEIPStruct.bControlByte0 &= unchecked((byte)~GlobalVariables.bRTAtEIPControlByte0_WeldResult);
             }
-            if ((bBits & 0x02) != 0)
+            if (bPart)
             {
+                GlobalVariables.bFaultMinorState &= unchecked((byte)~GlobalVariables.ERROR_PART_FAULT);
+                GlobalVariables.bTriggerDisableMinorState &= unchecked((byte)~GlobalVariables.PART_FAULT);
+                GlobalVariables.objPartTracking.iPartError = 0;
                 Program.objRTA460MessageHandler.RTA_ClearPartFaults();
                 GlobalVariables.sRTAtEIPStruct.bControlByte0 &= unchecked((byte)~GlobalVariables.bRTAtEIPControlByte0_PartResult);
             }
             Program.objARClientMessageHandler.BuildWMM_StateMessage(GlobalVariables.WMM_STATE_MAJOR.FaultState, GlobalVariables.bFaultMinorState);
             Program.objRTA460MessageHandler.BuildRTAtEIPMessage();
-            if (GlobalVariables.bFaultMinorState == 0 && GlobalVariables.eTorchDisableStatus != GlobalVariables.TORCH_DISABLE_SOURCE.none)
+            if (GlobalVariables.eTorchDisableStatus != GlobalVariables.TORCH_DISABLE_SOURCE.none && GlobalVariables.bTriggerDisableMinorState == 0)
             {
                 EnableTorch();
+                Program.objARClientMessageHandler.BuildWMM_StateMessage(GlobalVariables.WMM_STATE_MAJOR.TriggerDisable, GlobalVariables.bTriggerDisableMinorState);
             }
         }
     }

@@ -55,7 +55,9 @@ namespace WeldMonitoringModule
         /// <summary>
         /// May parts be started and ended now: always, unless part start access is on
         /// (AS2_ENABLE_PART_START_ACCESS); then only while a logged-in user's access level reaches
-        /// the current part's access level.
+        /// the current part's access level. Without such a user the torch is held off for an
+        /// invalid operator (INVALID_OPERATOR, reported as WMM state TriggerDisable) until a login
+        /// with the access enables it (PossibleTorchEnableUserLogin).
         /// </summary>
         public static bool PartStartOperatorAccess()
         {
@@ -70,6 +72,9 @@ namespace WeldMonitoringModule
                     return true;
                 }
             }
+            GlobalVariables.bTriggerDisableMinorState |= GlobalVariables.INVALID_OPERATOR;
+            Program.objARClientMessageHandler.BuildWMM_StateMessage(GlobalVariables.WMM_STATE_MAJOR.TriggerDisable, GlobalVariables.bTriggerDisableMinorState);
+            GlobalVariables.objFaultReporting.DisableTorch(GlobalVariables.TORCH_DISABLE_OPERATOR_EVENT);
             return false;
         }
 
@@ -92,12 +97,14 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// After a login: enables the torch when it was held off because no user was logged in
-        /// (bTriggerDisableMinorState bit NO_USER_LOGGED_IN) and nothing else holds it off.
+        /// After a login: enables the torch when it was held off only for want of a logged-in
+        /// (NO_USER_LOGGED_IN) or permitted (INVALID_OPERATOR) user; the caller then clears those
+        /// reasons.
         /// </summary>
         public static void PossibleTorchEnableUserLogin()
         {
-            if ((GlobalVariables.bTriggerDisableMinorState & GlobalVariables.NO_USER_LOGGED_IN) != 0 && (GlobalVariables.bTriggerDisableMinorState & ~GlobalVariables.NO_USER_LOGGED_IN) == 0)
+            byte bUserReasons = GlobalVariables.INVALID_OPERATOR | GlobalVariables.NO_USER_LOGGED_IN;
+            if ((GlobalVariables.bTriggerDisableMinorState & bUserReasons) != 0 && (GlobalVariables.bTriggerDisableMinorState & ~bUserReasons) == 0)
             {
                 GlobalVariables.objFaultReporting.EnableTorch();
             }

@@ -176,6 +176,20 @@ namespace WeldMonitoringModule
             GlobalVariables.sActivePartName.Append(GlobalVariables.emptystring);
             GlobalVariables.objCurrentPart.sPartName.Append(GlobalVariables.emptystring);
             GlobalVariables.objCurrentPart.sPartBarCode.Append(GlobalVariables.emptystring);
+
+            // In operational mode 1 the one part that BuildNonPT_PartandWelds built is the current
+            // part, as it is right after the switch to that mode.
+            if (GlobalVariables.objActiveGeneralTable.bOperationalMode == 1)
+            {
+                GlobalVariables.objCurrentPart.CopyPartFromListToCurrentPart(GlobalVariables.usCurrentPartID);
+            }
+            // The PLC gateway's part strings are blank (spaces, as ParseRTAtEIPMessage pads them)
+            // until the PLC sends one, so a part start keeps the name the PC client selected.
+            for (int i = 0; i < GlobalVariables.RTA_PART_STRING_LENGTH; i++)
+            {
+                GlobalVariables.bEIPtRTA_ASCIIString[i] = 0x20;
+                GlobalVariables.bRTAtEIP_ASCIIString[i] = 0x20;
+            }
             // Every path that sets the current part leaves it at least one weld (a part with none
             // gets the temporary weld and schedule); the panel's status screen reads it.
             GeneralStatic.TemporaryWeldandSchedule();

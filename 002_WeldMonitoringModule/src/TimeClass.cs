@@ -12,28 +12,35 @@ namespace WeldMonitoringModule
     {
         private TimeSpan tsOffset = TimeSpan.Zero;
 
-        public int LastCorrectValueOfYear = GlobalVariables.objDefaultDateTime.Year;
-        public int LastCorrectValueOfMonth = GlobalVariables.objDefaultDateTime.Month;
-        public int LastCorrectValueOfDay = GlobalVariables.objDefaultDateTime.Day;
+        public int LastCorrectValueOfYear;
+        public int LastCorrectValueOfMonth;
+        public int LastCorrectValueOfDay;
         public int LastCorrectValueOfHour;
         public int LastCorrectValueOfMinute;
         public int LastCorrectValueOfSecond;
 
         /// <summary>
-        /// Takes the host's time, moves it to the module's clock and keeps it when it is valid.
+        /// Takes the host's time and moves it to the module's clock. A valid time (not before
+        /// objDefaultDateTime) becomes the last correct value; an invalid one keeps the last
+        /// correct value, or objDefaultDateTime while there is none yet.
         /// </summary>
         public void CheckSystemTime(DateTime dtSystem)
         {
             DateTime dtNow = dtSystem + tsOffset;
-            if (dtNow >= GlobalVariables.objDefaultDateTime)
+            if (dtNow < GlobalVariables.objDefaultDateTime)
             {
-                LastCorrectValueOfYear = dtNow.Year;
-                LastCorrectValueOfMonth = dtNow.Month;
-                LastCorrectValueOfDay = dtNow.Day;
-                LastCorrectValueOfHour = dtNow.Hour;
-                LastCorrectValueOfMinute = dtNow.Minute;
-                LastCorrectValueOfSecond = dtNow.Second;
+                if (LastCorrectValueOfYear != 0)
+                {
+                    return;
+                }
+                dtNow = GlobalVariables.objDefaultDateTime;
             }
+            LastCorrectValueOfYear = dtNow.Year;
+            LastCorrectValueOfMonth = dtNow.Month;
+            LastCorrectValueOfDay = dtNow.Day;
+            LastCorrectValueOfHour = dtNow.Hour;
+            LastCorrectValueOfMinute = dtNow.Minute;
+            LastCorrectValueOfSecond = dtNow.Second;
         }
 
         /// <summary>

@@ -151,6 +151,9 @@ namespace Tests.Wmm
                 Assert.Equal(98, BitConverter.ToUInt16(part[0].Data, 2));
                 Assert.True(part.Skip(1).All(f => f.Id == GlobalVariables.PCtNode_WeldConfigDownloadID));
                 Assert.Equal("Weld 98", Encoding.ASCII.GetString(part[98].Data, 193, 20).Trim());
+                // The one part is the current part again: a resynch to weld 1 finds that weld.
+                pc.Send(Frame.New(GlobalVariables.PCtNode_ButtonReportID, 25, 1, 0));
+                Assert.NotNull(pc.WaitFor(GlobalVariables.PCtNode_ButtonReportID));
             }
         }
 
