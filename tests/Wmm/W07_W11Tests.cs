@@ -174,7 +174,7 @@ namespace Tests.Wmm
             Assert.Equal(0, r[6]);
             Assert.Equal(5, U16(r, 7));
             Assert.Equal("Bracket-A", Encoding.ASCII.GetString(r, 37, 20).TrimEnd('\0'));
-            Assert.Equal("BC5", Encoding.ASCII.GetString(r, 57, 20).TrimEnd());
+            Assert.Equal("BC5", Encoding.ASCII.GetString(r, 57, 20).TrimEnd('\0'));
             string[] o = Csv(plc);
             Assert.Equal(new[] { "8", "5", "1" }, new[] { o[0], o[5], o[8] });
             Assert.Equal(new byte[] { 0 }, WaitForPowerSource(Torch));
@@ -421,6 +421,7 @@ namespace Tests.Wmm
             SendCsv(plc, Plc(0, 4, 0, 0, 0, "SN-0042"));
             Assert.Equal(GlobalVariables.BUTTON_REPORT_SLIDE_ADVANCE_ID, Expect(pc, 9).Data[0]);
             pc.Send(Button(GlobalVariables.BUTTON_REPORT_RTA_OUTPUT, 0, 1));
+            Expect(pc, 9);
             CsvUntil(plc, o => o[1] == "6");
             // Position moved clears the group outputs; a new job ID is reported and resets the job.
             SendCsv(plc, Plc(0, 8, 0, 0, 0, "SN-0042"));
