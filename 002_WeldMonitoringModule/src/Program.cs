@@ -379,7 +379,7 @@ namespace WeldMonitoringModule
         /// <summary>
         /// The capability level a key gives for a power source serial number. The algorithm that
         /// binds the key to the serial number is not part of this code, so no key is accepted:
-        /// every key gets the invalid level 0xFF, which refuses part tracking.
+        /// every key gets the invalid level 0xFF, which refuses part tracking and the torch buttons.
         /// </summary>
         public static int SecureCodeLevel(char[] bSerialNumber, char[] bKey)
         {

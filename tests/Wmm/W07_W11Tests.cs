@@ -57,11 +57,12 @@ namespace Tests.Wmm
         }
 
         /// <summary>0: node name, mode (20), advance settings (38), part/weld fault torch control (66, 67) [, advance settings 2].</summary>
-        static byte[] General(byte mode = 4, byte advance = 0, int advance2 = -1)
+        static byte[] General(byte mode = 4, byte advance = 0, int advance2 = -1, byte partFaultTorch = 0)
         {
             byte[] d = new byte[advance2 < 0 ? 68 : 69];
             d[20] = mode;
             d[38] = advance;
+            d[66] = partFaultTorch;
             if (advance2 >= 0) d[68] = (byte)advance2;
             return Frame.New(0, d);
         }
@@ -203,6 +204,8 @@ namespace Tests.Wmm
             Assert.DoesNotContain((byte)17, Drain(pc));
 
             pc.Send(PartTrackingGeneral(GlobalVariables.NEW_PART_MODE_DIO, 2));
+            pc.Send(Frame.New(166));
+            Expect(pc, 0x12);
             SendCsv(plc, Plc(1, 0, 0, 7));
             byte[] r = Expect(pc, 17).Data;
             Assert.Equal(new byte[] { 0, 7 }, new[] { r[6], r[7] });
@@ -231,21 +234,25 @@ namespace Tests.Wmm
         public void W07_a_failed_part_holds_off_the_next_start_until_the_alarm_is_cleared_when_so_configured()
         {
             Open(out Peer pc, out Peer plc);
+            pc.Send(General(4, partFaultTorch: 1));
             Part5(pc, GlobalVariables.NEW_PART_MODE_ARCLIENT_MESSAGE, 2, 10f);
             pc.Send(PartTrackingGeneral(GlobalVariables.NEW_PART_MODE_ARCLIENT_MESSAGE, 1, 1));
             pc.Send(Frame.New(162, 1));
             Assert.Equal(0, Expect(pc, 17).Data[6]);
+            while (NextPowerSourceMessage(300) != null) { }
             pc.Send(Frame.New(162, 0));
+            Assert.Equal(new byte[] { 1, GlobalVariables.PART_FAULT }, Expect(pc, 45).Data[6..]);
+            Assert.Equal(new byte[] { 1 }, WaitForPowerSource(Torch));
             Assert.Equal(0x40, U16(Expect(pc, 17).Data, 77));
             pc.Send(Frame.New(162, 1));
             Assert.DoesNotContain((byte)17, Drain(pc));
 
-            // The reset clears the fault state and the PLC's part result (control 0 keeps PartEndHS).
+            // The reset clears the fault state, the PLC's part result (control 0 keeps PartEndHS)
+            // and enables the torch.
             pc.Send(Frame.New(147));
             Assert.Equal(new byte[] { 2, 0 }, Expect(pc, 45).Data[6..]);
-            string[] o;
-            while ((o = Csv(plc))[0] != "16") { }
-            Assert.Equal("0", o[14]);
+            Assert.Equal(new byte[] { 0 }, WaitForPowerSource(Torch));
+            Assert.Equal("0", CsvUntil(plc, f => f[0] == "16")[14]);
             pc.Send(Frame.New(162, 1));
             Assert.Equal(0, Expect(pc, 17).Data[6]);
         }
