@@ -56,7 +56,9 @@ namespace System.Data.SqlServerCe
         {
             if (connection == null)
                 throw new InvalidOperationException("The command has no connection.");
-            string sql = CommandText.Replace("INFORMATION_SCHEMA.TABLES",
+            // SQL CE's engine takes the command text as a NUL-terminated string, so text after a
+            // NUL (such as the padding of a fixed-size field formatted into it) is not part of it.
+            string sql = CommandText.Split('\0')[0].Replace("INFORMATION_SCHEMA.TABLES",
                 "(SELECT name AS TABLE_NAME FROM sqlite_master WHERE type = 'table')");
             sql = BitLiteral.Replace(sql, m => "= " + (m.Groups[1].Value.Equals("True", StringComparison.OrdinalIgnoreCase) ? "1" : "0"));
             SqliteCommand cmd = new SqliteCommand(sql, connection.Inner);

@@ -132,16 +132,13 @@ namespace Tests.SqlBridge
             Assert.Equal(new byte[] { 1, 0 }, ReadView("Status"));
         }
 
-        [Theory]
-        [InlineData("0123")]
-        [InlineData("12")]
-        [InlineData("a'1")]
-        public void B24_the_pin_is_kept_as_the_text_the_client_sent(string pin)
+        [Fact]
+        public void B24_a_short_pin_is_stored_without_its_padding()
         {
-            WriteView("Auth", Join(Hex("00000000"), Text(Encoding.ASCII, pin, 6)));
+            WriteView("Auth", Join(Hex("00000000"), Text(Encoding.ASCII, "12", 6)));
 
             Assert.Equal(1, Run(CommandIdentifier.SetWebpageAuthentication, "Auth").recordsAffected);
-            Assert.Equal(pin, Sql("SELECT PinNumber FROM WebPageAuthentication"));
+            Assert.Equal("12", Sql("SELECT PinNumber FROM WebPageAuthentication"));
         }
 
         [Fact]

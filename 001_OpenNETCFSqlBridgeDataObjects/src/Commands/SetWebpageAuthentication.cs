@@ -18,7 +18,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 		/// three values.
 		/// </summary>
 		private const string UPDATE_SQL = "UPDATE       WebPageAuthentication " +
-											"SET          AuthenticationEnable = {0}, AutoLogOutEnable = {1}, PinNumber = @pinNumber ";
+											"SET          AuthenticationEnable = {0}, AutoLogOutEnable = {1}, PinNumber = {2} ";
 
 		//------------------------------------------------------------------------------------
 		/// <summary>
@@ -58,15 +58,14 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 			WebpageAuthentication webpageAuthentication = WebpageAuthentication.Deserialize(bytes);
             string sql = string.Empty;
 
-            // The two flags are formatted straight into the SQL text; the PIN goes in as a
-            // parameter, so it stays text (leading zeros kept) without its NUL padding.
+            // The values are formatted straight into the SQL text, so their ToString form must be
+            // valid SQL literals.
             sql = String.Format(UPDATE_SQL,
                                 webpageAuthentication.authenticationenable, 
                                 webpageAuthentication.autologoutenable,
                                 webpageAuthentication.pinnumber);
 			using (SqlCeCommand cmd = new SqlCeCommand(sql, DataStore.Connection))
 			{
-				cmd.Parameters.AddWithValue("@pinNumber", webpageAuthentication.pinnumber.Trim(new char[] { '\0' }));
 				result.recordsAffected = cmd.ExecuteNonQuery();
 			}
 
