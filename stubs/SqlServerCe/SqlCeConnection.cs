@@ -40,9 +40,14 @@ namespace System.Data.SqlServerCe
             try
             {
                 Inner.Open();
+                // SQLite reads the file lazily; reading the schema once refuses a file that is not
+                // a database at the open, as SQL CE does. An empty file is an empty database.
+                using (SqliteCommand cmd = new SqliteCommand("SELECT count(*) FROM sqlite_master", Inner))
+                    cmd.ExecuteScalar();
             }
             catch (SqliteException ex)
             {
+                Inner.Close();
                 throw new SqlCeException(ex.Message, ex);
             }
         }

@@ -31,9 +31,16 @@ namespace Tests.SqlBridge
         }
 
         [Fact]
-        public void B01_a_missing_database_file_answers_0()
+        public void B01_a_missing_database_file_or_one_that_is_no_database_answers_0()
         {
             Assert.Equal(0, Run(CommandIdentifier.OpenDatabase, DatabaseFile + ".missing").recordsAffected);
+
+            string notes = DatabaseFile + ".txt";
+            System.IO.File.WriteAllText(notes, "welder notes, not a database\n");
+            Assert.Equal(0, Run(CommandIdentifier.OpenDatabase, notes).recordsAffected);
+            Assert.Equal(1, Run(CommandIdentifier.OpenDatabase, DatabaseFile).recordsAffected);
+            Sql("INSERT INTO WireType (WireTypeID, [Metal TAG]) VALUES (1, 'STEEL')");
+            Assert.Equal(1, Run(CommandIdentifier.GetWireType, "Types").recordsAffected);
         }
 
         [Fact]
