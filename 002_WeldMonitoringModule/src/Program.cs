@@ -32,6 +32,11 @@ namespace WeldMonitoringModule
         private const int ALIVE_PERIOD_MS = 2000;
         private const int USER_NAME_LENGTH = 40;
         private const int BADGE_ID_LENGTH = 20;
+        /// <summary>
+        /// Milliseconds of one count of the scheduler's periods (GlobalVariables.TENTH_OF_SECOND
+        /// to HOUR count tenths of a second).
+        /// </summary>
+        private const int SCHEDULER_COUNT_MS = 100;
 
         private static ARClientEthernet objARClientEthernet;
         private static RTA_Ethernet objRTA_Ethernet;
@@ -39,6 +44,8 @@ namespace WeldMonitoringModule
         private static SerialPort spPanel;
         private static bool bARClientAliveSent;
         private static bool bOPCAliveSent;
+        private static int iLastPass;
+        private static int iLastScreenToggle;
 
         public static int Main(string[] args)
         {
@@ -77,6 +84,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.ProgramVersion, GlobalVariables.ProgramRevision, GlobalVariables.sIPAdress);
 
             int iLastAlive = Environment.TickCount;
+            iLastPass = iLastScreenToggle = iLastAlive;
             while (true)
             {
                 RestartEndedListeners();
@@ -90,6 +98,7 @@ namespace WeldMonitoringModule
                 objRTA460MessageHandler.ProcessRTA460Message();
                 objOPCMessageHandler.ProcessOPCMessage();
                 GlobalVariables.objWeldProcess.ProcessWeld();
+                RunScheduler();
                 if (bPanel)
                 {
                     objMWCI.MWCIMessageHandler();
@@ -274,6 +283,31 @@ namespace WeldMonitoringModule
                 }
                 GlobalVariables.bMWCISendBuffer.CurrentReadIndex = iIndex;
                 spPanel.Write(bOut, 0, iCount);
+            }
+        }
+
+        /// <summary>
+        /// The periodic work of each pass: while the part is clamped its clamp time grows by the
+        /// seconds since the last pass, and while it is unclamped no weld of the next part is done
+        /// yet; every TWO_SECOND the panel's real-time views flip and its part-tracking pages step on.
+        /// </summary>
+        private static void RunScheduler()
+        {
+            int iNow = Environment.TickCount;
+            if (GlobalVariables.objPartTracking.bClampState)
+            {
+                GlobalVariables.objPartTracking.fClampTime += (iNow - iLastPass) / 1000f;
+            }
+            else
+            {
+                GlobalVariables.objPartTracking.bFirstWeldDone = false;
+            }
+            iLastPass = iNow;
+            if (iNow - iLastScreenToggle >= GlobalVariables.TWO_SECOND * SCHEDULER_COUNT_MS)
+            {
+                iLastScreenToggle = iNow;
+                GlobalVariables.bScreenToggle = !GlobalVariables.bScreenToggle;
+                GlobalVariables.bPTScreenToggle = true;
             }
         }
 

@@ -717,7 +717,8 @@ namespace WeldMonitoringModule
         /// fault words are made, and the weld goes to part tracking, its joint, the PC client
         /// (weld report and feature set), the OPC gateway (weld end report), the PLC (weld result
         /// bytes, WeldEndHS, WeldResult on a fault) and the power source (weld result). An arc that
-        /// part tracking rejects it reports to the PLC and the power source itself.
+        /// part tracking rejects it reports to the PLC and the power source itself. Then the next
+        /// weld of the part is the active one.
         /// </summary>
         private void EndWeld()
         {
@@ -738,6 +739,8 @@ namespace WeldMonitoringModule
             GlobalVariables.objPartTracking.HandlePartTracking();
             if (GlobalVariables.iWorkingWeldNumber < 0xFFFC)
             {
+                // A weld that part tracking took for the clamped part: the panel shows its results.
+                GlobalVariables.objPartTracking.bFirstWeldDone = GlobalVariables.objPartTracking.bClampState;
                 for (int i = 0; i < GlobalVariables.lJointList.Count; i++)
                 {
                     if (GlobalVariables.lJointList[i].usWeldNumber == usWeldNumber)
@@ -769,6 +772,9 @@ namespace WeldMonitoringModule
                 GlobalVariables.sRTAtEIPStruct.bControlByte0 = bControl;
                 Program.objRTA460MessageHandler.BuildRTAtEIPMessage();
             }
+            // Part tracking moved the active weld on: the next weld's number, and its join, are
+            // taken once this weld has been reported under its own.
+            GlobalVariables.objPartTracking.ExtractNextWeldInfo();
         }
 
         /// <summary>

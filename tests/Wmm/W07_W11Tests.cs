@@ -44,9 +44,9 @@ namespace Tests.Wmm
         }
 
         /// <summary>16: ID, weld count, alarm enable, arc time low, clamp time high, wire low, name, bar code, mode [, access level].</summary>
-        static byte[] Part(ushort id, ushort welds, byte alarm = 0, float arcLow = 0, string name = "", int access = -1)
+        static byte[] Part(ushort id, ushort welds, byte alarm = 0, float arcLow = 0, string name = "", int access = -1, float clampHigh = 1000f)
         {
-            byte[] d = Bytes(id, welds, alarm, arcLow, 1000f, 0f, Text(name, 20), Text("BC" + id, 20), 0);
+            byte[] d = Bytes(id, welds, alarm, arcLow, clampHigh, 0f, Text(name, 20), Text("BC" + id, 20), 0);
             return Frame.New(16, access < 0 ? d : Bytes(d, (ushort)access));
         }
 
@@ -153,10 +153,10 @@ namespace Tests.Wmm
         }
 
         /// <summary>Part 5 with welds 1 (number 1, file 7) and 2 (number 2, file 8), selected by the weld event.</summary>
-        static void Part5(Peer pc, byte startSelect, byte alarm = 0, float arcLow = 0)
+        static void Part5(Peer pc, byte startSelect, byte alarm = 0, float arcLow = 0, float clampHigh = 1000f)
         {
             pc.Send(PartTrackingGeneral(startSelect, 1));
-            pc.Send(Part(5, 2, alarm, arcLow, "Bracket"));
+            pc.Send(Part(5, 2, alarm, arcLow, "Bracket", clampHigh: clampHigh));
             pc.Send(Weld(5, 1, 1, 7));
             pc.Send(Weld(5, 2, 2, 8));
             pc.Send(Select(5, 0, "Bracket-A"));
@@ -167,8 +167,9 @@ namespace Tests.Wmm
         public void W07_the_pc_starts_and_ends_the_selected_part_with_its_report_plc_outputs_and_power_source_result()
         {
             Open(out Peer pc, out Peer plc);
-            // Alarm bit 2 with arc time low limit 10: a part without welds fails (PT 0x40).
-            Part5(pc, GlobalVariables.NEW_PART_MODE_ARCLIENT_MESSAGE, 2, 10f);
+            // Alarm bit 2 with arc time low limit 10: a part without welds fails (PT 0x40); alarm
+            // bit 1 with a clamp time high limit of 0.01 s: clamped longer, it fails (PT 0x20).
+            Part5(pc, GlobalVariables.NEW_PART_MODE_ARCLIENT_MESSAGE, 3, 10f, 0.01f);
 
             pc.Send(Frame.New(162, 1));
             byte[] r = Expect(pc, 17).Data;
@@ -182,14 +183,16 @@ namespace Tests.Wmm
             Assert.Equal(new byte[] { 5, 0, 0, 0 }, WaitForPowerSource(PartResult));
             Assert.Equal(new byte[] { 7 }, WaitForPowerSource(GlobalVariables.ItAxE_WeldFileSetting));
 
+            Thread.Sleep(500);
             pc.Send(Frame.New(162, 0));
             r = Expect(pc, 17).Data;
             Assert.Equal(1, r[6]);
-            Assert.Equal(0x40, U16(r, 77));
+            Assert.InRange(BitConverter.ToSingle(r, 21), 0.4f, 3f);            // elapsed clamp time, s
+            Assert.Equal(0x60, U16(r, 77));
             Assert.Equal(new byte[] { 2, 2 }, Expect(pc, 45).Data[6..]);
             o = Csv(plc);
-            Assert.Equal(new[] { "48", "64" }, new[] { o[0], o[14] });
-            Assert.Equal(new byte[] { 5, 0, 0x40, 0 }, WaitForPowerSource(PartResult));
+            Assert.Equal(new[] { "48", "96" }, new[] { o[0], o[14] });
+            Assert.Equal(new byte[] { 5, 0, 0x60, 0 }, WaitForPowerSource(PartResult));
         }
 
         [Fact]

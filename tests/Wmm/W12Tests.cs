@@ -279,6 +279,30 @@ namespace Tests.Wmm
                 panel.Event(GlobalVariables.SELECT_ONE);
                 panel.Shows("Part ID:Bracket");
 
+                // Screen 35, the part-tracking display, steps through its pages while the part is
+                // clamped, and once the part's first weld has ended it shows the weld's results.
+                panel.Event(GlobalVariables.MENU_UP);
+                panel.Shows("     Status     ");
+                panel.Event(GlobalVariables.MENU_DOWN);
+                panel.Shows("   Part Select  ");
+                panel.Event(GlobalVariables.MENU_DOWN);
+                panel.Shows("  Part Tracking ");
+                panel.Event(GlobalVariables.SELECT_ONE);
+                panel.Shows("  Part Clamped  ");
+                panel.Shows("Part ID: 0005");
+                using (Peer pc = ConnectPc())
+                using (Dsp.DspStandIn dsp = new Dsp.DspStandIn())
+                {
+                    pc.Send(Tests.Wmm.Frame.New(GlobalVariables.PCtNode_SensorRptConfigID, 1, 0));    // a 1 s weld
+                    pc.Send(Tests.Wmm.Frame.Old(GlobalVariables.PCtNode_StatusRequestID, 0));
+                    Assert.NotNull(pc.WaitFor(1));                                                     // the weld is on
+                    List<float[]> samples = new List<float[]>();
+                    for (int i = 0; i < 1000; i++)
+                        samples.Add(new[] { 200f, 25f, 300f, 35f });
+                    Assert.True(dsp.Write(1000, 0, samples));
+                    panel.Shows("  Weld Results  ");
+                }
+
                 panel.Event(GlobalVariables.PART_CLAMP_CHANGE, 0);
                 Assert.Equal(new byte[] { 0 }, panel.WaitFor(GlobalVariables.NodetMWCI_StackLightStateID));
             }
