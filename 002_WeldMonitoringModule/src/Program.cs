@@ -187,9 +187,10 @@ namespace WeldMonitoringModule
             GlobalVariables.objCurrentPart.sPartBarCode.Append(GlobalVariables.emptystring);
 
             // In operational mode 1 the one part that BuildNonPT_PartandWelds built is the current
-            // part, as it is right after the switch to that mode.
-            if (GlobalVariables.objActiveGeneralTable.bOperationalMode == 1)
+            // part, as it is right after the switch to that mode, under the ID a download gave it.
+            if (GlobalVariables.objActiveGeneralTable.bOperationalMode == 1 && GlobalVariables.lActivePartList.Count != 0)
             {
+                GlobalVariables.usCurrentPartID = GlobalVariables.lActivePartList[0].usPartID;
                 GlobalVariables.objCurrentPart.CopyPartFromListToCurrentPart(GlobalVariables.usCurrentPartID);
             }
             // The PLC gateway's part strings are blank (spaces, as ParseRTAtEIPMessage pads them)

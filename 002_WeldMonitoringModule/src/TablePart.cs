@@ -63,10 +63,23 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// Stores a part the PC client or the panel changed, under its own ID.
+        /// Stores a part the PC client or the panel changed, under its own ID. In operational
+        /// mode 1 the module holds one part, and a download may give it another ID: the stored
+        /// part, its welds and their schedules move to that ID first.
         /// </summary>
         public void WritePartConfigDownloadMessageToDatabase(PartClass objSource)
         {
+            if (GlobalVariables.objActiveGeneralTable.bOperationalMode == 1)
+            {
+                foreach (string sTable in new string[] { "tblPart", "tblWeld", "tblWeldSchedule" })
+                {
+                    using (SqlCeCommand cmd = new SqlCeCommand("UPDATE [" + sTable + "] SET [usPartID] = @part", DataStore.Connection))
+                    {
+                        cmd.Parameters.AddWithValue("@part", objSource.usPartID);
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
             TableRecord.Write("tblPart", sKeys, new object[] { objSource.usPartID }, objSource);
         }
 

@@ -130,7 +130,7 @@ namespace Tests.Wmm
         }
 
         [Fact]
-        public void W03_switching_to_mode_1_builds_the_one_part_list_which_no_delete_all_removes()
+        public void W03_W05_mode_1_holds_one_part_which_no_delete_all_removes_and_a_download_may_rename()
         {
             byte[] general = new byte[69];
             general[20] = 1;
@@ -141,13 +141,17 @@ namespace Tests.Wmm
                 pc.Send(Frame.New(GlobalVariables.PCtNode_GeneralConfigDownloadID, general));
                 pc.Send(Frame.New(GlobalVariables.PCtNode_ClearHistoricalDataID, 2));
                 Assert.Equal(new byte[] { 0, 0 }, PartList(pc));
+                // A download under a new ID renames the one part, which keeps its welds.
+                pc.Send(Frame.New(GlobalVariables.PCtNode_PartConfigDownloadID, Part(5, 0, "FIXTURE PART 5")));
+                Assert.Equal(new byte[] { 5, 0 }, PartList(pc));
             }
 
             Restart();
             using (Peer pc = Pc())
             {
-                Assert.Equal(new byte[] { 0, 0 }, PartList(pc));
-                List<Frame> part = Ask(pc, Frame.New(GlobalVariables.PCtNode_PartConfigRequestID, 0, 0), 99);
+                Assert.Equal(new byte[] { 5, 0 }, PartList(pc));
+                List<Frame> part = Ask(pc, Frame.New(GlobalVariables.PCtNode_PartConfigRequestID, 5, 0), 99);
+                Assert.Equal("FIXTURE PART 5", Encoding.ASCII.GetString(part[0].Data, 17, 20).Trim());
                 Assert.Equal(98, BitConverter.ToUInt16(part[0].Data, 2));
                 Assert.True(part.Skip(1).All(f => f.Id == GlobalVariables.PCtNode_WeldConfigDownloadID));
                 Assert.Equal("Weld 98", Encoding.ASCII.GetString(part[98].Data, 193, 20).Trim());
