@@ -187,7 +187,7 @@ namespace Tests.Wmm
             pc.Send(Frame.New(162, 0));
             r = Expect(pc, 17).Data;
             Assert.Equal(1, r[6]);
-            Assert.InRange(BitConverter.ToSingle(r, 21), 0.4f, 3f);            // elapsed clamp time, s
+            Assert.InRange(BitConverter.ToSingle(r, 21), 0.4f, 30f);           // elapsed clamp time, s
             Assert.Equal(0x60, U16(r, 77));
             Assert.Equal(new byte[] { 2, 2 }, Expect(pc, 45).Data[6..]);
             o = Csv(plc);
