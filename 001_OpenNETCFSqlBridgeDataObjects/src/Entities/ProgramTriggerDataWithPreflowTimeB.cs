@@ -5,7 +5,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
     /// <summary>
     /// The same 76-byte record as ProgramTriggerDataWithPreflowTime, for the B channel.
     /// </summary>
-    public class ProgramTriggerDataWithPreflowTimeB : ProgramTriggerDataWithPreflowTime
+    class ProgramTriggerDataWithPreflowTimeB : ProgramTriggerDataWithPreflowTime
     {
     }
 }
