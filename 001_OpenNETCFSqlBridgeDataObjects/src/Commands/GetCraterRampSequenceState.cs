@@ -40,9 +40,9 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 		/// <returns>Integer offset</returns>
 		public override int GetViewNameOffset()
         {
-            // This view name starts at byte 6, which is inside the 4-byte weld number read from
-            // offset 4, so the two fields share bytes 6 and 7.
-            return 6;
+            // This view name starts at byte 8, just after the 4-byte weld number read from
+            // offset 4, so the two fields do not share any bytes.
+            return WELD_NUMBER_OFFSET + sizeof(int);
         }
 
         private int WELD_NUMBER
@@ -118,10 +118,12 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             result.viewNumber = ViewManager.GetView(base.ViewName, out mmf);
 
             var state = GetState(weld_number);
-            // The count is always one, even when no row was found.
+            // No record is counted or written when no row was found.
+            if (state == null)
+                return result;
             result.recordsAffected++;
 
-            // When GetState returns null, this call throws before anything is written to the view.
+            // The state is serialized and written to the view.
             byte[] state_bytes = state.Serialize();
             mmf.Write(state_bytes, 0, state_bytes.Length);
 
