@@ -111,10 +111,21 @@ namespace Tests.SqlBridge
             Assert.Equal(Record(state), ReadView("Step"));
         }
 
-        [Fact]
-        public void B12_a_weld_without_that_state_throws_and_writes_nothing()
+        [Theory]
+        [InlineData(CommandIdentifier.GetSequenceState)]
+        [InlineData(CommandIdentifier.GetPreflowSequenceState)]
+        [InlineData(CommandIdentifier.GetStartSequenceState)]
+        [InlineData(CommandIdentifier.GetStartRampSequenceState)]
+        [InlineData(CommandIdentifier.GetWeldSequenceState)]
+        [InlineData(CommandIdentifier.GetWeldSequenceStateA)]
+        [InlineData(CommandIdentifier.GetWeldSequenceStateB)]
+        [InlineData(CommandIdentifier.GetCraterRampSequenceState)]
+        [InlineData(CommandIdentifier.GetCraterSequenceState)]
+        [InlineData(CommandIdentifier.GetRetractSequenceState)]
+        [InlineData(CommandIdentifier.GetPostflowSequenceState)]
+        public void B12_a_weld_without_that_state_counts_and_writes_nothing(CommandIdentifier id)
         {
-            Assert.Throws<NullReferenceException>(() => Run(CommandIdentifier.GetCraterSequenceState, "None", Int32Field(Weld)));
+            Assert.Equal(0, Run(id, "None", Int32Field(Weld)).recordsAffected);
             Assert.Empty(ReadView("None"));
         }
 

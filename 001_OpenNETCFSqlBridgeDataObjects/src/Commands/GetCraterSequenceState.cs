@@ -36,7 +36,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         private Int32 WELD_NUMBER
@@ -113,14 +113,17 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             MemoryMappedFile map;
             pr.viewNumber = ViewManager.GetView(ViewName, out map);
 
-            // sps is null when the weld number has no crater row, and the Serialize call then
-            // throws. recordsAffected is always set to 1 here, whatever the query returned.
+            // sps is null when the weld number has no crater row; then nothing is written
+            // and recordsAffected stays 0.
             CraterSequenceState sps = GetState(weld_Number);
-            pr.recordsAffected++;
-            byte[] data = sps.Serialize();
-            // Nothing is flushed after this write, unlike the list readers, which call Flush after
-            // each record.
-            map.Write(data, 0, data.Length);
+            if (sps != null)
+            {
+                pr.recordsAffected++;
+                byte[] data = sps.Serialize();
+                // Nothing is flushed after this write, unlike the list readers, which call Flush after
+                // each record.
+                map.Write(data, 0, data.Length);
+            }
            
             return pr;
         }
