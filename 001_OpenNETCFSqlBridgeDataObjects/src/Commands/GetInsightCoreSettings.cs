@@ -8,15 +8,15 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 {
     public class GetInsightCoreSettings : Command
     {
-        private const string SQL = "SELECT Key, Value "
+        private const string SQL = "SELECT [Key], Value "
                                           + "FROM   InsightCoreSettings "
-                          + "WHERE  Index = {0}";
+                          + "WHERE  [Index] = {0}";
 
         public GetInsightCoreSettings(Message msg) : base(msg.MessageBytes) { }
 
         public override int GetViewNameOffset()
         {
-            return 0;
+            return sizeof(ushort);
         }
 
         private ushort Index
