@@ -36,9 +36,8 @@ WHERE     (WeldList.Weld_Number = {0})";
 
         public override int GetViewNameOffset()
         {
-            // The weld number takes 2 bytes less room here than in the enables commands, so the
-            // view name begins at byte 6.
-            return 6;
+            // As in the enables commands, the view name begins at byte 8, after the 4-byte weld number.
+            return 8;
         }
         #endregion
 
@@ -166,11 +165,11 @@ WHERE     (WeldList.Weld_Number = {0})";
             result.viewNumber = ViewManager.GetView(ViewName, out rowView);
 
             PostflowSequenceState state = GetState(WELD_NUMBER1);
-            // Counted before the state is checked, so a missing row still reports one record.
+            // A missing row is neither counted nor written.
+            if (state == null)
+                return result;
             result.recordsAffected++;
 
-            // When GetState returns null this call throws; callers must only request weld numbers
-            // that have a postflow state.
             byte[] bytes = state.Serialize();
             rowView.Write(bytes, 0, bytes.Length);
 
