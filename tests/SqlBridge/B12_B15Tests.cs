@@ -103,8 +103,7 @@ namespace Tests.SqlBridge
         {
             SeedWeld();
 
-            // The weld number is 4 bytes and the name follows it at byte 8: the name offset of 6
-            // starts on the number's zero high half, which the name's NUL trimming drops.
+            // The weld number is 4 bytes and the name follows it at byte 8.
             ProcessResult r = Run(id, "Step", Int32Field(Weld));
 
             Assert.Equal(1, r.recordsAffected);

@@ -27,12 +27,12 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         }
 
 		/// <summary>
-		/// The view name starts 6 bytes into the message, after the 4-byte weld number read at
+		/// The view name starts 8 bytes into the message, after the 4-byte weld number read at
 		/// offset 4.
 		/// </summary>
 		public override int GetViewNameOffset()
 		{
-			return 6;		//Offset to View Name
+			return 8;		//Offset to View Name
 		}
 
 		int WELD_NUMBER
@@ -148,9 +148,10 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 			MemoryMappedFile mmf;
 			ipr.viewNumber = ViewManager.GetView(ViewName, out mmf);
 
-			// If no row matched, state is null and Serialize throws before anything is written to
-			// the view.
+			// If no row matched, state is null and nothing is counted or written to the view.
 			PreflowSequenceState state = GetState(weld_number);
+			if (state == null)
+				return ipr;
 			// Counted as one record even though at most one state is returned.
 			ipr.recordsAffected += 1;
 
