@@ -20,7 +20,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
         /// <summary>
         /// Only slot {1} is used, and Process passes the same ProcessProgramID in both slots. The
-        /// received value is matched against ComboID.
+        /// received value is matched against ProcessProgramID.
         /// </summary>
         const string SQL =
             "SELECT     Combinations.ProcessProgramID, Combinations.ProcessNameID, " +
@@ -28,7 +28,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             "           Combinations.ShortDescription, WireAlloy.WireAlloyIndex " +
             "FROM       Combinations INNER JOIN WireAlloy ON " +
             "   Combinations.WireAlloyID = WireAlloy.WireAlloyID " +
-            "WHERE      (Combinations.ComboID = {1})";
+            "WHERE      (Combinations.ProcessProgramID = {1})";
 
         public GetProcessInfo(Message msg)
             : base(msg.MessageBytes)
