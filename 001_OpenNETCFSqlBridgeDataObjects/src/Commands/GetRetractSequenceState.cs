@@ -14,8 +14,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     internal class GetRetractSequenceState : Command
     {
         /// <summary>
-        /// The weld number is a 32-bit value at bytes 4 to 7, yet the view name offset is 6, so the
-        /// last two bytes of the weld number overlap the start of the view name.
+        /// The weld number is a 32-bit value at bytes 4 to 7, and the view name follows at byte 8.
         /// </summary>
         private const int WELD_NUMBER_OFFSET = 4;
         /// <summary>
@@ -32,7 +31,7 @@ WHERE     (WeldList.Weld_Number = {0})";
 
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         private Int32 WELD_NUMBER
@@ -122,7 +121,12 @@ WHERE     (WeldList.Weld_Number = {0})";
             RetractSequenceState sequenceState =
                 GetState(weld_number);
 
-            // The count is always one, whatever the lookup finds.
+            if (sequenceState == null)
+            {
+                return result;
+            }
+
+            // The count is one when the lookup finds a state.
             result.recordsAffected++;
 
             // Write sequenceState to view (at the offset specified)
