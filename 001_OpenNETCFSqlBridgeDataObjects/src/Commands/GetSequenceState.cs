@@ -119,7 +119,12 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             SequenceState sequenceState =
                 GetState(sequenceStateID);
 
-            // The count is always one, because exactly one state is written without a length
+            if (sequenceState == null)
+            {
+                return result;
+            }
+
+            // The count is one when a state is found, because exactly one state is written without a length
             // prefix.
             result.recordsAffected++;
 
