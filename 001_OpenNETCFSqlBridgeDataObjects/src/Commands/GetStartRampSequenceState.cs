@@ -19,11 +19,11 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         }
 
         /// <summary>
-        /// The view name starts at byte 6, after the weld number at bytes 4 to 7.
+        /// The view name starts at byte 8, after the weld number at bytes 4 to 7.
         /// </summary>
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         const int WELD_NUMBER_OFFSET = 4;
@@ -130,13 +130,16 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
             // get the state from the DB
             StartRampSequenceState state = GetState(weld_number);
-            // Counted as one record whether or not a state was found.
-            results.recordsAffected++;
+            if (state != null)
+            {
+                // Counted as one record when a state was found.
+                results.recordsAffected++;
 
-            // serialize it into the view
-            byte[] buffer = state.Serialize();
-            // A single record at offset 0, written without a Flush.
-            mf.Write(buffer, 0, buffer.Length);
+                // serialize it into the view
+                byte[] buffer = state.Serialize();
+                // A single record at offset 0, written without a Flush.
+                mf.Write(buffer, 0, buffer.Length);
+            }
 
             return results;
         }        
