@@ -25,7 +25,7 @@ WHERE     (WeldList.Weld_Number = @weldNumber)";
 
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         /// <summary>
@@ -113,9 +113,10 @@ WHERE     (WeldList.Weld_Number = @weldNumber)";
             MemoryMappedFile viewObject;
             returnValue.viewNumber = ViewManager.GetView(this.ViewName, out viewObject);
 
-            // entity is null when no weld matches, so Serialize throws rather than writing an
-            // empty record.
+            // entity is null when no weld matches; then nothing is counted or written.
             var entity = GetState(weld_number);
+            if (entity == null)
+                return returnValue;
 
             // Counted as one record before it is serialized and written.
             returnValue.recordsAffected++;
