@@ -19,12 +19,12 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         }
 
         /// <summary>
-        /// The view name starts at byte 6 of the request, after the weld number read at bytes 4 to
+        /// The view name starts at byte 8 of the request, after the weld number read at bytes 4 to
         /// 7.
         /// </summary>
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         const int WELD_NUMBER_OFFSET = 4;
@@ -43,7 +43,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
         /// <summary>
         /// Returns the last matching row, or null when the weld number has no row; Process then
-        /// fails calling Serialize on null.
+        /// writes no record.
         /// </summary>
         public static WeldSequenceState GetState(int weld_number)
         {
@@ -135,7 +135,11 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
             // get the state from the DB
             WeldSequenceState state = GetState(weld_number);
-            // Counted as one record even when no row matched.
+            if (state == null)
+            {
+                return results;
+            }
+            // Counted as one record when a row matched.
             results.recordsAffected++;
 
             // serialize it into the view
