@@ -14,7 +14,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     {
         /// <summary>
         /// The weld number is a 4-byte integer that follows the first four message bytes, so the
-        /// view name starts at byte 6 and not directly after the number.
+        /// view name starts at byte 8, directly after the number.
         /// </summary>
         private const int WELD_NUMBER_OFFSET = 4;
 
@@ -29,7 +29,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
         public override int GetViewNameOffset()
         {
-            return 6;
+            return WELD_NUMBER_OFFSET + sizeof(int);
         }
 
         /// <summary>
@@ -129,8 +129,10 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
             var ws = GetState(weld_number);
 
-            // Counted as one record even when GetState finds nothing. In that case ws is null and
-            // Serialize throws.
+            // When GetState finds nothing, ws is null and nothing is counted or written.
+            if (ws == null)
+                return processResult;
+
             processResult.recordsAffected++;
 
             byte[] buffer = ws.Serialize();
