@@ -21,12 +21,11 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         }
 
         /// <summary>
-        /// The view name starts at byte 6, which lies inside the four-byte weld number read at byte
-        /// 4.
+        /// The view name starts at byte 8, after the four-byte weld number read at byte 4.
         /// </summary>
         public override int GetViewNameOffset()
         {
-            return 6;
+            return 8;
         }
 
         private int WELD_NUMBER
@@ -244,10 +243,14 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             res.viewNumber = ViewManager.GetView(this.ViewName, out mmf);
 
             WeldSequenceStateB seqstate = GetState(weldNumber);
-            // The count goes up before the lookup is checked, so it is 1 even when no row matched.
+            if (seqstate == null)
+            {
+                return res;
+            }
+            // The count goes up only after the lookup found a row.
             res.recordsAffected++;
 
-            // When GetState finds no row it returns null, and this call then throws.
+            // GetState found a row, so the state can be serialized.
             byte[] buff = seqstate.Serialize();
             mmf.Write(buff, 0, buff.Length);
 
