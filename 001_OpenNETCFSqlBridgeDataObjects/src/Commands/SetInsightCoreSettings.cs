@@ -10,7 +10,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     {
         private const string UPDATE_SQL = "UPDATE InsightCoreSettings "
                                         + "SET    Value = @Value "
-                                        + "WHERE  Key = @Key ";
+                                        + "WHERE  [Key] = @Key ";
 
 
         public SetInsightCoreSettings(Message msg) : base(msg.MessageBytes) { }
