@@ -43,9 +43,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
 
             // Zeroes byte 103, the last byte of the block.
             data[(sizeof(Int16)) + (100 + 1)] = 0;
-            // Decodes the slot as ASCII while Serialize writes UTF-16, so the two methods do not
-            // round-trip.
-            insightInfo.valueBlob = Encoding.ASCII.GetString(data, offSet, 100);
+            // Decodes the slot as UTF-16, matching the encoding that Serialize writes.
+            insightInfo.valueBlob = Encoding.Unicode.GetString(data, offSet, 100);
             offSet += 102;
 
             return insightInfo;
