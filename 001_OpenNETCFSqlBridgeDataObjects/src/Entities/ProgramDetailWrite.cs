@@ -43,7 +43,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
         }
 
         /// <summary>
-        /// Reads text fields at the same offsets Serialize uses, but as ASCII, including the
+        /// Reads text fields at the same offsets Serialize uses, as ASCII except the UTF-16
         /// description; data needs at least 154 bytes.
         /// </summary>
         public static ProgramDetailWrite Deserialize(byte[] data)
@@ -65,7 +65,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
 
 
             data[153] = 0;
-            entity.LongDescriptionBlob = Encoding.ASCII.GetString(data, offset, 100);
+            entity.LongDescriptionBlob = Encoding.Unicode.GetString(data, offset, 100);
 
             return entity;
         }
