@@ -90,7 +90,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             index += size;
             size = 2;
             Buffer.BlockCopy(BitConverter.GetBytes(WeldID), 0, logData, index, 4);
-            index += size;
+            index += 4;
             Buffer.BlockCopy(BitConverter.GetBytes(ActualVoltage), 0, logData, index, size);
             index += size;
             Buffer.BlockCopy(BitConverter.GetBytes(StdDeviationActualVoltage), 0, logData, index, size);
@@ -110,6 +110,10 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             Buffer.BlockCopy(BitConverter.GetBytes(VoltageOrTrimCommand), 0, logData, index, size);
             index += size; 
             Buffer.BlockCopy(BitConverter.GetBytes(WFSOrCurrentCommand), 0, logData, index, size);
+            index += size;
+            Buffer.BlockCopy(BitConverter.GetBytes(StartCurrent), 0, logData, index, size);
+            index += size;
+            Buffer.BlockCopy(BitConverter.GetBytes(StartVoltage), 0, logData, index, size);
             index += size;
             Buffer.BlockCopy(BitConverter.GetBytes(RunInTime), 0, logData, index, size);
             index += size;
