@@ -34,7 +34,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             offset = Put(bytes, offset, Encoding.ASCII.GetBytes(Author), 29, 32);
             offset = Put(bytes, offset, Encoding.ASCII.GetBytes(GasName), 36, 36);
             offset = Put(bytes, offset, Encoding.ASCII.GetBytes(WireSizeName), 15, 20);
-            offset = Put(bytes, offset, Encoding.ASCII.GetBytes(AlloyName), 20, 20);
+            offset = Put(bytes, offset, Encoding.ASCII.GetBytes(AlloyName), 19, 20);
             offset = Put(bytes, offset, Encoding.ASCII.GetBytes(MetalName), 15, 20);
             offset = Put(bytes, offset, Encoding.ASCII.GetBytes(ProcessLongName), 30, 32);
             offset = Put(bytes, offset, TimeStamp.ToByteArray(), 16, 16);

@@ -46,7 +46,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
 
             temp = Encoding.ASCII.GetBytes(AlloyName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 20) ? (int)temp.Length : 20);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 19) ? (int)temp.Length : 19);
             offset += 20;
 
             temp = Encoding.ASCII.GetBytes(MetalName);
