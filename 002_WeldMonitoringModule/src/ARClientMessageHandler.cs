@@ -680,9 +680,9 @@ namespace WeldMonitoringModule
                                                                 usTempValue = (UInt16)(usTempValue | (bMessageArray[iIndex++] << 8));
                                                                 bIDFound = false;
                                                                 iWeldIndex = 0;
-                                                                for (i = 0; i < GlobalVariables.lActivePartList[tmpIndex].lWeldList.Count; i++)
+                                                                for (i = 0; i < GlobalVariables.objCurrentPart.lWeldList.Count; i++)
                                                                 {
-                                                                    if (GlobalVariables.lActivePartList[tmpIndex].lWeldList[i].usWeldID == usTempValue)
+                                                                    if (GlobalVariables.objCurrentPart.lWeldList[i].usWeldID == usTempValue)
                                                                     {
                                                                         iWeldIndex = i;
                                                                         bIDFound = true;
