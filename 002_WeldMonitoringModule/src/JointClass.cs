@@ -283,10 +283,10 @@ namespace WeldMonitoringModule
             iArcTime += objWeldProcess.uiArcDuration;
             fDepositionInGrams += objWeldProcess.fWireDepositionbyWeldInGrams;
 
-            // Power input is summed unweighted, so the joint value is the sum of per-weld power
-            // inputs divided by the sum of fPowerInputSums, not an arc-time average.
+            // Power input is weighted by each weld's fPowerInputSums, so the joint value is the
+            // weighted sum divided by the sum of fPowerInputSums, not an arc-time average.
             fPowerInputSums += objWeldProcess.fPowerInputSums;
-            sSAGeneralSum.fGlobalPowerInput += objWeldProcess.sSAGeneral.fGlobalPowerInput;
+            sSAGeneralSum.fGlobalPowerInput += objWeldProcess.sSAGeneral.fGlobalPowerInput * objWeldProcess.fPowerInputSums;
             // Weighting by uiArcDuration means a weld with zero arc duration adds nothing to any
             // average, though it still counts in uiWeldCount.
             sSACurrentSum.fGlobalBckgndCurrentAvg += objWeldProcess.sSACurrent.fGlobalBckgndCurrentAvg * objWeldProcess.uiArcDuration;
