@@ -246,7 +246,10 @@ namespace WeldMonitoringModule
                             tempWeld.lScheduleList[j].bFalseArcTime = GlobalVariables.lActivePartList[iIndex].lWeldList[i].lScheduleList[j].bFalseArcTime;
 
 
-                            GlobalVariables.objCurrentPart.lWeldList[i].lScheduleList.Add(tempWeld.lScheduleList[j]);
+                            if (j + 1 < GlobalVariables.lActivePartList[iIndex].lWeldList[i].lScheduleList.Count)
+                            {
+                                GlobalVariables.objCurrentPart.lWeldList[i].lScheduleList.Add(new WeldSchedule());
+                            }
                         }
                     }
                 }
