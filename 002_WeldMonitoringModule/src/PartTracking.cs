@@ -412,8 +412,8 @@ namespace WeldMonitoringModule
                             if (this.usNumberOfValidPartTrackingWelds <= this.usWorkingNumberOfWeldsExpected)
                             {
                                 // A second arc on a weld already marked done. For a join weld it
-                                // is absorbed. Otherwise it advances the index and is still
-                                // analysed.
+                                // is absorbed. Otherwise it is still analysed, and then the index
+                                // advances.
                                 if (GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].bWeldDone == 1)
                                 {
                                     if (GlobalVariables.sJoinStruct.iJoinOn)
@@ -428,7 +428,7 @@ namespace WeldMonitoringModule
                                         if (GlobalVariables.sJoinStruct.iButtonCommand == 0x19)
                                         {
                                             this.bIncrementNextWeld = true;
-                                            this.IncrementWeldFoundIndex();
+                                            this.IncrementWeldFoundIndexForNonJoints();
                                         }
                                         else
                                         {
@@ -445,13 +445,13 @@ namespace WeldMonitoringModule
                                     else
                                     {
                                         this.bIncrementNextWeld = true;
+                                        this.DeterminePartProcessErrors();
                                         this.IncrementWeldFoundIndex();
                                         GlobalVariables.iWorkingWeldNumber = GlobalVariables.usWeldNumber;
                                         if (this.usNumberOfValidPartTrackingWelds != 0)
                                         {
                                             this.usNumberOfValidPartTrackingWelds--;
                                         }
-                                        this.DeterminePartProcessErrors();
                                         this.CalcPartParameters();
                                         bWeldHandled = true;
                                     }
@@ -473,9 +473,9 @@ namespace WeldMonitoringModule
                                 if (this.usNumberOfValidPartTrackingWelds < this.usWorkingNumberOfWeldsExpected)
                                 {
                                     this.bIncrementNextWeld = true;
+                                    this.DeterminePartProcessErrors();
                                     this.IncrementWeldFoundIndex();
                                     GlobalVariables.iWorkingWeldNumber = GlobalVariables.usWeldNumber;
-                                    this.DeterminePartProcessErrors();
                                     this.CalcPartParameters();
                                 }
                                 else if (this.usNumberOfValidPartTrackingWelds == this.usWorkingNumberOfWeldsExpected)
@@ -492,7 +492,7 @@ namespace WeldMonitoringModule
                                     if (GlobalVariables.sJoinStruct.iButtonCommand == 0x19)
                                     {
                                         this.bIncrementNextWeld = true;
-                                        this.IncrementWeldFoundIndex();
+                                        this.IncrementWeldFoundIndexForNonJoints();
                                     }
                                     else
                                     {
