@@ -1859,7 +1859,7 @@ public float fCurrentThreshold;
       public static RTA_EIP_INPUT_STRUCT sEIPtRTAStruct;
 
     public static byte[] bEIPtRTA_ASCIIString = new byte[RTA_PART_STRING_LENGTH];
-    public static byte[] bEIPtRTA_CellStates = new byte[4];
+    public static byte[] bEIPtRTA_CellStates = new byte[5];
 
    //At Startup send iNI file to RTA460
    //This way we determine if the RTA460 is alive at startup, rather than waiting for an RTA_Alive request

@@ -96,7 +96,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEIPtRTA_CellStates[1] = Convert.ToByte(strArray[11]);
             GlobalVariables.bEIPtRTA_CellStates[2] = Convert.ToByte(strArray[12]);
             GlobalVariables.bEIPtRTA_CellStates[3] = Convert.ToByte(strArray[13]);
-            GlobalVariables.bEIPtRTA_CellStates[3] = Convert.ToByte(strArray[14]);
+            GlobalVariables.bEIPtRTA_CellStates[4] = Convert.ToByte(strArray[14]);
             tempRTAtEIPStruct.ui32RTAHealthStatus = Convert.ToUInt32(strArray[15]);
             if (tempRTAtEIPStruct.bControlByte0 != GlobalVariables.sEIPtRTAStruct.bControlByte0)
             {
