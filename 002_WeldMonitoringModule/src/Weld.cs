@@ -47,8 +47,8 @@ namespace WeldMonitoringModule
             bGeneralWeldOptions = 0;
             bWeldResetEnable = 0;
             bTestEnable = 0;
-            fDurationUpperLimit = 0f;
-            fDurationLowerLimit = 1000f;
+            fDurationUpperLimit = 1000f;
+            fDurationLowerLimit = 0f;
             fDepositionUpperLimit = 100000f;
             fDepositionLowerLimit = 0f;
             bWeldClassID = 0;
