@@ -351,8 +351,8 @@ namespace WeldMonitoringModule
             weldSchedule.bSAFeatureEnable = data[iPosition]; iPosition++;
             weldSchedule.bNGAEnable = data[iPosition]; iPosition++;
 
-            weldSchedule.usWeldStartDelayTime = BitConverter.ToUInt16(data, iPosition); iPosition += 4;
-            weldSchedule.usWeldEndDelayTime = BitConverter.ToUInt16(data, iPosition); iPosition += 4;
+            weldSchedule.usWeldStartDelayTime = BitConverter.ToUInt16(data, iPosition); iPosition += 2;
+            weldSchedule.usWeldEndDelayTime = BitConverter.ToUInt16(data, iPosition); iPosition += 2;
 
             // This is the same IsGMAW test Serialize uses, so both sides choose the same block for
             // a given mode.
@@ -401,6 +401,21 @@ namespace WeldMonitoringModule
             weldSchedule.fAuxSensorLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
             weldSchedule.bAuxSensorLowerLimitMargin = data[iPosition]; iPosition++;
 
+            weldSchedule.fSPCurrentUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPCurrentLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPVoltageUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPVoltageLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPWireSpeedUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPWireSpeedLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPGasFlowUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fSPGasFlowLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+
+            weldSchedule.fAverageBckgndCurrentUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fAverageBckgndCurrentLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+
+            weldSchedule.fAverageBckgndVoltageUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+            weldSchedule.fAverageBckgndVoltageLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
+
             weldSchedule.fPIUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
             weldSchedule.fPILowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
 
@@ -418,21 +433,6 @@ namespace WeldMonitoringModule
 
             weldSchedule.fArcInconsistencyUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
             weldSchedule.fArcInconsistencyLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-
-            weldSchedule.fSPCurrentUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPCurrentLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPVoltageUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPVoltageLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPWireSpeedUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPWireSpeedLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPGasFlowUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fSPGasFlowLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-
-            weldSchedule.fAverageBckgndCurrentUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fAverageBckgndCurrentLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-
-            weldSchedule.fAverageBckgndVoltageUpperLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
-            weldSchedule.fAverageBckgndVoltageLowerLimit = BitConverter.ToSingle(data, iPosition); iPosition += 4;
 
             weldSchedule.iArcDisturbanceContributors = BitConverter.ToInt32(data, iPosition); iPosition += 4;
             weldSchedule.iArcInconsistencyContributors = BitConverter.ToInt32(data, iPosition); iPosition += 4;
