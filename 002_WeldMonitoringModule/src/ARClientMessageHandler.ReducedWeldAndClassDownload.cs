@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Ports;
 using OpenNETCF.WindowsCE.Messaging;
-using This = WeldMonitoringModule;
 
 
 namespace WeldMonitoringModule
@@ -32,10 +31,10 @@ namespace WeldMonitoringModule
             MessageIndex = 7;
 
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld File ID */
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldFileNumber = TempUINT8;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldFileNumber = TempUINT8;
             // Schedule 0 gets the same file number as the weld, so the two must stay equal. The
             // list must already hold at least one schedule.
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[0].bWeldFileNumber = TempUINT8;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].lScheduleList[0].bWeldFileNumber = TempUINT8;
 
             // 16-bit fields are little-endian, low byte first. For example, bytes 0x34 then 0x12
             // give 0x1234 (4660).
@@ -46,32 +45,32 @@ namespace WeldMonitoringModule
             TempUINT16 = (ushort)bMessageArray[MessageIndex++];			            /* Camera Reference Index */
             TempUINT16 = (ushort)((TempUINT16 | (bMessageArray[MessageIndex++] << 8)));
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* General Weld Options */
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bGeneralWeldOptions = TempUINT8;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bGeneralWeldOptions = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Class ID */
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldClassID = TempUINT8;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldClassID = TempUINT8;
             TempUINT16 = (ushort)bMessageArray[MessageIndex++];					    /* Weld Number */
             TempUINT16 = (ushort)((TempUINT16 | (bMessageArray[MessageIndex++] << 8)));
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].usWeldNumber = TempUINT16;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].usWeldNumber = TempUINT16;
             // The name is a fixed 20 bytes on the wire. All 20 are always consumed, whatever the
             // text length, so any padding bytes also end up in sWeldName.
             for (nLoopCounter = 0; nLoopCounter < 20; nLoopCounter++)
             {
                 // Each byte is widened straight to a char, so values 0x80 to 0xFF become the
                 // matching U+0080 to U+00FF code points rather than being decoded.
-                This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].sWeldName[nLoopCounter] = (char)bMessageArray[MessageIndex++]; /* Weld Name */
+                GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].sWeldName[nLoopCounter] = (char)bMessageArray[MessageIndex++]; /* Weld Name */
             }
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Enable */
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bTestEnable = TempUINT8;			
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bTestEnable = TempUINT8;			
 
 		    TempA = (byte)bMessageArray[MessageIndex++];							/* Duration Lower Value */
 		    TempB = (byte)bMessageArray[MessageIndex++];
             // The 16-bit duration lands in a float field, so its range is 0 to 65535 with no
             // fraction. For example, bytes 0x10 and 0x27 give 10000.
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationLowerLimit = TempA | (TempB << 8);
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationLowerLimit = TempA | (TempB << 8);
 												
 		    TempA = (byte)bMessageArray[MessageIndex++];							/* Duration Upper Value */
 		    TempB = (byte)bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationUpperLimit = (TempA | (TempB << 8));
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationUpperLimit = (TempA | (TempB << 8));
 			
 			// Floats are built by loading the four bytes in wire order into the shared uDummy
 			// (bDummy0 first) and then reading fDummy. All four writes must happen before fDummy
@@ -81,13 +80,13 @@ namespace WeldMonitoringModule
 		    GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			/* Deposition Rate Lower Value */
 		    GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
 		    GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDepositionLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDepositionLowerLimit = GlobalVariables.uDummy.fDummy;
 
 		    GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
 		    GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			/* Deposition Rate Upper Value */
 		    GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
 		    GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDepositionUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDepositionUpperLimit = GlobalVariables.uDummy.fDummy;
 
 
         }
@@ -111,38 +110,38 @@ namespace WeldMonitoringModule
             // The class ID is consumed but not stored. The target slot comes only from bTempIndex.
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Class ID */            
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Class Enable */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].bWeldClassSettings = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].bWeldClassSettings = TempUINT8;
             // The label is a fixed 50 bytes, each widened to a char as in the weld name. All 50
             // are always read.
             for (nLoopCounter = 0; nLoopCounter < 50; nLoopCounter++)
             {
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].sWeldClassLabel[nLoopCounter] = (char)(bMessageArray[MessageIndex++]); /* Class Label */
+                GlobalVariables.lActiveWeldClassList[bTempIndex].sWeldClassLabel[nLoopCounter] = (char)(bMessageArray[MessageIndex++]); /* Class Label */
             }
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. SP */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSP = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSP = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. SA */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSA = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSA = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. NGA */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageNGA = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageNGA = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. SP */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSP = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSP = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. SA */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSA = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSA = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. NGA */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageNGA = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageNGA = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Start Delay */
             // The start and end delays are single bytes on the wire, so these ushort fields only
             // receive 0 to 255.
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldStartDelayTime = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldStartDelayTime = TempUINT8;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld End Delay */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldEndDelayTime = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldEndDelayTime = TempUINT8;
             // TmpLSB keeps the raw weld mode until the IsGMAW test below picks the layout of the
             // mode-dependent block. TmpLSB is reused for the contributor words later, so the test
             // must stay before that reuse.
             TmpLSB = (byte)bMessageArray[MessageIndex++];							/* Weld Mode */
-    	    This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWeldMode = TmpLSB;
+    	    GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWeldMode = TmpLSB;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* SP Enable */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSPEnable = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSPEnable = TempUINT8;
             // A reserved byte at index 70. It is read into TmpMSB only to advance the index, and
             // it is overwritten two reads later.
             TmpMSB = (byte)bMessageArray[MessageIndex++];							/* Reserved */
@@ -158,10 +157,10 @@ namespace WeldMonitoringModule
 
             // bNGAEnable is bits 2 to 5 of the high SA byte, a value from 0 to 15. For example, a
             // high byte of 0x3C gives 0x0F.
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bNGAEnable = (byte)((TmpMSB >> 2) & (0x0F));
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bNGAEnable = (byte)((TmpMSB >> 2) & (0x0F));
 		    TmpMSR = (byte)((TmpMSR & 3)<<2);
 		    TmpLSR = (byte)(TmpLSR >> 5);
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSAFeatureEnable = (byte)(TmpMSR | TmpLSR);
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSAFeatureEnable = (byte)(TmpMSR | TmpLSR);
             // TempUINT8 still holds the unshifted low SA byte here, because TmpLSR was shifted in
             // place above.
             TmpLSR = (byte)(TempUINT8 & 0x1F);
@@ -169,7 +168,7 @@ namespace WeldMonitoringModule
             // The sensor mask is built from bits 0 to 4 of the low byte, which land in bits 0 to
             // 4, and bits 6 to 7 of the high byte, which move down to bits 5 to 6. For example, a
             // low byte of 0xFF and a high byte of 0xC0 give 0x1F | 0x60 = 0x7F.
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSASensorEnable = (byte)(TmpMSR | TmpLSR);
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSASensorEnable = (byte)(TmpMSR | TmpLSR);
 	        
             /* SP Upper Limits ***************************************************************/
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -179,55 +178,55 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Current Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Current Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Voltage Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Voltage Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Wire Speed Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPWireSpeedUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPWireSpeedUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Wire Speed Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPWireSpeedLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPWireSpeedLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Gas Flow Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPGasFlowUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPGasFlowUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SP Gas Flow Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPGasFlowLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSPGasFlowLowerLimit = GlobalVariables.uDummy.fDummy;
 
             // Both branches consume exactly 32 bytes, from index 105 to 136. The GMAW branch has 2
             // × (4 + 1 + 4 + 1 + 6) and the PGMAW branch has 8 × 4. This keeps the background
             // limits at index 137 whichever mode is set. Any change to one branch must keep the
             // two lengths equal.
-            if ( This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.IsGMAW(TmpLSB))
+            if ( GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.IsGMAW(TmpLSB))
             {
                 // GMAW limits go into uGMAW_PGMAW1 and uGMAW_PGMAW2 under their GMAW members,
                 // while the PGMAW branch fills the PGMAW members of the same holders. Only the
@@ -236,19 +235,19 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* GMAW - Average Peak Current Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Upper Limit Margin - BYTE */
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentUpperLimitMargin = TempUINT8;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentUpperLimitMargin = TempUINT8;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* GMAW - Average Peak Current Lower Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
 
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Lower Limit Margin - BYTE */
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentLowerLimitMargin = TempUINT8;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentLowerLimitMargin = TempUINT8;
 
                 // These six reserved bytes, and the six after the voltage limits, are consumed
                 // only to keep the GMAW block at 32 bytes.
@@ -263,19 +262,19 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* GMAW - Average Peak Voltage Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Upper Limit Margin - BYTE */
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageUpperLimitMargin = TempUINT8;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageUpperLimitMargin = TempUINT8;
               
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                     GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			/* GMAW - Average Peak Voltage Lower Limit - DWORD */
                     GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                     GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                    This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
+                    GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
 
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Lower Limit Margin - BYTE */
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageLowerLimitMargin = TempUINT8;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageLowerLimitMargin = TempUINT8;
                     TempUINT8 = (byte)bMessageArray[MessageIndex++];			            /* GMAW - Reserved */
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
                 TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
@@ -290,49 +289,49 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Average Peak Current Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Average Peak Current Lower Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Peak Pulse Speed Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fPPSUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fPPSUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Peak Pulse Speed Lower Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fPPSLowerLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentPGMAW.fPPSLowerLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Average Peak Voltage Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Average Peak Voltage Lower Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Pulse Width Upper Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fPWUpperLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fPWUpperLimit = GlobalVariables.uDummy.fDummy;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* PGMAW - Pulse Width Lower Limit - DWORD */
                 GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-                This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fPWLowerLimit = GlobalVariables.uDummy.fDummy;
+                GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltagePGMAW.fPWLowerLimit = GlobalVariables.uDummy.fDummy;
             }
 
 
@@ -341,100 +340,100 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Background Current Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Background Current Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Background Voltage Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Background Voltage Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAverageBckgndVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Wire Speed Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fWireSpeedUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fWireSpeedUpperLimit = GlobalVariables.uDummy.fDummy;
             // Each wire speed, gas flow and auxiliary sensor limit is a 4-byte float followed by
             // its 1-byte margin. That makes 5 bytes per limit and 30 bytes for the six, from index
             // 153 to 182.
             TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Wire Speed Upper Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedUpperLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				/* Wire Speed Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fWireSpeedLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fWireSpeedLowerLimit = GlobalVariables.uDummy.fDummy;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Wire Speed Lower Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedLowerLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];		    		/* Gas Flow Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowUpperLimit = GlobalVariables.uDummy.fDummy;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Gas Flow Upper Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowUpperLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    	/* Gas Flow Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowLowerLimit = GlobalVariables.uDummy.fDummy;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Gas Flow Lower Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowLowerLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    	/* Auxiliary Sensor Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorUpperLimit = GlobalVariables.uDummy.fDummy;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];			                	/* Auxiliary Sensor Upper Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorUpperLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];				    /* Auxiliary Sensor Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorLowerLimit = GlobalVariables.uDummy.fDummy;
             TempUINT8 = (byte)bMessageArray[MessageIndex++];	                			/* Auxiliary Sensor Lower Limit Margin - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorLowerLimitMargin = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Power Index Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fPIUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fPIUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Power Index Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fPILowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fPILowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SCF Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSCFUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSCFUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* SCF Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSCFLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fSCFLowerLimit = GlobalVariables.uDummy.fDummy;
 
             // The five wire stick bytes, at indexes 199 to 203, are consumed without being stored.
             // They must still be read, or the arc limits that follow shift by five bytes.
@@ -448,66 +447,66 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Stability Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcStabilityUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcStabilityUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Stability Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcStabilityLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcStabilityLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Disturbance Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcDisturbanceUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcDisturbanceUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Disturbance Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcDisturbanceLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcDisturbanceLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Variation Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcVariationUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcVariationUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Variation Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcVariationLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcVariationLowerLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Inconsistency Upper Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcInconsistencyUpperLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcInconsistencyUpperLimit = GlobalVariables.uDummy.fDummy;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Inconsistency Lower Limit - DWORD */
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcInconsistencyLowerLimit = GlobalVariables.uDummy.fDummy;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fArcInconsistencyLowerLimit = GlobalVariables.uDummy.fDummy;
             
             // Each contributor set is a little-endian 16-bit word stored in an int, so its range
             // is 0 to 65535. For example, bytes 0x05 and 0x01 give 0x0105 (261).
             TmpLSB = (byte)bMessageArray[MessageIndex++];							       /* Arc Disturbance Contributors */
             TmpMSB = (byte)bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcDisturbanceContributors = TmpLSB | (TmpMSB << 8);
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcDisturbanceContributors = TmpLSB | (TmpMSB << 8);
 
 
             TmpLSB = (byte)bMessageArray[MessageIndex++];							       /* Arc Inconsistency Contributors */
             TmpMSB = (byte)bMessageArray[MessageIndex++];
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcInconsistencyContributors = TmpLSB | (TmpMSB << 8);
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcInconsistencyContributors = TmpLSB | (TmpMSB << 8);
 
 
             // The false arc time is the last field of the layout, at index 240 counted from the
             // start of the array.
             TempUINT8 = (byte)bMessageArray[MessageIndex++];			                	/* False Arc Time - BYTE */
-            This.GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFalseArcTime = TempUINT8;
+            GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFalseArcTime = TempUINT8;
 	    }
      #endregion
 	}//class ARClientMessageHandler

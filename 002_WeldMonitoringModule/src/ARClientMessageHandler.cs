@@ -43,8 +43,8 @@ namespace WeldMonitoringModule
             //build objects
             PartClass tempPartClass = new PartClass();
             PartClass RemoveMe;
-            Weld MeMeMe = new Weld();
-            WeldSchedule MeMeMeMe = new WeldSchedule();
+            Weld objNewWeld = new Weld();
+            WeldSchedule objNewWeldSchedule = new WeldSchedule();
             
             //make sure the entire header is in before crafting a message
             if (GlobalVariables.bEthernetReceiveBuffer.Count >= 7)
@@ -270,11 +270,11 @@ namespace WeldMonitoringModule
                                                                 GlobalVariables.objDLPartTable.WritePartConfigDownloadMessageToDatabase((GlobalVariables.lActivePartList[tmpPartIndex]));
                                                                 if (usTempValue2 == 0)
                                                                 {
-                                                                    MeMeMe.InitToDefaults();
+                                                                    objNewWeld.InitToDefaults();
                                                                     tmpPartIndex = GlobalVariables.lActivePartList.Count - 1;
-                                                                    GlobalVariables.lActivePartList[tmpPartIndex].lWeldList.Add(MeMeMe);
-                                                                    MeMeMeMe.InitToDefaults();
-                                                                    GlobalVariables.lActivePartList[tmpPartIndex].lWeldList[0].lScheduleList.Add(MeMeMeMe);
+                                                                    GlobalVariables.lActivePartList[tmpPartIndex].lWeldList.Add(objNewWeld);
+                                                                    objNewWeldSchedule.InitToDefaults();
+                                                                    GlobalVariables.lActivePartList[tmpPartIndex].lWeldList[0].lScheduleList.Add(objNewWeldSchedule);
                                                                 }
                                                             }
                                                             break;
@@ -317,14 +317,14 @@ namespace WeldMonitoringModule
                                                             if (!bIDFound)
                                                             {
                                                                 //add a new one
-                                                                MeMeMe.sWeldName.Append(GlobalVariables.emptystring);
-                                                                MeMeMe.usWeldID = usTempValue2;
-                                                                MeMeMe.usWeldNumber = usTempValue2;
+                                                                objNewWeld.sWeldName.Append(GlobalVariables.emptystring);
+                                                                objNewWeld.usWeldID = usTempValue2;
+                                                                objNewWeld.usWeldNumber = usTempValue2;
                                                                 //add it
-                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList.Add(MeMeMe);
+                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList.Add(objNewWeld);
                                                                 //find the index
                                                                 iWeldIndex = GlobalVariables.lActivePartList[iListIndex].lWeldList.Count - 1;
-                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex].lScheduleList.Add(MeMeMeMe);
+                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex].lScheduleList.Add(objNewWeldSchedule);
                                                             }
                                                             HandleWeldConfigDownload(iListIndex, iWeldIndex);
                                                             GlobalVariables.objDLWeldTable.WriteWeldConfigDownloadToDatabase((GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex]), usTempValue);
@@ -780,15 +780,15 @@ namespace WeldMonitoringModule
                                                             if (!bIDFound)
                                                             {
                                                                 //add a new one
-                                                                MeMeMe.sWeldName.Append(GlobalVariables.emptystring);
-                                                                MeMeMe.usWeldID = usTempValue2;
-                                                                MeMeMe.usWeldNumber = usTempValue2;
+                                                                objNewWeld.sWeldName.Append(GlobalVariables.emptystring);
+                                                                objNewWeld.usWeldID = usTempValue2;
+                                                                objNewWeld.usWeldNumber = usTempValue2;
                                                                 //add it
-                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList.Add(MeMeMe);
+                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList.Add(objNewWeld);
                                                                 //find the index
                                                                 iWeldIndex = GlobalVariables.lActivePartList[iListIndex].lWeldList.Count - 1;                                                                
-                                                                MeMeMeMe.InitToDefaults();
-                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex].lScheduleList.Add(MeMeMeMe);
+                                                                objNewWeldSchedule.InitToDefaults();
+                                                                GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex].lScheduleList.Add(objNewWeldSchedule);
                                                             }
                                                             HandleWeldConfigReducedDownload(iListIndex, iWeldIndex);
                                                             GlobalVariables.objDLWeldTable.WriteWeldConfigDownloadToDatabase((GlobalVariables.lActivePartList[iListIndex].lWeldList[iWeldIndex]), usTempValue);
