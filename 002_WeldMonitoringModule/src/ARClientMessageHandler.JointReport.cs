@@ -11,11 +11,11 @@ namespace WeldMonitoringModule
         /// </summary>
         public void BuildJointReport(JointClass objJoint, ushort usTempIndex)
         {
-            // Scratch locals: iTemp_1 keeps the write index where the frame starts, and iTemp_2
-            // keeps the data length. Both are passed to Checksum at the end, so neither may be
-            // reused for anything else in between.
-            int iTemp_1;
-            int iTemp_2;
+            // iStartIndex keeps the write index where the frame starts, and iDataLength keeps the
+            // data length. Both are passed to Checksum at the end, so neither may be reused for
+            // anything else in between.
+            int iStartIndex;
+            int iDataLength;
             byte bTemp;
             UInt16 usTemp;
             // The clock is read once, and that same value is handed to CheckSystemTime. The date
@@ -41,7 +41,7 @@ namespace WeldMonitoringModule
                 // The start index is captured before the first header byte. The frame layout is: 2
                 // id bytes, 1 message id, 2 length bytes, 268 data bytes, 1 checksum byte and 1
                 // terminator, for 275 bytes in all.
-                iTemp_1 = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
+                iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
 
                 // Bytes 1 and 2 for Packet Identifier = 0xAAF0 
                 bTemp = 0xAA;
@@ -67,12 +67,12 @@ namespace WeldMonitoringModule
                 // bits) + 4 (arc time) + 31 floats × 4 = 124 + 2 (gas durations) + 10 (margins) +
                 // 30 (fault percents) + 9 (ids) + 10 (program name) + 10 (five commands) + 12
                 // (three floats) + 2 (status) = 268.
-                iTemp_2 = 268; //  268 == 0x010C; total data bytes
+                iDataLength = 268; //  268 == 0x010C; total data bytes
                 // The length goes out low byte first: 268 = 0x010C is sent as 0x0C, then 0x01.
-                bTemp = (byte)iTemp_2;
+                bTemp = (byte)iDataLength;
                 GlobalVariables.bEthernetSendBuffer.Value = bTemp;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                bTemp = (byte)(iTemp_2 >> 8);
+                bTemp = (byte)(iDataLength >> 8);
                 GlobalVariables.bEthernetSendBuffer.Value = bTemp;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -830,7 +830,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
 
                 // 1 Byte for Checksum
-                bTemp = (byte)(Checksum(iTemp_1, iTemp_2));
+                bTemp = (byte)(Checksum(iStartIndex, iDataLength));
                 GlobalVariables.bEthernetSendBuffer.Value = bTemp;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
 

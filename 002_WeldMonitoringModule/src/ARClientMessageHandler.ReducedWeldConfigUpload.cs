@@ -97,25 +97,25 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.NextWrite(); 
 
             // Save off weld for ease of use.
-            Weld lTempWeld;
+            Weld objWeld;
             // This is the same weld indexed above. usTempPartID and usTempWeldID are list indexes
             // into the active part and weld lists, not the IDs written to the packet.
-            lTempWeld = GlobalVariables.lActivePartList[usTempPartID].lWeldList[usTempWeldID];
+            objWeld = GlobalVariables.lActivePartList[usTempPartID].lWeldList[usTempWeldID];
 
             // Write off general weld options byte.
-            byte bTempGeneralWeldOptions = lTempWeld.bGeneralWeldOptions;
+            byte bTempGeneralWeldOptions = objWeld.bGeneralWeldOptions;
             // The fields from here on follow the byte order given in the iMessageLength breakdown:
             // options, class, number, name, test type, durations, then depositions.
             GlobalVariables.bEthernetSendBuffer.Value = bTempGeneralWeldOptions;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // Write off the weld class this weld belongs to.
-            byte bWeldClass = lTempWeld.bWeldClassID;
+            byte bWeldClass = objWeld.bWeldClassID;
             GlobalVariables.bEthernetSendBuffer.Value = bWeldClass;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); 
 
             // Write weld number.
-            usTempData = lTempWeld.usWeldNumber;
+            usTempData = objWeld.usWeldNumber;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(0xFF & usTempData);
             GlobalVariables.bEthernetSendBuffer.NextWrite();               
             GlobalVariables.bEthernetSendBuffer.Value = (byte)((0xFF00 & usTempData) >> 8);
@@ -127,31 +127,31 @@ namespace WeldMonitoringModule
                 // Each character is cast to a byte, which keeps only its low 8 bits. sWeldName
                 // must hold at least 20 characters, or the indexing throws partway through the
                 // frame and leaves a partial packet in the buffer.
-                byte bTempWeldName = (byte)(lTempWeld.sWeldName[i]);
+                byte bTempWeldName = (byte)(objWeld.sWeldName[i]);
                 GlobalVariables.bEthernetSendBuffer.Value = bTempWeldName;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
             }
 
             // Write test type enable.
-            byte bTempTestEnable = lTempWeld.bTestEnable;
+            byte bTempTestEnable = objWeld.bTestEnable;
             GlobalVariables.bEthernetSendBuffer.Value = bTempTestEnable;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); 
 
             // Write off duration upper and lower limits.
-            usTempData = (UInt16)lTempWeld.fDurationLowerLimit;
+            usTempData = (UInt16)objWeld.fDurationLowerLimit;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(0xFF & usTempData);
             GlobalVariables.bEthernetSendBuffer.NextWrite();               
             GlobalVariables.bEthernetSendBuffer.Value = (byte)((0xFF00 & usTempData) >> 8);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-            usTempData = (UInt16)lTempWeld.fDurationUpperLimit;
+            usTempData = (UInt16)objWeld.fDurationUpperLimit;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(0xFF & usTempData);
             GlobalVariables.bEthernetSendBuffer.NextWrite();               
             GlobalVariables.bEthernetSendBuffer.Value = (byte)((0xFF00 & usTempData) >> 8);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // Store off deposition limits.
-            GlobalVariables.uDummy.fDummy = lTempWeld.fDepositionLowerLimit;
+            GlobalVariables.uDummy.fDummy = objWeld.fDepositionLowerLimit;
             // uDummy exposes the float's four raw bytes. They are sent in order bDummy0 to
             // bDummy3, so the receiver must decode the same byte layout. uDummy is shared global
             // state, so the float must be reloaded immediately before its bytes are read.
@@ -166,7 +166,7 @@ namespace WeldMonitoringModule
 
             // Reload the shared overlay with the upper limit before reading its bytes. Otherwise
             // the lower limit's bytes would be sent again.
-            GlobalVariables.uDummy.fDummy = lTempWeld.fDepositionUpperLimit;
+            GlobalVariables.uDummy.fDummy = objWeld.fDepositionUpperLimit;
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;
             GlobalVariables.bEthernetSendBuffer.NextWrite();               
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy1;

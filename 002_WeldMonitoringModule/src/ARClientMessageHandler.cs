@@ -42,7 +42,7 @@ namespace WeldMonitoringModule
             byte bWeldFileNumber;
             //build objects
             PartClass tempPartClass = new PartClass();
-            PartClass RemoveMe;
+            PartClass objReplacedPart;
             Weld objNewWeld = new Weld();
             WeldSchedule objNewWeldSchedule = new WeldSchedule();
             
@@ -250,8 +250,8 @@ namespace WeldMonitoringModule
                                                                 {  //we found the ID, therefore override existing entry
                                                                     if (GlobalVariables.lActivePartList[i].usPartID == usTempValue)
                                                                     {
-                                                                        RemoveMe = GlobalVariables.lActivePartList[i];
-                                                                        GlobalVariables.lActivePartList.Remove(RemoveMe);
+                                                                        objReplacedPart = GlobalVariables.lActivePartList[i];
+                                                                        GlobalVariables.lActivePartList.Remove(objReplacedPart);
                                                                         //Database
                                                                         GlobalVariables.objDLPartTable.DeleteSpecificPartFromTblPart(usTempValue);
                                                                         bIDFound = true;
@@ -835,8 +835,8 @@ namespace WeldMonitoringModule
                                                             {//we found the ID, therefore override existing entry
                                                                 if (GlobalVariables.lActiveWeldClassList[i].bWeldClassID == bTemp2)
                                                                 {
-                                                                    WeldClass RemoveMe2 = GlobalVariables.lActiveWeldClassList[i];
-                                                                    GlobalVariables.lActiveWeldClassList.Remove(RemoveMe2);
+                                                                    WeldClass objReplacedWeldClass = GlobalVariables.lActiveWeldClassList[i];
+                                                                    GlobalVariables.lActiveWeldClassList.Remove(objReplacedWeldClass);
                                                                     break;
                                                                 }
                                                             }
@@ -906,8 +906,8 @@ namespace WeldMonitoringModule
                                                                 }
                                                                 if (bIDFound)
                                                                 {
-                                                                    RemoveMe = GlobalVariables.lActivePartList[i];
-                                                                    GlobalVariables.lActivePartList.Remove(RemoveMe);
+                                                                    objReplacedPart = GlobalVariables.lActivePartList[i];
+                                                                    GlobalVariables.lActivePartList.Remove(objReplacedPart);
                                                                     GlobalVariables.objDLPartTable.DeleteSpecificPartFromTblPart(usTempValue);
                                                                 }
                                                             }

@@ -493,31 +493,31 @@ namespace WeldMonitoringModule
         /// </summary>
         public PartClass Deserialize(Byte[] data)           // Deserialize part parameter
         {
-            PartClass tempWC = new PartClass();
+            PartClass objPart = new PartClass();
 
             Int32 iBufferIndex = 0;
 
             // usPartID;
-            tempWC.usPartID = BitConverter.ToUInt16(data, iBufferIndex);
+            objPart.usPartID = BitConverter.ToUInt16(data, iBufferIndex);
             // data must hold at least 22 bytes: 2 for the ID and 20 for the name. Shorter input
             // throws while reading.
             iBufferIndex += 2;
 
             // sPartName[20];
-            tempWC.sPartName.Append(GlobalVariables.cEmptyWeld);
+            objPart.sPartName.Append(GlobalVariables.cEmptyWeld);
             // Throws ArgumentOutOfRangeException if cEmptyWeld gives fewer than 20 characters. Any
             // characters past the first 20 stay in front of the name bytes appended below.
-            tempWC.sPartName.Remove(0, 20);
+            objPart.sPartName.Remove(0, 20);
             // Always reads exactly 20 bytes for the name, starting at offset 2.
             for (Int32 i = 0; i < 20; i++)
             {
                 // Each byte becomes the character with the same code, 0 to 255. Zero bytes become
                 // '\0' characters and remain part of the name.
-                tempWC.sPartName.Append(((Char)data[iBufferIndex++]));
+                objPart.sPartName.Append(((Char)data[iBufferIndex++]));
             }
 
             // The returned part has an empty barcode and an empty weld list.
-            return tempWC;
+            return objPart;
         }
     }
 }

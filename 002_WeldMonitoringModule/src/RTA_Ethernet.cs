@@ -41,16 +41,16 @@ namespace WeldMonitoringModule
             GlobalVariables.eRTA460EthernetStatus = GlobalVariables.ETHERNET_STATUS.disconnected;
             GlobalVariables.iRTA460ListeningCount = 0;
             // Added to find ethernet
-            IPHostEntry heserver = Dns.GetHostEntry(Dns.GetHostName());
-            Debug.WriteLine("RTA460 Host name : " + heserver.HostName);
+            IPHostEntry ipHost = Dns.GetHostEntry(Dns.GetHostName());
+            Debug.WriteLine("RTA460 Host name : " + ipHost.HostName);
             Debug.WriteLine("RTA460 IP address List : ");
-            for (int ic = 0; ic < heserver.AddressList.Length; ic++)
+            for (int ic = 0; ic < ipHost.AddressList.Length; ic++)
             {
-                Debug.WriteLine(heserver.AddressList[ic]);
+                Debug.WriteLine(ipHost.AddressList[ic]);
             }
-            for (int ic = 0; ic < heserver.AddressList.Length; ic++)
+            for (int ic = 0; ic < ipHost.AddressList.Length; ic++)
             {
-                String sAdress = heserver.AddressList[ic].ToString();
+                String sAdress = ipHost.AddressList[ic].ToString();
                 char[] delimiterChars = { '.' };
                 char[] delimiterChars1 = { '0' };
                 String[] sSplit = sAdress.Split(delimiterChars);
@@ -85,7 +85,7 @@ namespace WeldMonitoringModule
                 {
                     // IP address valid for this unit
                     GlobalVariables.bRTA460KillListenThread = false;
-                    IPEndPoint ipEndPoint = new IPEndPoint(heserver.AddressList[ic], 9897);
+                    IPEndPoint ipEndPoint = new IPEndPoint(ipHost.AddressList[ic], 9897);
                     Debug.WriteLine("RTA460 Local address and port:" + ipEndPoint.ToString());
 
                     _listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
