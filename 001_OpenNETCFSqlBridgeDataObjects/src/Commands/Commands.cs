@@ -3,7 +3,6 @@ using System;
 using OpenNETCF.WindowsCE.Messaging;
 using System.Data.SqlServerCe;
 
-using CED = System.Diagnostics.Trace;
 
 namespace OpenNETCF.SqlBridge.DataObjects.Commands
 {
