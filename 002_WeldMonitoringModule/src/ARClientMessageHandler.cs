@@ -215,15 +215,15 @@ namespace WeldMonitoringModule
                                                     bMessageType = bMessageArray[6];
                                                     switch (bMessageType)
                                                     {
-                                                        case 0x00:
+                                                        case GlobalVariables.PCtNode_GeneralConfigDownloadID:
                                                             //general config download
                                                             HandleGeneralConfigDownload();
                                                             break;
-                                                        case 0x12:
+                                                        case GlobalVariables.PCtNode_PartGeneralConfigDownloadID:
                                                             //part tracking general download
                                                             HandlePartTrackingGeneralDownload();
                                                             break;
-                                                        case 0x84:
+                                                        case GlobalVariables.PCtNode_AliveRptID:
                                                             //heartbeat
                                                             GlobalVariables.iHeartBeatPolling = 3;
                                                             break;
@@ -278,7 +278,7 @@ namespace WeldMonitoringModule
                                                                 }
                                                             }
                                                             break;
-                                                        case 0x20:
+                                                        case GlobalVariables.PCtNode_WeldConfigDownloadID:
                                                             //weld config download
                                                             iIndex = ARCLIENT_CMIID.DATA_BLOCK;
                                                             bTemp = bMessageArray[iIndex++];
@@ -335,10 +335,10 @@ namespace WeldMonitoringModule
                                                                 GlobalVariables.objCurrentPart.CopyWeld_WeldScheduleFromListToCurrentPart(iListIndex, iWeldIndex);
                                                             }
                                                             break;
-                                                        case 0x09:
+                                                        case GlobalVariables.PCtNode_ButtonReportID:
                                                             //button command
                                                             bTemp = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK];
-                                                            if (bTemp == 25)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_RESYNCH)
                                                             {
                                                                 GlobalVariables.sJoinStruct.iButtonCommand = bTemp;
                                                                 iTempValue = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 1] | (bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 2] << 8);
@@ -416,7 +416,7 @@ namespace WeldMonitoringModule
                                                                     BuildButtonReport(bTemp, (UInt16)iTempValue);
                                                                 }
                                                             }
-                                                            if (bTemp == 27)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_NEXT)
                                                             {
                                                                 GlobalVariables.sJoinStruct.iButtonCommand = bTemp;
                                                                 iTempValue = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 1] | (bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 2] << 8);
@@ -468,13 +468,13 @@ namespace WeldMonitoringModule
                                                                     BuildButtonReport(bTemp, (UInt16)iTempValue);
                                                                 }
                                                             }
-                                                            if (bTemp == 26)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_JOIN)
                                                             {
                                                                 InstigateJoin(bTemp);
                                                             }
                                                             if (GlobalVariables.iCapabilityLevel >= 1 && GlobalVariables.iCapabilityLevel != 0xff)
                                                             {
-                                                                if (bTemp == 33)
+                                                                if (bTemp == GlobalVariables.BUTTON_REPORT_TORCH_DISABLE_ID)
                                                                 {
                                                                     //disable the torch on request
                                                                     GlobalVariables.bButtonReportRequestDisable = true;
@@ -482,7 +482,7 @@ namespace WeldMonitoringModule
                                                                     GlobalVariables.bWorkFlowDictatedTorchState = 1;
                                                                     BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber);
                                                                 }
-                                                                if (bTemp == 34)
+                                                                if (bTemp == GlobalVariables.BUTTON_REPORT_TORCH_ENABLE_ID)
                                                                 {
                                                                     //enable the torch on request
                                                                     GlobalVariables.bButtonReportRequestDisable = false;
@@ -497,7 +497,7 @@ namespace WeldMonitoringModule
                                                                     }
                                                                 }
                                                             }
-                                                            if (bTemp == 36)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_JOB_ID)
                                                             {
                                                                 //job ID
                                                                 iTempValue = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 1] | (bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 2] << 8);
@@ -507,7 +507,7 @@ namespace WeldMonitoringModule
                                                                 Program.dNet1.SendJobID((UInt16)iTempValue);
                                                                 Program.objRTA460MessageHandler.BuildRTAtEIPMessage();
                                                             }
-                                                            if (bTemp == 37)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_RTA_OUTPUT)
                                                             {
                                                                 //RTA button report
                                                                 iTempValue = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 1] | (bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 2] << 8);
@@ -547,7 +547,7 @@ namespace WeldMonitoringModule
                                                                 Program.objRTA460MessageHandler.BuildRTAtEIPMessage();
                                                                 BuildButtonReportRTAorPCODE(bTemp, GlobalVariables.sRTAButtonRptStruct);
                                                             }
-                                                            if (bTemp == 38)
+                                                            if (bTemp == GlobalVariables.BUTTON_REPORT_PCODE_OUTPUT)
                                                             {
                                                                 //PCODE button report
                                                                 iTempValue = bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 1] | (bMessageArray[ARCLIENT_CMIID.DATA_BLOCK + 2] << 8);
@@ -719,13 +719,13 @@ namespace WeldMonitoringModule
 
                                                             if (GlobalVariables.objWeldProcess.bIgnoreWeld)
                                                             {
-                                                                BuildButtonReport(0x1c, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
+                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_ON, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
                                                                 GlobalVariables.sRTAtEIPStruct.bControlByte1 = (byte)(GlobalVariables.sRTAtEIPStruct.bControlByte1 | 0x20);
                                                                 
                                                             }
                                                             else
                                                             {
-                                                                BuildButtonReport(0x1d, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
+                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_OFF, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
                                                                 bTemp1 = GlobalVariables.sRTAtEIPStruct.bControlByte1;
                                                                 bTemp2 = 0x20;
                                                                 bTemp2 = (byte)~bTemp2;

@@ -423,9 +423,9 @@ namespace WeldMonitoringModule
                                         // not faulted per piece.
                                         GlobalVariables.objWeldProcess.usProcessFault = (ushort)(GlobalVariables.objWeldProcess.usProcessFault & 0xf3ff);
                                         GlobalVariables.objWeldProcess.bSPProcessFault2 = 0;//Proceed to next welder as if nothing happened
-                                        // Only button command 0x19 moves the join on to the next
+                                        // Only the RESYNCH button command moves the join on to the next
                                         // weld. Any other value keeps the index.
-                                        if (GlobalVariables.sJoinStruct.iButtonCommand == 0x19)
+                                        if (GlobalVariables.sJoinStruct.iButtonCommand == GlobalVariables.BUTTON_REPORT_RESYNCH)
                                         {
                                             this.bIncrementNextWeld = true;
                                             this.IncrementWeldFoundIndexForNonJoints();
@@ -489,7 +489,7 @@ namespace WeldMonitoringModule
                                 {
                                     GlobalVariables.objWeldProcess.usProcessFault = (ushort)(GlobalVariables.objWeldProcess.usProcessFault & 0xf3ff);
                                     GlobalVariables.objWeldProcess.bSPProcessFault2 = 0;//Proceed to next welder as if nothing happened
-                                    if (GlobalVariables.sJoinStruct.iButtonCommand == 0x19)
+                                    if (GlobalVariables.sJoinStruct.iButtonCommand == GlobalVariables.BUTTON_REPORT_RESYNCH)
                                     {
                                         this.bIncrementNextWeld = true;
                                         this.IncrementWeldFoundIndexForNonJoints();

@@ -171,14 +171,14 @@ namespace WeldMonitoringModule
                     if ((tempRTAtEIPStruct.bControlByte1 & 1) != 0)
                     {
                         GlobalVariables.objWeldProcess.bIgnoreWeld = true;
-                        Program.objARClientMessageHandler.BuildButtonReport(0x1c, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                        Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_ON, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                         GlobalVariables.sRTAtEIPStruct.bControlByte1 = (byte) (GlobalVariables.sRTAtEIPStruct.bControlByte1 | 0x20);
                     }
                     else
                     {
                         byte bTempByte;
                         GlobalVariables.objWeldProcess.bIgnoreWeld = false;
-                        Program.objARClientMessageHandler.BuildButtonReport(0x1d, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                        Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_OFF, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                         bTempByte = GlobalVariables.sRTAtEIPStruct.bControlByte1;
                         byte tempByte = 0x20;
                         tempByte = (byte) ~tempByte;
@@ -194,7 +194,7 @@ namespace WeldMonitoringModule
                         GlobalVariables.bPLCorRTARequestDisable = true;
                         GlobalVariables.objFaultReporting.DisableTorch(3);
                         GlobalVariables.bWorkFlowDictatedTorchState = 1;
-                        Program.objARClientMessageHandler.BuildButtonReport(0x21, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                        Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_TORCH_DISABLE_ID, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                         GlobalVariables.bTriggerDisableMinorState = (byte) (GlobalVariables.bTriggerDisableMinorState | 0x10);
                         Program.objARClientMessageHandler.BuildWMM_StateMessage(GlobalVariables.WMM_STATE_MAJOR.TriggerDisable, GlobalVariables.bTriggerDisableMinorState);
                     }
@@ -209,13 +209,13 @@ namespace WeldMonitoringModule
                             GlobalVariables.bTriggerDisableMinorState = (byte) (GlobalVariables.bTriggerDisableMinorState & bTempByte);
                             GlobalVariables.objFaultReporting.EnableTorch();
                             GlobalVariables.bWorkFlowDictatedTorchState = 0;
-                            Program.objARClientMessageHandler.BuildButtonReport(0x22, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                            Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_TORCH_ENABLE_ID, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                         }
                     }
                 }
                 if ((((tempRTAtEIPStruct.bControlByte1 ^ GlobalVariables.sEIPtRTAStruct.bControlByte1) & 4) != 0) && ((tempRTAtEIPStruct.bControlByte1 & 4) != 0))
                 {
-                    Program.objARClientMessageHandler.BuildButtonReport(0x1f, 0);
+                    Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_SLIDE_ADVANCE_ID, 0);
                 }
                 if ((((tempRTAtEIPStruct.bControlByte1 ^ GlobalVariables.sEIPtRTAStruct.bControlByte1) & 8) != 0) && ((tempRTAtEIPStruct.bControlByte1 & 8) != 0))
                 {
@@ -233,7 +233,7 @@ namespace WeldMonitoringModule
             }
             if (tempRTAtEIPStruct.bJobID != GlobalVariables.sEIPtRTAStruct.bJobID)
             {
-                Program.objARClientMessageHandler.BuildButtonReport(0x24, tempRTAtEIPStruct.bJobID);
+                Program.objARClientMessageHandler.BuildButtonReport(GlobalVariables.BUTTON_REPORT_JOB_ID, tempRTAtEIPStruct.bJobID);
                 GlobalVariables.usJobID = 0;
                 Program.objRTA460MessageHandler.BuildRTAtEIPMessage();
                 GlobalVariables.sEIPtRTAStruct.bJobID = tempRTAtEIPStruct.bJobID;
