@@ -21,7 +21,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-            bTempValue = 0x17;
+            bTempValue = GlobalVariables.NodetPC_AliveReqID_OLD;
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -67,7 +67,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-            bTempValue = 0xF8;
+            bTempValue = GlobalVariables.NodetPC_DeviceConfigurationID;
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -205,7 +205,7 @@ namespace WeldMonitoringModule
             bTempValue = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
-            bTempValue = 4;
+            bTempValue = GlobalVariables.NodetPC_AliveReqID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -266,7 +266,7 @@ namespace WeldMonitoringModule
             bTempValue = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
-            bTempValue = 6;
+            bTempValue = GlobalVariables.NodetPC_DebugMessageID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -350,7 +350,7 @@ namespace WeldMonitoringModule
    	        bTempValue = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
-   	        bTempValue = 45;
+   	        bTempValue = GlobalVariables.NodetPC_WMM_StateMessageID;
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 

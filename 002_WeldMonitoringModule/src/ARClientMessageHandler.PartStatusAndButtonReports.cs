@@ -126,7 +126,7 @@ namespace WeldMonitoringModule
             // body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module Id
-            GlobalVariables.bEthernetSendBuffer.Value = 17; // Part Report (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_PartReportID; // Part Report (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(GlobalVariables.dtDateTime.LastCorrectValueOfMonth); // Month
@@ -331,7 +331,7 @@ namespace WeldMonitoringModule
             // body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module Id
-            GlobalVariables.bEthernetSendBuffer.Value = 19; // List of Part IDs (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_ReportListOfPartsID; // List of Part IDs (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // With an empty list, only the module id and message number are sent, and the length
@@ -392,7 +392,7 @@ namespace WeldMonitoringModule
             // body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module ID
-            GlobalVariables.bEthernetSendBuffer.Value = 1; // StatusReportGeneral (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_StatusGeneralRptID; // StatusReportGeneral (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.dtDateTime.LastCorrectValueOfMonth; // Month
@@ -483,7 +483,7 @@ namespace WeldMonitoringModule
             // body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module ID
-            GlobalVariables.bEthernetSendBuffer.Value = 2; // StatusReportSpecific (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_StatusSpecificRptID; // StatusReportSpecific (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.dtDateTime.LastCorrectValueOfMonth; // Month
@@ -605,7 +605,7 @@ namespace WeldMonitoringModule
             // create body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module Id
-            GlobalVariables.bEthernetSendBuffer.Value = 3; // Message Ack (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_MessageAcknowledgeID; // Message Ack (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // Checksum
@@ -654,7 +654,7 @@ namespace WeldMonitoringModule
             // create body
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite(); // Module Id
-            GlobalVariables.bEthernetSendBuffer.Value = 9; // Button Report (message number)
+            GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_ButtonReportID; // Button Report (message number)
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             GlobalVariables.bEthernetSendBuffer.Value = bType; // Weld Type
             GlobalVariables.bEthernetSendBuffer.NextWrite();

@@ -128,7 +128,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-            bTempValue = 0x12; // message type
+            bTempValue = GlobalVariables.NodetPC_PartGeneralConfigUploadID; // message type
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
@@ -346,7 +346,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-            bTempValue = 0x10;   // message type
+            bTempValue = GlobalVariables.NodetPC_PartConfigUploadID;   // message type
             GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 

@@ -46,7 +46,7 @@ namespace WeldMonitoringModule
 			GlobalVariables.bEthernetSendBuffer.NextWrite();
 			GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;		// Product ID
 			GlobalVariables.bEthernetSendBuffer.NextWrite();
-			GlobalVariables.bEthernetSendBuffer.Value = 40;				// Message type weld class
+			GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.NodetPC_WeldClassUploadID;				// Message type weld class
 			GlobalVariables.bEthernetSendBuffer.NextWrite();			// Message type weld class
 			// Linear search. On a match, i is left pointing at the class and every later read uses
 			// it, so i must not be reused before the end of the block. With duplicate IDs the

@@ -65,7 +65,7 @@ namespace WeldMonitoringModule
                 // The data block starts with the product ID, followed by the 0x21 message code.
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 
-                bTemp = (byte)0x21;     //PA = 0x21 /XFER_CHILD
+                bTemp = GlobalVariables.NodetPC_WeldRptID;     //PA = 0x21 /XFER_CHILD
                 GlobalVariables.bEthernetSendBuffer.Value = bTemp;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 
