@@ -126,7 +126,7 @@ namespace WeldMonitoringModule
             bSendByte = 0xAA;
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte; //Sync byte 1
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = 0x17;
+            bSendByte = GlobalVariables.NodetOPC_AliveReqID_OLD;
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte; //Header byte
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x00;
@@ -188,7 +188,7 @@ namespace WeldMonitoringModule
             bSendByte = 0xAA;
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte; //Sync byte 1
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            bSendByte = 0x03;
+            bSendByte = GlobalVariables.NodetOPC_NodeNameID;
             GlobalVariables.bOPCEthernetSendBuffer.Value = bSendByte; //Header byte
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             bSendByte = 0x00;
