@@ -62,7 +62,7 @@ namespace OpenNETCF.SqlBridge.DataObjects
         {
             // Only the low 16 bits of the first little-endian word form the id; a first word of
             // 0x00050003 yields id 3.
-            return (CommandIdentifier)(uint)(BitConverter.ToUInt32(msg.MessageBytes, 0) & 0xFFFF);
+            return (CommandIdentifier)(BitConverter.ToUInt32(msg.MessageBytes, 0) & 0xFFFF);
         }
 
         // this helper function wasn't necessary on the CF, so MS didn't include a ChangeType that

@@ -76,19 +76,19 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
                         bankAdmLog.BankID = oVal is DBNull ? (UInt16)0 : Convert.ToUInt16(oVal);
 
                         oVal = rs["Weld Time"];
-                        bankAdmLog.WeldTime = oVal is DBNull ? (UInt32)0 : Convert.ToUInt32(oVal);
+                        bankAdmLog.WeldTime = oVal is DBNull ? 0 : Convert.ToUInt32(oVal);
 
                         oVal = rs["Wire Used"];
-                        bankAdmLog.WireUsed  = oVal is DBNull ? (UInt32)0 : Convert.ToUInt32(oVal);
+                        bankAdmLog.WireUsed  = oVal is DBNull ? 0 : Convert.ToUInt32(oVal);
 
                         oVal = rs["Idle Time"];
-                        bankAdmLog.IdleTime = oVal is DBNull ? (UInt32)0 : Convert.ToUInt32(oVal);
+                        bankAdmLog.IdleTime = oVal is DBNull ? 0 : Convert.ToUInt32(oVal);
 
                         oVal = rs["Utilization"];
-                        bankAdmLog.Utilization = oVal is DBNull ? (UInt32)0 : Convert.ToUInt32(oVal);
+                        bankAdmLog.Utilization = oVal is DBNull ? 0 : Convert.ToUInt32(oVal);
 
                         oVal = rs["Welds"];
-                        bankAdmLog.Welds = oVal is DBNull ? (UInt32)0 : Convert.ToUInt32(oVal);
+                        bankAdmLog.Welds = oVal is DBNull ? 0 : Convert.ToUInt32(oVal);
 
                         oVal = rs["Parts"];
                         bankAdmLog.Parts = oVal is DBNull ? (UInt16)0 : Convert.ToUInt16(oVal);

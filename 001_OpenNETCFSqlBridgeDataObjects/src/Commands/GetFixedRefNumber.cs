@@ -57,7 +57,7 @@ WHERE           (Combinations.ProcessProgramID > 0) AND
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, WIRE_TYPE_ID_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, WIRE_TYPE_ID_OFFSET); 
         }
       }
     }
@@ -67,7 +67,7 @@ WHERE           (Combinations.ProcessProgramID > 0) AND
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, WIRE_ALLOY_ID_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, WIRE_ALLOY_ID_OFFSET); 
         }
       }
     }
@@ -77,7 +77,7 @@ WHERE           (Combinations.ProcessProgramID > 0) AND
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, WIRE_SIZE_ID_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, WIRE_SIZE_ID_OFFSET); 
         }
       }
 
@@ -88,7 +88,7 @@ WHERE           (Combinations.ProcessProgramID > 0) AND
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, GAS_ID_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, GAS_ID_OFFSET); 
         }
       }
     }

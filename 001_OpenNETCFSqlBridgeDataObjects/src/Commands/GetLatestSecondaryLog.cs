@@ -68,29 +68,29 @@ WHERE     ([LogIndex] = {0})";
                             val = resultSet["MeasuredTorchVoltage"];
                             // Convert.ToUInt32 throws on negative stored values, so these columns
                             // must hold non-negative numbers.
-                            entity.MeasuredTorchVoltage = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.MeasuredTorchVoltage = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["MeasuredCurrent"];
-                            entity.MeasuredCurrent = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.MeasuredCurrent = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["MeasuredTorchResistance"];
-                            entity.MeasuredTorchResistance = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.MeasuredTorchResistance = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["MeasuredCableVoltage"];
-                            entity.MeasuredCableVoltage = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.MeasuredCableVoltage = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["MeasuredCableResistance"];
-                            entity.MeasuredCableResistance = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.MeasuredCableResistance = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["PassFail"];
-                            entity.PassFail = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.PassFail = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["InductanceCompVoltsErr"];
-                            entity.InductanceCompVoltsErr = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.InductanceCompVoltsErr = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["InductanceCompRamprate"];
-                            entity.InductanceCompRamprate = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.InductanceCompRamprate = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["DacCalLowCurrent"];
-                            entity.DacCalLowCurrent = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.DacCalLowCurrent = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["DacCalHighCurrent"];
-                            entity.DacCalHighCurrent = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.DacCalHighCurrent = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["DacCalLowDacTicks"];
-                            entity.DacCalLowDacTicks = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.DacCalLowDacTicks = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
                             val = resultSet["DacCalHighDacTicks"];
-                            entity.DacCalHighDacTicks = val is System.DBNull ? (uint)0 : System.Convert.ToUInt32(val);
+                            entity.DacCalHighDacTicks = val is System.DBNull ? 0 : System.Convert.ToUInt32(val);
 
                             byte[] bytes = entity.Serialize();
                             // Exactly 64 bytes are written per record whatever the serialized

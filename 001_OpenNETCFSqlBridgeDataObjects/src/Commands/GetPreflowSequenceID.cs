@@ -36,7 +36,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, WELD_NUMBER_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, WELD_NUMBER_OFFSET); 
         }
       }
     }

@@ -60,19 +60,19 @@ ORDER BY   [Time Stamp] DESC";
 					entity.MeasuredTorchVolts = o is DBNull ? 0 : Convert.ToUInt32(o);
 
                     o = rs["MeasuredTorchResistance"];
-					entity.MeasuredTorchResistance = o is DBNull ? (uint)0 : Convert.ToUInt32(o);       
+					entity.MeasuredTorchResistance = o is DBNull ? 0 : Convert.ToUInt32(o);       
 
                     o = rs["MeasuredCableVoltage"];
 					entity.MeasuredSecondaryVolts = o is DBNull ? 0 : Convert.ToUInt32(o);       
 
                     o = rs["MeasuredCurrent"];
-					entity.MeasuredSecondaryAmps = o is DBNull ? (uint)0 : Convert.ToUInt32(o);       
+					entity.MeasuredSecondaryAmps = o is DBNull ? 0 : Convert.ToUInt32(o);       
 
                     o = rs["MeasuredCableResistance"];
 					entity.MeasuredSecondaryResistance = o is DBNull ? 0 : Convert.ToUInt32(o);       
 
                     o = rs["PassFail"];
-					entity.PassFail = o is DBNull ? (uint)0 : Convert.ToUInt32(o);       
+					entity.PassFail = o is DBNull ? 0 : Convert.ToUInt32(o);       
 
                     byte[] data = entity.Serialize();
                     // Exactly 40 bytes go out per record, so the reader steps through records at a

@@ -39,7 +39,7 @@ WHERE           (Combinations.Visible = {0})";
       get { 
         unchecked 
         {
-          return (int)BitConverter.ToInt32(MessageBytes, VISIBLE_OFFSET); 
+          return BitConverter.ToInt32(MessageBytes, VISIBLE_OFFSET); 
         }
       }
     }

@@ -84,7 +84,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
                         value = resultSet["InchesUsed"];
                         // InchesUsed is the only 32-bit field. Every other numeric field must fit
                         // 0–65535.
-                        dataObj.InchesUsed = (value is DBNull ? (UInt32)0 : Convert.ToUInt32(value));
+                        dataObj.InchesUsed = (value is DBNull ? 0 : Convert.ToUInt32(value));
                         value = resultSet["PoundsUsed"];
                         dataObj.PoundsUsed = (value is DBNull ? (UInt16)0 : Convert.ToUInt16(value));
                         value = resultSet["PoundsRemaining"];

@@ -39,7 +39,7 @@ WHERE     (BankNumber = {0})";
       {
         unchecked
         {
-          return (ushort)BitConverter.ToUInt16(MessageBytes, BANK_NUMBER_OFFSET);
+          return BitConverter.ToUInt16(MessageBytes, BANK_NUMBER_OFFSET);
         }
       }
     }

@@ -39,7 +39,7 @@ WHERE    (Weld_Number = {0})";
       {
         unchecked
         {
-          return (short)BitConverter.ToInt16(MessageBytes, WELD_FILE_ID_OFFSET);
+          return BitConverter.ToInt16(MessageBytes, WELD_FILE_ID_OFFSET);
         }
       }
     }

@@ -40,7 +40,7 @@ WHERE     (SpoolID = {0})";
       {
         unchecked
         {
-          return (ushort)BitConverter.ToUInt16(MessageBytes, SPOOL_ID_OFFSET);
+          return BitConverter.ToUInt16(MessageBytes, SPOOL_ID_OFFSET);
         }
       }
     }

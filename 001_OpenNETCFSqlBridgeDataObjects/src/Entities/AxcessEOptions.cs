@@ -24,13 +24,13 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
       int position = 0;
       byte[] result = new byte[AxcessEOptions.Length];
 
-      Buffer.BlockCopy(BitConverter.GetBytes((ushort)this.RMD), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(RMD), 0, result, position, 2);
       position += 2;
-      Buffer.BlockCopy(BitConverter.GetBytes((ushort)this.AccuSpeed), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(AccuSpeed), 0, result, position, 2);
       position += 2;
-      Buffer.BlockCopy(BitConverter.GetBytes((ushort)this.I1000), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(I1000), 0, result, position, 2);
       position += 2;
-      Buffer.BlockCopy(BitConverter.GetBytes((ushort)this.I2000), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(I2000), 0, result, position, 2);
 
       return result;
     }

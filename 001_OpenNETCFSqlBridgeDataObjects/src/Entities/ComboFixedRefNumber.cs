@@ -19,7 +19,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
       byte[] result = new byte[ComboFixedRefNumber.Length];
 
       int position = 0;
-      Buffer.BlockCopy(BitConverter.GetBytes((short)this.RefNumber), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(RefNumber), 0, result, position, 2);
       position += 2;
       
       return result;

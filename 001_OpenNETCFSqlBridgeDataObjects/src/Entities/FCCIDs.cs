@@ -24,7 +24,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             // A null IDBlob makes GetBytes throw, so callers must set it.
             byte[] temp = Encoding.Unicode.GetBytes(this.IDBlob);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 50) ? (int)temp.Length : 50);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 50) ? temp.Length : 50);
 
 			return bytes;
 		}

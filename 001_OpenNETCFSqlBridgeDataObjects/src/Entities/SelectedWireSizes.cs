@@ -19,7 +19,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
       byte[] result = new byte[SelectedWireSizes.Length];
 
       int position = 0;
-      Buffer.BlockCopy(BitConverter.GetBytes((short)this.WireSizeID), 0, result, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(WireSizeID), 0, result, position, 2);
       position += 2;
 
       byte[] temp = Encoding.ASCII.GetBytes(this.SizeName);

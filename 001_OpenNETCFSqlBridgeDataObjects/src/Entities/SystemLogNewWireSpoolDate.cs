@@ -43,7 +43,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             SystemLogNewWireSpoolDate listItem = new SystemLogNewWireSpoolDate();
             int index = 0;
 
-            listItem.TimeStamp = new SystemTime((Byte[])data, index); index += 16;
+            listItem.TimeStamp = new SystemTime(data, index); index += 16;
             listItem.BankNumber = BitConverter.ToInt16(data, index); index += 2;
             listItem.WeldFileNumber = BitConverter.ToInt16(data, index); index += 2;
             listItem.SequenceState = BitConverter.ToInt16(data, index); index += 2;

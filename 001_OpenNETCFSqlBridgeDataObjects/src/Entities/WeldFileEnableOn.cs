@@ -19,7 +19,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
       byte[] serializedData = new byte[WeldFileEnableOn.Length];
       int position = 0;
 
-      Buffer.BlockCopy(BitConverter.GetBytes((short)this.BankConfigID), 0, serializedData, position, 2);
+      Buffer.BlockCopy(BitConverter.GetBytes(BankConfigID), 0, serializedData, position, 2);
 
       return serializedData;
     }
@@ -31,7 +31,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
         WeldFileEnableOn newEntity = new WeldFileEnableOn();
         int position = 0;
 
-        newEntity.BankConfigID = (short)BitConverter.ToInt16(data, position);
+        newEntity.BankConfigID = BitConverter.ToInt16(data, position);
 
         return newEntity;
       }

@@ -31,32 +31,32 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             // apart from GasName, which fills all 36 bytes.
             byte[] temp = Encoding.ASCII.GetBytes(Author);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 29) ? (int)temp.Length : 29);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 29) ? temp.Length : 29);
             offset += 32;
 
             temp = Encoding.ASCII.GetBytes(GasName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 36) ? (int)temp.Length : 36);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 36) ? temp.Length : 36);
             offset += 36;
 
             temp = Encoding.ASCII.GetBytes(WireSizeName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 15) ? (int)temp.Length : 15);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 15) ? temp.Length : 15);
             offset += 20;
 
             temp = Encoding.ASCII.GetBytes(AlloyName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 19) ? (int)temp.Length : 19);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 19) ? temp.Length : 19);
             offset += 20;
 
             temp = Encoding.ASCII.GetBytes(MetalName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 15) ? (int)temp.Length : 15);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 15) ? temp.Length : 15);
             offset += 20;
 
             temp = Encoding.ASCII.GetBytes(ProcessLongName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 30) ? (int)temp.Length : 30);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 30) ? temp.Length : 30);
             offset += 32;
 
             // The time stamp sits at offset 160, after six text slots totalling 160 bytes.
@@ -65,14 +65,14 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
 
             temp = Encoding.ASCII.GetBytes(this.ShortName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset,(temp.Length <= 8) ? (int) temp.Length :8);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset,(temp.Length <= 8) ? temp.Length : 8);
             offset += 20;
 
             // The description is UTF-16 at offset 196; its 200-byte cap allows up to 100
             // characters.
             temp = Encoding.Unicode.GetBytes(this.LongDescriptionBlob);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 200) ? (int)temp.Length : 200);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 200) ? temp.Length : 200);
 
             return bytes;
         }

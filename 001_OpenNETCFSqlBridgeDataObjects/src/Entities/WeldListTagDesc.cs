@@ -21,7 +21,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
 
             byte[] temp = Encoding.ASCII.GetBytes(ShortName);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 8) ? (int)temp.Length : 8);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 8) ? temp.Length : 8);
             // Advances by the full 20-byte slot, not by the 8 bytes copied, so the rest stays
             // zero.
             offset += 20;
@@ -29,7 +29,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Entities
             // Non-ASCII characters become '?' under ASCII encoding; null strings throw.
             temp = Encoding.ASCII.GetBytes(LongDescription);
             // truncate the string if too long
-            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 50) ? (int)temp.Length : 50);
+            System.Buffer.BlockCopy(temp, 0, bytes, offset, (temp.Length <= 50) ? temp.Length : 50);
 
             return bytes;
         }
