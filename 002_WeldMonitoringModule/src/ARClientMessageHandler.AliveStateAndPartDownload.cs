@@ -203,10 +203,10 @@ namespace WeldMonitoringModule
 
             
             bTempValue = GlobalVariables.bProductID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bTempValue = GlobalVariables.NodetPC_AliveReqID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
 
@@ -264,10 +264,10 @@ namespace WeldMonitoringModule
 
 
             bTempValue = GlobalVariables.bProductID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bTempValue = GlobalVariables.NodetPC_DebugMessageID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(GlobalVariables.dtDateTime.LastCorrectValueOfMonth); // month
@@ -344,14 +344,14 @@ namespace WeldMonitoringModule
    	        GlobalVariables.bEthernetSendBuffer.Value = (byte)(iLength);
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bTempValue = 0;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
    	        bTempValue = GlobalVariables.bProductID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
    	        bTempValue = GlobalVariables.NodetPC_WMM_StateMessageID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(GlobalVariables.dtDateTime.LastCorrectValueOfMonth); // month
@@ -428,14 +428,14 @@ namespace WeldMonitoringModule
 
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bTempValue = 0;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             bTempValue = GlobalVariables.bProductID;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bTempValue = 0x32;
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)(bTempValue);
+            GlobalVariables.bEthernetSendBuffer.Value = bTempValue;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             GlobalVariables.bEthernetSendBuffer.Value = (byte)(GlobalVariables.dtDateTime.LastCorrectValueOfMonth); // month

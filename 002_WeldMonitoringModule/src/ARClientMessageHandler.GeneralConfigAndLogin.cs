@@ -213,7 +213,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             
-            GlobalVariables.bEthernetSendBuffer.Value = (byte)0;	// deviceID
+            GlobalVariables.bEthernetSendBuffer.Value = 0;	// deviceID
             GlobalVariables.bEthernetSendBuffer.NextWrite();
                
             
@@ -455,7 +455,7 @@ namespace WeldMonitoringModule
 
                 string Weld_Nos = (i + 1).ToString("00");
 
-                char[] WeldLabel = { 'W', 'e', 'l', 'd', ' ', (char) Weld_Nos[0], (char) Weld_Nos[1], ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ' };
+                char[] WeldLabel = { 'W', 'e', 'l', 'd', ' ', Weld_Nos[0], Weld_Nos[1], ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ', ' ' };
                 objTableWeld.sWeldLabel.Append(WeldLabel);
 
                 objTableWeld.WriteTableWeld();
@@ -512,7 +512,7 @@ namespace WeldMonitoringModule
                         newClientAllocated = true;
 
                         GlobalVariables.sUserLoginStruct[i].bStatus = true;
-                        value = (ushort) this.bMessageArray[msgOffset++];
+                        value = this.bMessageArray[msgOffset++];
                         value = (ushort) (value | ((ushort) (this.bMessageArray[msgOffset++] << 8))); ;
                         GlobalVariables.sUserLoginStruct[i].uiAccessLevel = value;
                         

@@ -103,7 +103,7 @@ namespace WeldMonitoringModule
             // in the buffer.
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
             // header
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;
@@ -164,7 +164,7 @@ namespace WeldMonitoringModule
 
                 for (int Location = 0; Location < 26; Location++)
                 {
-                    GlobalVariables.bEthernetSendBuffer.Value = (byte)0;
+                    GlobalVariables.bEthernetSendBuffer.Value = 0;
                     GlobalVariables.bEthernetSendBuffer.NextWrite();
                 }
             }
@@ -190,9 +190,9 @@ namespace WeldMonitoringModule
                 // In operational mode 4, remaining welds is always sent as zero.
                 if (GlobalVariables.objActiveGeneralTable.bOperationalMode == 4)
                 {
-                    GlobalVariables.bEthernetSendBuffer.Value = (byte)0;
+                    GlobalVariables.bEthernetSendBuffer.Value = 0;
                     GlobalVariables.bEthernetSendBuffer.NextWrite();
-                    GlobalVariables.bEthernetSendBuffer.Value = (byte)0;
+                    GlobalVariables.bEthernetSendBuffer.Value = 0;
                     GlobalVariables.bEthernetSendBuffer.NextWrite();
                 }
                 else
@@ -204,19 +204,19 @@ namespace WeldMonitoringModule
                     GlobalVariables.bEthernetSendBuffer.NextWrite();
                 }
 
-                usWriteUshort = (ushort)objPT.usNumberOfExtraWelds; // Extra Welds
+                usWriteUshort = objPT.usNumberOfExtraWelds; // Extra Welds
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)usWriteUshort;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)(usWriteUshort >> 8);
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-                usWriteUshort = (ushort)objPT.usNumberOfIgnoredWelds; // Ignored Welds
+                usWriteUshort = objPT.usNumberOfIgnoredWelds; // Ignored Welds
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)usWriteUshort;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)(usWriteUshort >> 8);
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
 
-                usWriteUshort = (ushort)objPT.usNumberOfFalseArcStarts; // False Arcs
+                usWriteUshort = objPT.usNumberOfFalseArcStarts; // False Arcs
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)usWriteUshort;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 GlobalVariables.bEthernetSendBuffer.Value = (byte)(usWriteUshort >> 8);
@@ -291,7 +291,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // footer
-            bWriteByte = (byte)0x55;
+            bWriteByte = 0x55;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             }
@@ -311,7 +311,7 @@ namespace WeldMonitoringModule
 
             // header
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;
@@ -351,7 +351,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // footer
-            bWriteByte = (byte)0x55;
+            bWriteByte = 0x55;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
         }
@@ -373,7 +373,7 @@ namespace WeldMonitoringModule
 
             // header
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;
@@ -440,7 +440,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // footer
-            bWriteByte = (byte)0x55;
+            bWriteByte = 0x55;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
         }
@@ -462,7 +462,7 @@ namespace WeldMonitoringModule
 
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
             // header
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;
@@ -567,7 +567,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.NextWrite();
 
             // footer
-            bWriteByte = (byte)0x55;
+            bWriteByte = 0x55;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
         }
@@ -585,7 +585,7 @@ namespace WeldMonitoringModule
 
             // create header
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;
@@ -632,7 +632,7 @@ namespace WeldMonitoringModule
 
             // create header
             iStartIndex = GlobalVariables.bEthernetSendBuffer.CurrentWriteIndex;
-            bWriteByte = (byte)0xAA;
+            bWriteByte = 0xAA;
             GlobalVariables.bEthernetSendBuffer.Value = bWriteByte;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             bWriteByte = 0xF0;

@@ -30,7 +30,7 @@ namespace WeldMonitoringModule
             // start and from the exact count of reads below.
             MessageIndex = 7;
 
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld File ID */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Weld File ID */
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldFileNumber = TempUINT8;
             // Schedule 0 gets the same file number as the weld, so the two must stay equal. The
             // list must already hold at least one schedule.
@@ -38,17 +38,17 @@ namespace WeldMonitoringModule
 
             // 16-bit fields are little-endian, low byte first. For example, bytes 0x34 then 0x12
             // give 0x1234 (4660).
-            ushort TempUINT16 = (ushort)bMessageArray[MessageIndex++];			    /*  Weld Classes */
+            ushort TempUINT16 = bMessageArray[MessageIndex++];			    /*  Weld Classes */
             TempUINT16 = (ushort)((TempUINT16 | (bMessageArray[MessageIndex++] << 8))) ;
             // This pair and the previous one are read only to move the index past them. Both reads
             // must stay, or every field after them shifts by two bytes.
-            TempUINT16 = (ushort)bMessageArray[MessageIndex++];			            /* Camera Reference Index */
+            TempUINT16 = bMessageArray[MessageIndex++];			            /* Camera Reference Index */
             TempUINT16 = (ushort)((TempUINT16 | (bMessageArray[MessageIndex++] << 8)));
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* General Weld Options */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* General Weld Options */
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bGeneralWeldOptions = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Class ID */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Weld Class ID */
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bWeldClassID = TempUINT8;
-            TempUINT16 = (ushort)bMessageArray[MessageIndex++];					    /* Weld Number */
+            TempUINT16 = bMessageArray[MessageIndex++];					    /* Weld Number */
             TempUINT16 = (ushort)((TempUINT16 | (bMessageArray[MessageIndex++] << 8)));
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].usWeldNumber = TempUINT16;
             // The name is a fixed 20 bytes on the wire. All 20 are always consumed, whatever the
@@ -59,17 +59,17 @@ namespace WeldMonitoringModule
                 // matching U+0080 to U+00FF code points rather than being decoded.
                 GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].sWeldName[nLoopCounter] = (char)bMessageArray[MessageIndex++]; /* Weld Name */
             }
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Enable */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Weld Enable */
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].bTestEnable = TempUINT8;			
 
-		    TempA = (byte)bMessageArray[MessageIndex++];							/* Duration Lower Value */
-		    TempB = (byte)bMessageArray[MessageIndex++];
+		    TempA = bMessageArray[MessageIndex++];							/* Duration Lower Value */
+		    TempB = bMessageArray[MessageIndex++];
             // The 16-bit duration lands in a float field, so its range is 0 to 65535 with no
             // fraction. For example, bytes 0x10 and 0x27 give 10000.
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationLowerLimit = TempA | (TempB << 8);
 												
-		    TempA = (byte)bMessageArray[MessageIndex++];							/* Duration Upper Value */
-		    TempB = (byte)bMessageArray[MessageIndex++];
+		    TempA = bMessageArray[MessageIndex++];							/* Duration Upper Value */
+		    TempB = bMessageArray[MessageIndex++];
             GlobalVariables.lActivePartList[usTempPartIndex].lWeldList[usTempWeldIndex].fDurationUpperLimit = (TempA | (TempB << 8));
 			
 			// Floats are built by loading the four bytes in wire order into the shared uDummy
@@ -108,8 +108,8 @@ namespace WeldMonitoringModule
             MessageIndex = 7;
 
             // The class ID is consumed but not stored. The target slot comes only from bTempIndex.
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Class ID */            
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Class Enable */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Class ID */            
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Class Enable */
             GlobalVariables.lActiveWeldClassList[bTempIndex].bWeldClassSettings = TempUINT8;
             // The label is a fixed 50 bytes, each widened to a char as in the weld name. All 50
             // are always read.
@@ -117,40 +117,40 @@ namespace WeldMonitoringModule
             {
                 GlobalVariables.lActiveWeldClassList[bTempIndex].sWeldClassLabel[nLoopCounter] = (char)(bMessageArray[MessageIndex++]); /* Class Label */
             }
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. SP */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Fault Perc. SP */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSP = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. SA */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Fault Perc. SA */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageSA = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Fault Perc. NGA */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Fault Perc. NGA */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFaultPercentageNGA = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. SP */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Warning Perc. SP */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSP = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. SA */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Warning Perc. SA */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageSA = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Warning Perc. NGA */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Warning Perc. NGA */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWarningPercentageNGA = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld Start Delay */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Weld Start Delay */
             // The start and end delays are single bytes on the wire, so these ushort fields only
             // receive 0 to 255.
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldStartDelayTime = TempUINT8;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* Weld End Delay */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* Weld End Delay */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.usWeldEndDelayTime = TempUINT8;
             // TmpLSB keeps the raw weld mode until the IsGMAW test below picks the layout of the
             // mode-dependent block. TmpLSB is reused for the contributor words later, so the test
             // must stay before that reuse.
-            TmpLSB = (byte)bMessageArray[MessageIndex++];							/* Weld Mode */
+            TmpLSB = bMessageArray[MessageIndex++];							/* Weld Mode */
     	    GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWeldMode = TmpLSB;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* SP Enable */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* SP Enable */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bSPEnable = TempUINT8;
             // A reserved byte at index 70. It is read into TmpMSB only to advance the index, and
             // it is overwritten two reads later.
-            TmpMSB = (byte)bMessageArray[MessageIndex++];							/* Reserved */
+            TmpMSB = bMessageArray[MessageIndex++];							/* Reserved */
             // The two SA parameter bytes, at indexes 71 and 72, are packed bit fields. TempUINT8
             // must keep the low byte until the sensor mask below is built, and TmpMSB keeps the
             // high byte.
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];						/* SA Parameter Settings */
+            TempUINT8 = bMessageArray[MessageIndex++];						/* SA Parameter Settings */
             byte TmpLSR = TempUINT8;
-            TmpMSB = (byte)bMessageArray[MessageIndex++];							/* SA Parameter Settings */
+            TmpMSB = bMessageArray[MessageIndex++];							/* SA Parameter Settings */
             byte TmpMSR    = TmpMSB;
 
         
@@ -237,7 +237,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentUpperLimit = GlobalVariables.uDummy.fDummy;
 
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Upper Limit Margin - BYTE */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Upper Limit Margin - BYTE */
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentUpperLimitMargin = TempUINT8;
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -246,17 +246,17 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.fCurrentLowerLimit = GlobalVariables.uDummy.fDummy;
 
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Lower Limit Margin - BYTE */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Current Lower Limit Margin - BYTE */
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW1.sCurrentGMAW.bCurrentLowerLimitMargin = TempUINT8;
 
                 // These six reserved bytes, and the six after the voltage limits, are consumed
                 // only to keep the GMAW block at 32 bytes.
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
 
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
                 GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			    /* GMAW - Average Peak Voltage Upper Limit - DWORD */
@@ -264,7 +264,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageUpperLimit = GlobalVariables.uDummy.fDummy;
 
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Upper Limit Margin - BYTE */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Upper Limit Margin - BYTE */
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageUpperLimitMargin = TempUINT8;
               
                 GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -273,14 +273,14 @@ namespace WeldMonitoringModule
                     GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
                     GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.fVoltageLowerLimit = GlobalVariables.uDummy.fDummy;
 
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Lower Limit Margin - BYTE */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Average Peak Voltage Lower Limit Margin - BYTE */
                 GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.uGMAW_PGMAW2.sVoltageGMAW.bVoltageLowerLimitMargin = TempUINT8;
-                    TempUINT8 = (byte)bMessageArray[MessageIndex++];			            /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
-                TempUINT8 = (byte)bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                    TempUINT8 = bMessageArray[MessageIndex++];			            /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
+                TempUINT8 = bMessageArray[MessageIndex++];			                /* GMAW - Reserved */
             }
             else //PGMAW
             {
@@ -368,7 +368,7 @@ namespace WeldMonitoringModule
             // Each wire speed, gas flow and auxiliary sensor limit is a 4-byte float followed by
             // its 1-byte margin. That makes 5 bytes per limit and 30 bytes for the six, from index
             // 153 to 182.
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Wire Speed Upper Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];	                		/* Wire Speed Upper Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -376,7 +376,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fWireSpeedLowerLimit = GlobalVariables.uDummy.fDummy;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Wire Speed Lower Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];	                		/* Wire Speed Lower Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bWireSpeedLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -384,7 +384,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowUpperLimit = GlobalVariables.uDummy.fDummy;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Gas Flow Upper Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];	                		/* Gas Flow Upper Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -392,7 +392,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fGasFlowLowerLimit = GlobalVariables.uDummy.fDummy;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];	                		/* Gas Flow Lower Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];	                		/* Gas Flow Lower Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bGasFlowLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -400,7 +400,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorUpperLimit = GlobalVariables.uDummy.fDummy;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];			                	/* Auxiliary Sensor Upper Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];			                	/* Auxiliary Sensor Upper Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorUpperLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -408,7 +408,7 @@ namespace WeldMonitoringModule
             GlobalVariables.uDummy.bDummy2 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy3 = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.fAuxSensorLowerLimit = GlobalVariables.uDummy.fDummy;
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];	                			/* Auxiliary Sensor Lower Limit Margin - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];	                			/* Auxiliary Sensor Lower Limit Margin - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bAuxSensorLowerLimitMargin = TempUINT8;
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
@@ -437,11 +437,11 @@ namespace WeldMonitoringModule
 
             // The five wire stick bytes, at indexes 199 to 203, are consumed without being stored.
             // They must still be read, or the arc limits that follow shift by five bytes.
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];					    	    /* Wire Stick Time Upper Limit - BYTE */
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];				                /* Wire Stick Time Lower Limit - BYTE */
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];				                /* Wire Stick Recovery Time Upper Limit - BYTE */
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];				                /* Wire Stick Recovery Time Lower Limit - BYTE */
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];					            /* Wire Stick Recovery Voltage - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];					    	    /* Wire Stick Time Upper Limit - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];				                /* Wire Stick Time Lower Limit - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];				                /* Wire Stick Recovery Time Upper Limit - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];				                /* Wire Stick Recovery Time Lower Limit - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];					            /* Wire Stick Recovery Voltage - BYTE */
 
             GlobalVariables.uDummy.bDummy0 = bMessageArray[MessageIndex++];
             GlobalVariables.uDummy.bDummy1 = bMessageArray[MessageIndex++];			        /* Arc Stability Upper Limit - DWORD */
@@ -493,19 +493,19 @@ namespace WeldMonitoringModule
             
             // Each contributor set is a little-endian 16-bit word stored in an int, so its range
             // is 0 to 65535. For example, bytes 0x05 and 0x01 give 0x0105 (261).
-            TmpLSB = (byte)bMessageArray[MessageIndex++];							       /* Arc Disturbance Contributors */
-            TmpMSB = (byte)bMessageArray[MessageIndex++];
+            TmpLSB = bMessageArray[MessageIndex++];							       /* Arc Disturbance Contributors */
+            TmpMSB = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcDisturbanceContributors = TmpLSB | (TmpMSB << 8);
 
 
-            TmpLSB = (byte)bMessageArray[MessageIndex++];							       /* Arc Inconsistency Contributors */
-            TmpMSB = (byte)bMessageArray[MessageIndex++];
+            TmpLSB = bMessageArray[MessageIndex++];							       /* Arc Inconsistency Contributors */
+            TmpMSB = bMessageArray[MessageIndex++];
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.iArcInconsistencyContributors = TmpLSB | (TmpMSB << 8);
 
 
             // The false arc time is the last field of the layout, at index 240 counted from the
             // start of the array.
-            TempUINT8 = (byte)bMessageArray[MessageIndex++];			                	/* False Arc Time - BYTE */
+            TempUINT8 = bMessageArray[MessageIndex++];			                	/* False Arc Time - BYTE */
             GlobalVariables.lActiveWeldClassList[bTempIndex].objWeldClassSchedule.bFalseArcTime = TempUINT8;
 	    }
      #endregion

@@ -55,7 +55,7 @@ namespace WeldMonitoringModule
             GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.bProductID;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             //2 Weld Font Number
-            GlobalVariables.bEthernetSendBuffer.Value = (byte) 0x20;
+            GlobalVariables.bEthernetSendBuffer.Value = 0x20;
             GlobalVariables.bEthernetSendBuffer.NextWrite();
             //3
             GlobalVariables.bEthernetSendBuffer.Value =

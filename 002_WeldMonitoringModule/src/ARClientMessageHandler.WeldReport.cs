@@ -615,31 +615,31 @@ namespace WeldMonitoringModule
                 // Wire diameter, wire density and deposition per weld make up the last three
                 // floats, 12 bytes in total.
                 GlobalVariables.uDummy.fDummy = GlobalVariables.fWireDiameterAxcessE;
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy0;      //4 bytes
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;      //4 bytes
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy1;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy1;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy2;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy2;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy3;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy3;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 GlobalVariables.uDummy.fDummy = GlobalVariables.fWireDensityAxcessE;
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy0;      //4 bytes
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;      //4 bytes
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy1;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy1;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy2;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy2;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy3;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy3;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 GlobalVariables.uDummy.fDummy = objWeldProcess.fWireDepositionbyWeldInGrams;
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy0;      //4 bytes
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy0;      //4 bytes
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy1;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy1;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy2;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy2;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
-                GlobalVariables.bEthernetSendBuffer.Value = (byte)GlobalVariables.uDummy.bDummy3;
+                GlobalVariables.bEthernetSendBuffer.Value = GlobalVariables.uDummy.bDummy3;
                 GlobalVariables.bEthernetSendBuffer.NextWrite();
                 // The second SP fault and warning bytes close the 268 data bytes.
                 GlobalVariables.bEthernetSendBuffer.Value = objWeldProcess.bSPProcessFault2;      //1 byte

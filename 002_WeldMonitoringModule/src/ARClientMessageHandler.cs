@@ -349,7 +349,7 @@ namespace WeldMonitoringModule
                                                                     bJointFound = false;
                                                                     for (i = 0; i < GlobalVariables.lJointList.Count; i++)
                                                                     {
-                                                                        if (GlobalVariables.lJointList[i].usWeldNumber == GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex].usWeldNumber)
+                                                                        if (GlobalVariables.lJointList[i].usWeldNumber == GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex].usWeldNumber)
                                                                         {
                                                                             iJointIndex = i;
                                                                             bJointFound = true;
@@ -383,7 +383,7 @@ namespace WeldMonitoringModule
                                                                     {
                                                                         GlobalVariables.sJoinStruct.iJoinOn = true;
                                                                     }
-                                                                    bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
+                                                                    bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
                                                                     if (bWeldFileNumber >= 1 && bWeldFileNumber <= 98)
                                                                     {
                                                                         Program.dNet1.SendWeldFileNumber();
@@ -393,7 +393,7 @@ namespace WeldMonitoringModule
                                                                         GlobalVariables.objFaultReporting.EnableTorch();
                                                                         Program.dNet1.ClearWeldResult();
                                                                         Program.objRTA460MessageHandler.RTA_ClearRTAOututForJoin();
-                                                                        BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                                                                        BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                                                                     }
                                                                     else
                                                                     {
@@ -426,7 +426,7 @@ namespace WeldMonitoringModule
                                                                     bJointFound = false;
                                                                     for (i = 0; i < GlobalVariables.lJointList.Count; i++)
                                                                     {
-                                                                        if (GlobalVariables.lJointList[i].usWeldNumber == GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex].usWeldNumber)
+                                                                        if (GlobalVariables.lJointList[i].usWeldNumber == GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex].usWeldNumber)
                                                                         {
                                                                             iJointIndex = i;
                                                                             bJointFound = true;
@@ -445,14 +445,14 @@ namespace WeldMonitoringModule
                                                                     GlobalVariables.sJoinStruct.iJoinOn = false;
                                                                     GlobalVariables.sJoinStruct.iRequestedWeldNumber = (UInt16)iTempValue;
                                                                     GlobalVariables.objPartTracking.ExtractNextWeldInfoBasedOnWeldNumber(iTempValue);
-                                                                    bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
+                                                                    bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
                                                                     if (bWeldFileNumber >= 1 && bWeldFileNumber <= 98)
                                                                     {
                                                                         Program.dNet1.SendWeldFileNumber();
                                                                     }
                                                                     if (GlobalVariables.objPartTracking.bWeldNumberFound)
                                                                     {
-                                                                        BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                                                                        BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                                                                     }
                                                                 }
                                                                 else
@@ -480,7 +480,7 @@ namespace WeldMonitoringModule
                                                                     GlobalVariables.bButtonReportRequestDisable = true;
                                                                     GlobalVariables.objFaultReporting.DisableTorch(1);
                                                                     GlobalVariables.bWorkFlowDictatedTorchState = 1;
-                                                                    BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber);
+                                                                    BuildButtonReport(bTemp, GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber);
                                                                 }
                                                                 if (bTemp == GlobalVariables.BUTTON_REPORT_TORCH_ENABLE_ID)
                                                                 {
@@ -719,13 +719,13 @@ namespace WeldMonitoringModule
 
                                                             if (GlobalVariables.objWeldProcess.bIgnoreWeld)
                                                             {
-                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_ON, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
+                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_ON, (GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber));
                                                                 GlobalVariables.sRTAtEIPStruct.bControlByte1 = (byte)(GlobalVariables.sRTAtEIPStruct.bControlByte1 | 0x20);
                                                                 
                                                             }
                                                             else
                                                             {
-                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_OFF, (GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].usWeldNumber));
+                                                                BuildButtonReport(GlobalVariables.BUTTON_REPORT_IGNORE_OFF, (GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber));
                                                                 bTemp1 = GlobalVariables.sRTAtEIPStruct.bControlByte1;
                                                                 bTemp2 = 0x20;
                                                                 bTemp2 = (byte)~bTemp2;

@@ -1019,7 +1019,7 @@ namespace WeldMonitoringModule
 
                         // The stored gas type is used directly as an index into lGasTypeList, so
                         // it must be between 0 and 8.
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                         break;
                     case GlobalVariables.SCREEN_DEFINITIONS.MWCI_ipaddressview:
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
@@ -1042,7 +1042,7 @@ namespace WeldMonitoringModule
 
                         // The operational mode is used directly as an index into lPTTypeList,
                         // which has 6 entries (0 to 5).
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                         break;
                     case GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptstartselection:
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable = GlobalVariables.objActivePartGeneralTable.bPartStartSelect;
@@ -1050,7 +1050,7 @@ namespace WeldMonitoringModule
 
                         // The part start select value is used directly as an index into
                         // lPTStartTypeList, which has 9 entries (0 to 8).
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                         break;
                     case GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptpartselection:
                         // Part selection always starts at the first list entry, not at the current
@@ -1059,7 +1059,7 @@ namespace WeldMonitoringModule
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable = GlobalVariables.iMWCIDisplayPartIndex;
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(((object)GlobalVariables.lActivePartList[GlobalVariables.iMWCIDisplayPartIndex].sPartName).ToString());
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lActivePartList[GlobalVariables.iMWCIDisplayPartIndex].sPartName.ToString());
                         // The maximum is refreshed on entry because lActivePartList can change
                         // after MWCILoadScreens has run.
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].uMWCI_minmax.sVariableInt.iMaxValue =  GlobalVariables.lActivePartList.Count - 1;
@@ -1079,7 +1079,7 @@ namespace WeldMonitoringModule
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable = GlobalVariables.iMWCIDisplayPartIndex;                      
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(((object)GlobalVariables.lActivePartList[GlobalVariables.iMWCIDisplayPartIndex].sPartName).ToString());
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lActivePartList[GlobalVariables.iMWCIDisplayPartIndex].sPartName.ToString());
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].uMWCI_minmax.sVariableInt.iMaxValue = GlobalVariables.lActivePartList.Count - 1;
                         break;
                     case GlobalVariables.SCREEN_DEFINITIONS.MWCI_run_part_tracking_display:
@@ -1380,7 +1380,7 @@ namespace WeldMonitoringModule
                     // named "Bracket" shows "3:Bracket" followed by 7 spaces.
                     string sTemp = GlobalVariables.lActivePartList[(byte)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable].usPartID.ToString();
                     sTemp += ":";
-                    sTemp += ((object)GlobalVariables.lActivePartList[(byte)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable].sPartName).ToString(); 
+                    sTemp += GlobalVariables.lActivePartList[(byte)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable].sPartName.ToString(); 
             
                     int iPartNameLength = 0;
                     iPartNameLength = sTemp.Length;
@@ -1518,7 +1518,7 @@ namespace WeldMonitoringModule
                     GlobalVariables.bMWCISendBuffer.Value = 16;
                     GlobalVariables.bMWCISendBuffer.NextWrite();
                     string sTemp = "Part ID:";
-                    sTemp += ((object)GlobalVariables.objCurrentPart.sPartName).ToString();
+                    sTemp += GlobalVariables.objCurrentPart.sPartName.ToString();
                     int iPartNameLength = 0;
                     iPartNameLength = sTemp.Length;
 
@@ -2507,7 +2507,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptenableselection)
                 {
@@ -2529,7 +2529,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptstartselection)
                 {
@@ -2543,7 +2543,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptpartselection ||
                     GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_run_part_display)
@@ -2590,7 +2590,7 @@ namespace WeldMonitoringModule
                     {
                         // The (byte) mask is widened to int before the complement, so ~0x1 becomes
                         // all ones except bit 0, and all other bits of the working value are kept.
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~(byte)0x1);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~0x1);
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList[0] = "N";
                     }
                 }
@@ -2598,7 +2598,7 @@ namespace WeldMonitoringModule
                 {
                     if ((GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable & 0x2) != 0)
                     {
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~(byte)0x2);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~0x2);
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList[0] = "N";
                     }
                 }
@@ -2606,7 +2606,7 @@ namespace WeldMonitoringModule
                 {
                     if ((GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable & 0x4) != 0)
                     {
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~(byte)0x4);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~0x4);
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList[0] = "N";
                     }
                 }
@@ -2614,7 +2614,7 @@ namespace WeldMonitoringModule
                 {
                     if ((GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable & 0x8) != 0)
                     {
-                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~(byte)0x8);
+                        GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable &= (~0x8);
                         GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList[0] = "N";
                     }
                 }
@@ -2631,7 +2631,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lGasTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptenableselection)
                 {
@@ -2652,7 +2652,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptstartselection)
                 {
@@ -2665,7 +2665,7 @@ namespace WeldMonitoringModule
                     }
                     GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Clear();
 
-                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[(int)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
+                    GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].sTextList.Add(GlobalVariables.lPTStartTypeList[GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable]);
                 }
                 if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptpartselection ||
                     GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_run_part_display)
@@ -2745,7 +2745,7 @@ namespace WeldMonitoringModule
                             }
                             else if (GlobalVariables.bActiveMWCIScreen == GlobalVariables.SCREEN_DEFINITIONS.MWCI_ptpartweldcount)
                             {
-                                GlobalVariables.lActivePartList[(int)GlobalVariables.iMWCIPartSelectIndex].usNumberOfWelds = (ushort)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable;
+                                GlobalVariables.lActivePartList[GlobalVariables.iMWCIPartSelectIndex].usNumberOfWelds = (ushort)GlobalVariables.lMWCIScreenList[(int)GlobalVariables.bActiveMWCIScreen].lMWCIScreenVariableDefinitions[0].iWorkingVariable;
                                 // The count is written into the list first, because
                                 // UpdatePartListandDatabase reads the new count back from the list
                                 // entry.
@@ -2778,8 +2778,8 @@ namespace WeldMonitoringModule
             int ipsIndex = 0;
             int i;
 
-            usPartIDToBeUpdated = GlobalVariables.lActivePartList[(int)GlobalVariables.iMWCIPartSelectIndex].usPartID;
-            usPartWeldsToBeUpdated = GlobalVariables.lActivePartList[(int)GlobalVariables.iMWCIPartSelectIndex].usNumberOfWelds;
+            usPartIDToBeUpdated = GlobalVariables.lActivePartList[GlobalVariables.iMWCIPartSelectIndex].usPartID;
+            usPartWeldsToBeUpdated = GlobalVariables.lActivePartList[GlobalVariables.iMWCIPartSelectIndex].usNumberOfWelds;
             for (i = 0; i < GlobalVariables.lActivePartList.Count; i++)
             {
                 if (GlobalVariables.lActivePartList[i].usPartID == usPartIDToBeUpdated)

@@ -210,7 +210,7 @@ namespace WeldMonitoringModule
             // Pads the name field with 10 spaces, giving the declared 30-byte payload.
             for (int i = 0; i < 10; i++)
             {
-                GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
+                GlobalVariables.bOPCEthernetSendBuffer.Value = 0x20;
                 GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             }
             bSendByte = (byte)Checksum(iStartIndex, 30);
@@ -295,11 +295,11 @@ namespace WeldMonitoringModule
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
             GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)sStatus[2];
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
+            GlobalVariables.bOPCEthernetSendBuffer.Value = 0x20;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
+            GlobalVariables.bOPCEthernetSendBuffer.Value = 0x20;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
-            GlobalVariables.bOPCEthernetSendBuffer.Value = (byte)0x20;
+            GlobalVariables.bOPCEthernetSendBuffer.Value = 0x20;
             GlobalVariables.bOPCEthernetSendBuffer.NextWrite();
 
             bSendByte = (byte)Checksum(iStartIndex, 42);

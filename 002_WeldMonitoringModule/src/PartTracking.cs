@@ -695,7 +695,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public void CalcPartParameters()
         {
-            float fArcDuration = (float)GlobalVariables.objWeldProcess.uiArcDuration;
+            float fArcDuration = GlobalVariables.objWeldProcess.uiArcDuration;
             this.fTotalArcTime += fArcDuration;
             this.fTotalWire += (GlobalVariables.objWeldProcess.sSAWireSpeed.fGlobalWireSpeedAverage * fArcDuration) / 600f;
             this.fTotalGas += (GlobalVariables.objWeldProcess.sSAGasFlow.fGlobalGasFlowAverage * fArcDuration) / 36000f;

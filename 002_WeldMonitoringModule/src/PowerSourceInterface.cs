@@ -43,7 +43,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public void SendWeldFileNumber()
         {
-            byte bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[(int)GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
+            byte bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
             Send(GlobalVariables.ItAxE_WeldFileSetting, new byte[] { bWeldFileNumber });
         }
 

@@ -630,8 +630,8 @@ namespace WeldMonitoringModule
 
         public void RTA_SetWeldFaults()
         {
-            GlobalVariables.sRTAtEIPStruct.bWeldResults0 = (byte) GlobalVariables.objWeldProcess.bSPProcessFault;
-            GlobalVariables.sRTAtEIPStruct.bWeldResults1 = (byte) GlobalVariables.objWeldProcess.bSPProcessFault2;
+            GlobalVariables.sRTAtEIPStruct.bWeldResults0 = GlobalVariables.objWeldProcess.bSPProcessFault;
+            GlobalVariables.sRTAtEIPStruct.bWeldResults1 = GlobalVariables.objWeldProcess.bSPProcessFault2;
             GlobalVariables.sRTAtEIPStruct.bWeldResults2 = (byte) GlobalVariables.objWeldProcess.usProcessFault;
             GlobalVariables.sRTAtEIPStruct.bWeldResults3 = (byte) (GlobalVariables.objWeldProcess.usProcessFault >> 10);
             GlobalVariables.sRTAtEIPStruct.bWeldResults4 = (byte) (((byte) (GlobalVariables.objWeldProcess.usSAProcessFault & 15)) | ((byte) ((GlobalVariables.objWeldProcess.usSAProcessFault & 0xf000) >> 8)));

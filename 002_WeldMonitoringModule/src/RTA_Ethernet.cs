@@ -15,7 +15,7 @@ namespace WeldMonitoringModule
         /// </summary>
         public RTA_Ethernet()
         {
-            GlobalVariables.bRTA460EthernetErrorState = (byte)0;
+            GlobalVariables.bRTA460EthernetErrorState = 0;
             _sockets = new List<Socket>();
         }
 
@@ -36,7 +36,7 @@ namespace WeldMonitoringModule
         private void Listener()
         {
             Thread.CurrentThread.Name = "RTA460 Listener Thread";
-            GlobalVariables.bRTA460KillListenThread = (bool)false;
+            GlobalVariables.bRTA460KillListenThread = false;
             GlobalVariables.iRTA460CountOfEthernetBytesSent = 0;
             GlobalVariables.eRTA460EthernetStatus = GlobalVariables.ETHERNET_STATUS.disconnected;
             GlobalVariables.iRTA460ListeningCount = 0;

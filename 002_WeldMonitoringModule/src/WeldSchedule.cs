@@ -228,8 +228,8 @@ namespace WeldMonitoringModule
 
             // The two delay times take 2 bytes each, at offsets 13 and 15, after the 13 one-byte
             // header fields.
-            Buffer.BlockCopy(System.BitConverter.GetBytes((ushort)usWeldStartDelayTime), 0, bSend, iTemp, sizeof(ushort)); iTemp += 2;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((ushort)usWeldEndDelayTime), 0, bSend, iTemp, sizeof(ushort)); iTemp += 2;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(usWeldStartDelayTime), 0, bSend, iTemp, sizeof(ushort)); iTemp += 2;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(usWeldEndDelayTime), 0, bSend, iTemp, sizeof(ushort)); iTemp += 2;
 
             // The mode decides which half of each union goes on the wire. bWeldMode must be set
             // before calling, or the wrong members are sent.
@@ -237,84 +237,84 @@ namespace WeldMonitoringModule
             {
                 // GMAW block: each limit is a 4-byte float followed by a 1-byte margin. Current
                 // and voltage take 10 bytes each, so the block ends at offset 37.
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentGMAW.fCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentGMAW.fCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
                 Buffer.BlockCopy(System.BitConverter.GetBytes((short)uGMAW_PGMAW1.sCurrentGMAW.bCurrentUpperLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentGMAW.fCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentGMAW.fCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
                 Buffer.BlockCopy(System.BitConverter.GetBytes((short)uGMAW_PGMAW1.sCurrentGMAW.bCurrentLowerLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
                 
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltageGMAW.fVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltageGMAW.fVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
                 Buffer.BlockCopy(System.BitConverter.GetBytes((short)uGMAW_PGMAW2.sVoltageGMAW.bVoltageUpperLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltageGMAW.fVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltageGMAW.fVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
                 Buffer.BlockCopy(System.BitConverter.GetBytes((short)uGMAW_PGMAW2.sVoltageGMAW.bVoltageLowerLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
             }
             else
             {
                 // Pulsed block: eight 4-byte floats with no margin bytes, so it ends at offset 49.
                 // This is 12 bytes later than the GMAW block.
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentPGMAW.fPPSUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW1.sCurrentPGMAW.fPPSLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentPGMAW.fAveragePeakCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentPGMAW.fPPSUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW1.sCurrentPGMAW.fPPSLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltagePGMAW.fPWUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-                Buffer.BlockCopy(System.BitConverter.GetBytes((float)uGMAW_PGMAW2.sVoltagePGMAW.fPWLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltagePGMAW.fAveragePeakVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltagePGMAW.fPWUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+                Buffer.BlockCopy(System.BitConverter.GetBytes(uGMAW_PGMAW2.sVoltagePGMAW.fPWLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             }
 
             // From here the layout is the same in both modes. It is placed relative to the end of
             // the mode block, not at fixed offsets.
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fWireSpeedUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fWireSpeedUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bWireSpeedUpperLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fWireSpeedLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fWireSpeedLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bWireSpeedLowerLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte); 
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fGasFlowUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fGasFlowUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bGasFlowUpperLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fGasFlowLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fGasFlowLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bGasFlowLowerLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte); 
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAuxSensorUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAuxSensorUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bAuxSensorUpperLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte);
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAuxSensorLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAuxSensorLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bAuxSensorLowerLimitMargin), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte); 
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPWireSpeedUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPWireSpeedLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPGasFlowUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSPGasFlowLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPWireSpeedUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPWireSpeedLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPGasFlowUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSPGasFlowLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAverageBckgndCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAverageBckgndCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAverageBckgndCurrentUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAverageBckgndCurrentLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAverageBckgndVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fAverageBckgndVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAverageBckgndVoltageUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fAverageBckgndVoltageLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fPIUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fPILowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fPIUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fPILowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSCFUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fSCFLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSCFUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fSCFLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcStabilityUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcStabilityLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcStabilityUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcStabilityLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcDisturbanceUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcDisturbanceLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcDisturbanceUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcDisturbanceLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcVariationUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcVariationLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcVariationUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcVariationLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcInconsistencyUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
-            Buffer.BlockCopy(System.BitConverter.GetBytes((float)fArcInconsistencyLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcInconsistencyUpperLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
+            Buffer.BlockCopy(System.BitConverter.GetBytes(fArcInconsistencyLowerLimit), 0, bSend, iTemp, sizeof(float)); iTemp += 4;
 
             // Contributor counts are 4-byte ints, unlike the one-byte fields around them.
-            Buffer.BlockCopy(System.BitConverter.GetBytes((int)iArcDisturbanceContributors), 0, bSend, iTemp, sizeof(int)); iTemp += sizeof(int);
-            Buffer.BlockCopy(System.BitConverter.GetBytes((int)iArcInconsistencyContributors), 0, bSend, iTemp, sizeof(int)); iTemp += sizeof(int);
+            Buffer.BlockCopy(System.BitConverter.GetBytes(iArcDisturbanceContributors), 0, bSend, iTemp, sizeof(int)); iTemp += sizeof(int);
+            Buffer.BlockCopy(System.BitConverter.GetBytes(iArcInconsistencyContributors), 0, bSend, iTemp, sizeof(int)); iTemp += sizeof(int);
             // Last field. With 135 bytes after the mode block, GMAW gives 37 + 135 = 172 bytes and
             // pulsed gives 49 + 135 = 184.
             Buffer.BlockCopy(System.BitConverter.GetBytes((short)bFalseArcTime), 0, bSend, iTemp, sizeof(byte)); iTemp += sizeof(byte); 
