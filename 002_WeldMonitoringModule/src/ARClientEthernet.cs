@@ -57,12 +57,12 @@ namespace WeldMonitoringModule
             // settings.
             if ((GlobalVariables.objActiveGeneralTable.bAdvanceSettings & (byte)GlobalVariables.SIGNAL_AVAILABLE.Gun_Trigger) != 0)
             {
-                Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop Case US523
+                Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop case
             }
 
             // ~bTemp is promoted to int, so the cast back to byte is needed for the &= to compile.
             byte bTemp = (byte)GlobalVariables.RTA_eIP_CONTROL1.RTA_EIP_GUNSTATUS_BIT;
-            GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit per US523/US522
+            GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit
 
             IPHostEntry ipHost = Dns.GetHostEntry(Dns.GetHostName());
             System.Diagnostics.Debug.WriteLine("Host name : " + ipHost.HostName);
@@ -238,12 +238,12 @@ namespace WeldMonitoringModule
                                     Program.ClearUserLoginArray();
                                     if ((GlobalVariables.objActiveGeneralTable.bAdvanceSettings & (byte)GlobalVariables.SIGNAL_AVAILABLE.Gun_Trigger) != 0)
                                     {
-                                        Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop Case US523
+                                        Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop case
                                     }
 
                                     // Reuses the bTemp declared above to clear the gun status bit.
                                     bTemp = (byte)GlobalVariables.RTA_eIP_CONTROL1.RTA_EIP_GUNSTATUS_BIT;
-                                    GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit per US523/US522
+                                    GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit
                                     GlobalVariables.bEthernetSendBuffer.Clear();
                                     GlobalVariables.bKillListenThread = true;
                                     break;
@@ -379,12 +379,12 @@ namespace WeldMonitoringModule
             Program.ClearUserLoginArray();
             if ((GlobalVariables.objActiveGeneralTable.bAdvanceSettings & (byte)GlobalVariables.SIGNAL_AVAILABLE.Gun_Trigger) != 0)
             {
-                Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop Case US523
+                Program.dNet1.TriggerControl((byte)GlobalVariables.RTA_eIP_CONTROL_STATE.RTA_EIP_RESET_ESTOP_STATE);  //EIP coms timeout E-stop case
             }
             // The gun bit is cleared before BuildRTAtEIPMessage, so the rebuilt message carries
             // the cleared status.
             byte bTemp = (byte)GlobalVariables.RTA_eIP_CONTROL1.RTA_EIP_GUNSTATUS_BIT;
-            GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit per US523/US522
+            GlobalVariables.sRTAtEIPStruct.bControlByte1 &= (byte)~bTemp;		//Clear Gun status bit
             Program.objRTA460MessageHandler.BuildRTAtEIPMessage();      //make sure this message gets sent if not already
             // The send buffer is cleared after BuildRTAtEIPMessage, so anything that call queued
             // here is also discarded.
