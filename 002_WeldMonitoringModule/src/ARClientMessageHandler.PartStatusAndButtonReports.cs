@@ -12,9 +12,9 @@ namespace WeldMonitoringModule
         private void InstigateJoin(byte bTemp)
         {
             GlobalVariables.sJoinStruct.iButtonCommand = bTemp;
-            // iJoinOn is set before the lookup and cleared again below if no matching weld is
+            // bJoinOn is set before the lookup and cleared again below if no matching weld is
             // found.
-            GlobalVariables.sJoinStruct.iJoinOn = true;
+            GlobalVariables.sJoinStruct.bJoinOn = true;
             int iWeldNumber = bMessageArray[8] + (bMessageArray[9] << 8);
             GlobalVariables.sJoinStruct.iRequestedWeldNumber = (ushort)iWeldNumber;  // need this because of a SDAccessSimulation requirement.  External job associated with a bar code just before weld scanning is done.  It isn't the weld that they job equates to.
             // This sets GlobalVariables.usActiveWeldIndex, which the next lines use as the index,
@@ -42,7 +42,7 @@ namespace WeldMonitoringModule
             }
             else
             {
-                GlobalVariables.sJoinStruct.iJoinOn = false;
+                GlobalVariables.sJoinStruct.bJoinOn = false;
             }
         }
 

@@ -364,7 +364,7 @@ namespace WeldMonitoringModule
                                                                         GlobalVariables.eTorchDisableStatus = GlobalVariables.TORCH_DISABLE_SOURCE.centerpoint;
                                                                         GlobalVariables.objFaultReporting.HandleTorchControl(3, iJointIndex, GlobalVariables.eTorchDisableStatus);
                                                                     }
-                                                                    GlobalVariables.sJoinStruct.iJoinOn = false;
+                                                                    GlobalVariables.sJoinStruct.bJoinOn = false;
                                                                     GlobalVariables.sJoinStruct.iRequestedWeldNumber = (UInt16)iTempValue;
                                                                     GlobalVariables.objPartTracking.ExtractNextWeldInfoBasedOnWeldNumber(iTempValue);
                                                                     GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex = GlobalVariables.usActiveWeldIndex;
@@ -381,7 +381,7 @@ namespace WeldMonitoringModule
                                                                     }
                                                                     if (bJointFound && GlobalVariables.lJointList[iJointIndex].uiWeldCount > 0)
                                                                     {
-                                                                        GlobalVariables.sJoinStruct.iJoinOn = true;
+                                                                        GlobalVariables.sJoinStruct.bJoinOn = true;
                                                                     }
                                                                     bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;
                                                                     if (bWeldFileNumber >= 1 && bWeldFileNumber <= 98)
@@ -397,7 +397,7 @@ namespace WeldMonitoringModule
                                                                     }
                                                                     else
                                                                     {
-                                                                        GlobalVariables.sJoinStruct.iJoinOn = false;
+                                                                        GlobalVariables.sJoinStruct.bJoinOn = false;
                                                                     }
                                                                 }
                                                                 else
@@ -442,7 +442,7 @@ namespace WeldMonitoringModule
                                                                         GlobalVariables.objFaultReporting.HandleTorchControl(3, iJointIndex, GlobalVariables.eTorchDisableStatus);
                                                                     }
                                                                     GlobalVariables.bWeldActivityBetweenJOIN_NEXT = false;
-                                                                    GlobalVariables.sJoinStruct.iJoinOn = false;
+                                                                    GlobalVariables.sJoinStruct.bJoinOn = false;
                                                                     GlobalVariables.sJoinStruct.iRequestedWeldNumber = (UInt16)iTempValue;
                                                                     GlobalVariables.objPartTracking.ExtractNextWeldInfoBasedOnWeldNumber(iTempValue);
                                                                     bWeldFileNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].lScheduleList[0].bWeldFileNumber;

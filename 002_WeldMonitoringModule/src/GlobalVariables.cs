@@ -1883,7 +1883,7 @@ public float fCurrentThreshold;
 //Conditions and State
    public struct JOIN_STRUCT
 	{
-	public bool iJoinOn;
+	public bool bJoinOn;
 	public ushort iButtonCommand;
 	public ushort iCurrentWeldIndex;
 	public ushort iPreviousCompletedWeldIndex;

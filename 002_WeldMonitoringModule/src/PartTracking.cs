@@ -142,12 +142,12 @@ namespace WeldMonitoringModule
                             // least one weld. An empty list throws here.
                             GlobalVariables.usWeldNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber;
                             this.bIncrementNextWeld = false;
-                            GlobalVariables.sJoinStruct.iJoinOn = false;
+                            GlobalVariables.sJoinStruct.bJoinOn = false;
                             // Bit 2 of bGeneralWeldOptions marks a join weld.
                             // IncrementWeldFoundIndex will not move past it.
                             if ((GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].bGeneralWeldOptions & 2) != 0)
                             {
-                                GlobalVariables.sJoinStruct.iJoinOn = true;
+                                GlobalVariables.sJoinStruct.bJoinOn = true;
                             }
                             GlobalVariables.sJoinStruct.iCurrentWeldIndex = 0;
                             GlobalVariables.sJoinStruct.iPreviousCompletedWeldIndex = 0;
@@ -416,7 +416,7 @@ namespace WeldMonitoringModule
                                 // advances.
                                 if (GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].bWeldDone == 1)
                                 {
-                                    if (GlobalVariables.sJoinStruct.iJoinOn)
+                                    if (GlobalVariables.sJoinStruct.bJoinOn)
                                     {
                                         // Clears process fault bits 0x400 and 0x800 for the
                                         // repeated join arc, so a join split into several arcs is
@@ -485,7 +485,7 @@ namespace WeldMonitoringModule
                                     this.DeterminePartProcessErrors();
                                     this.CalcPartParameters();
                                 }
-                                else if (GlobalVariables.sJoinStruct.iJoinOn)
+                                else if (GlobalVariables.sJoinStruct.bJoinOn)
                                 {
                                     GlobalVariables.objWeldProcess.usProcessFault = (ushort)(GlobalVariables.objWeldProcess.usProcessFault & 0xf3ff);
                                     GlobalVariables.objWeldProcess.bSPProcessFault2 = 0;//Proceed to next welder as if nothing happened
@@ -574,7 +574,7 @@ namespace WeldMonitoringModule
         }
 
         /// <summary>
-        /// Refreshes the join state for the current index. iJoinOn is only ever set here, never
+        /// Refreshes the join state for the current index. bJoinOn is only ever set here, never
         /// cleared, and it is reset only at part start.
         /// </summary>
         public void ExtractNextWeldInfo()
@@ -585,7 +585,7 @@ namespace WeldMonitoringModule
                 GlobalVariables.sJoinStruct.iCurrentWeldIndex = GlobalVariables.usActiveWeldIndex;
                 if ((GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].bGeneralWeldOptions & 2) != 0)
                 {
-                    GlobalVariables.sJoinStruct.iJoinOn = true;
+                    GlobalVariables.sJoinStruct.bJoinOn = true;
                 }
                 // The weld number is only reloaded when the last arc advanced the index. Mode 4
                 // counts weld numbers itself.
@@ -617,7 +617,7 @@ namespace WeldMonitoringModule
                             GlobalVariables.sJoinStruct.iCurrentWeldIndex = (ushort)i;
                             if ((GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].bGeneralWeldOptions & 2) != 0)
                             {
-                                GlobalVariables.sJoinStruct.iJoinOn = true;
+                                GlobalVariables.sJoinStruct.bJoinOn = true;
                             }
                             GlobalVariables.usWeldNumber = GlobalVariables.objCurrentPart.lWeldList[GlobalVariables.usActiveWeldIndex].usWeldNumber;
                             break;
