@@ -46,11 +46,11 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             MemoryMappedFile file;
             result.viewNumber = ViewManager.GetView(ViewName, out file);
 
-            byte[] data = new byte[Preflow.Length];
+            byte[] data = new byte[StartRamp.Length];
             file.Read(data, 0, data.Length);
-            Preflow entity = Preflow.Deserialize(data);
+            StartRamp entity = StartRamp.Deserialize(data);
 
-            result.newId = entity.Seq_State_ID;
+            result.newId = entity.SeqStateID;
 
             using (SqlCeCommand cmd = new SqlCeCommand(UPDATE_SQL, DataStore.Connection))
             {
@@ -59,7 +59,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
                 cmd.Parameters.AddWithValue("@tbd", entity.Enables[1]);
                 cmd.Parameters.AddWithValue("@simple", entity.Enables[2]);
                 cmd.Parameters.AddWithValue("@manual", entity.Enables[3]);
-                cmd.Parameters.AddWithValue("@seqStateId", entity.Seq_State_ID);
+                cmd.Parameters.AddWithValue("@seqStateId", entity.SeqStateID);
                 // 0 when no row has the id; nothing is inserted.
                 result.recordsAffected = cmd.ExecuteNonQuery();
             }
