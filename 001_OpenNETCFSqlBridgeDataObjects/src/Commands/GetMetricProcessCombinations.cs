@@ -14,9 +14,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
     {
         #region SQL
         /// <summary>
-        /// The join to SPIFlashVariables has no column linking it to Combinations, so each matching
-        /// combination is returned once for every SPIFlashVariables row. With zero rows in that
-        /// table, nothing is returned.
+        /// The join to SPIFlashVariables keeps the combinations whose Machine is at most the
+        /// welder's EngineSize. That table holds one row; with none, nothing is returned.
         /// </summary>
         private const string SQL = 
 "SELECT  " +
@@ -32,7 +31,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 "    ProcessName ON  " +
 "    Combinations.ProcessNameID = ProcessName.[Name ID] INNER JOIN " +
 "    SPIFlashVariables ON  " +
-"    Combinations.Machine <= 450 " +
+"    Combinations.Machine <= SPIFlashVariables.EngineSize " +
 "WHERE  " +
 "    (Combinations.Visible = {0}) AND " +
 "    (ProcessName.ProcessEnabled = 1) AND  " +

@@ -19,9 +19,8 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
         const int VISIBLE_OFFSET = 4;
 
         /// <summary>
-        /// The join with SPIFlashVariables has no column shared between the two tables, so every
-        /// Combinations row is repeated once for each SPIFlashVariables row that exists. With no
-        /// SPIFlashVariables rows, nothing is returned.
+        /// The join with SPIFlashVariables keeps the combinations whose Machine is at most the
+        /// welder's EngineSize. That table holds one row; with none, nothing is returned.
         /// </summary>
         const string SQL =
             "SELECT     Combinations.ComboID, Combinations.ProcessNameID, Combinations.WireTypeID, " +
@@ -29,7 +28,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             "           Combinations.ProcessProgramID " +
             "FROM       Combinations INNER JOIN ProcessName ON " +
             "   Combinations.ProcessNameID = ProcessName.[Name ID] INNER JOIN SPIFlashVariables ON " +
-            "   Combinations.Machine <= 450 " +
+            "   Combinations.Machine <= SPIFlashVariables.EngineSize " +
             "WHERE      (Combinations.Visible = {0}) AND " +
             "   (ProcessName.ProcessEnabled = 1) AND " +
             "   (Combinations.ProcessNameID <> 10) AND " +
