@@ -7,8 +7,8 @@ using dao = OpenNETCF.SqlBridge.DataObjects.Entities;
 namespace OpenNETCF.SqlBridge.DataObjects.Commands
 {
     /// <summary>
-    /// Writes the tag and description of each weld-list row whose weld number matches the request
-    /// into the shared-memory view, one fixed record per row.
+    /// Writes the tag and description of each weld-list row whose combination uses the requested
+    /// process program into the shared-memory view, one fixed record per row.
     /// </summary>
     public class GetWeldListTagDesc : Command
     {
@@ -33,7 +33,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
             "BankCombos.CombinationID = Combinations.ComboID INNER JOIN " +
             "WeldList ON " +
             "BankCombos.ComboNumber = WeldList.WeldComboNum " +
-            "WHERE         (WeldList.Weld_Number = {0}) ";
+            "WHERE         (Combinations.ProcessProgramID = {0}) ";
 
         public override int GetViewNameOffset()
         {
