@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using OpenNETCF.SqlBridge.DataObjects;
+using OpenNETCF.SqlBridge.DataObjects.Commands;
+using OpenNETCF.SqlBridge.DataObjects.Entities;
 using OpenNETCF.Win32;
 using Xunit;
 
@@ -170,6 +172,11 @@ namespace Tests.SqlBridge
             Assert.Equal("80", Sql("SELECT Value FROM InsightCoreSettings WHERE [Index] = 6"));
             Assert.Equal(1, Run(CommandIdentifier.GetInsightCoreInfo, "Value", Int32Field(5)).recordsAffected);
             Assert.Equal(Join(new byte[2], Text(Encoding.Unicode, "https://example.test", 402)), ReadView("Value"));
+
+            // Stored by its key: the view name follows the message's header, whatever its identifier.
+            WriteView("Pair", new InsightCoreSettings { Index = 6, Key = "Port", Value = "8080" }.Serialize());
+            Assert.Equal(1, new SetInsightCoreSettings(BuildMessage(CommandIdentifier.SetInsightCoreInfo, "Pair")).Process().recordsAffected);
+            Assert.Equal("8080", Sql("SELECT Value FROM InsightCoreSettings WHERE [Index] = 6"));
         }
 
         [Fact]

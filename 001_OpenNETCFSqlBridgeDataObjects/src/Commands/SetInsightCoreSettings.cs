@@ -18,7 +18,7 @@ namespace OpenNETCF.SqlBridge.DataObjects.Commands
 
         public override int GetViewNameOffset()
         {
-            return 0;
+            return 4;
         }
 
         private int Index
