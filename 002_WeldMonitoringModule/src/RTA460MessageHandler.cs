@@ -633,7 +633,7 @@ namespace WeldMonitoringModule
             GlobalVariables.sRTAtEIPStruct.bWeldResults0 = GlobalVariables.objWeldProcess.bSPProcessFault;
             GlobalVariables.sRTAtEIPStruct.bWeldResults1 = GlobalVariables.objWeldProcess.bSPProcessFault2;
             GlobalVariables.sRTAtEIPStruct.bWeldResults2 = (byte) GlobalVariables.objWeldProcess.usProcessFault;
-            GlobalVariables.sRTAtEIPStruct.bWeldResults3 = (byte) (GlobalVariables.objWeldProcess.usProcessFault >> 10);
+            GlobalVariables.sRTAtEIPStruct.bWeldResults3 = (byte) (GlobalVariables.objWeldProcess.usProcessFault >> 8);
             GlobalVariables.sRTAtEIPStruct.bWeldResults4 = (byte) (((byte) (GlobalVariables.objWeldProcess.usSAProcessFault & 15)) | ((byte) ((GlobalVariables.objWeldProcess.usSAProcessFault & 0xf000) >> 8)));
         }
 
