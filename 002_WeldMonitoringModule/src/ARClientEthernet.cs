@@ -345,19 +345,19 @@ namespace WeldMonitoringModule
             {
                 this._sockets.RemoveAt(0);  //disconnectes listening socket
             }
-            try
+            // Shutdown can throw for the listener or an unconnected socket; the socket is still
+            // closed and the loop goes on to the next.
+            foreach (Socket closeSocket in _sockets)
             {
-                // If shutting down any socket throws, the rest of the loop is skipped. The
-                // listener is still closed below.
-                foreach (Socket closeSocket in _sockets)
+                try
                 {
                     closeSocket.Shutdown(SocketShutdown.Both);
-                    closeSocket.Close();
                 }
-            }
-            catch (SocketException CloseSocketError)
-            {
-                System.Diagnostics.Debug.WriteLine("Close Socket Exception:" + CloseSocketError.ErrorCode.ToString());
+                catch (SocketException CloseSocketError)
+                {
+                    System.Diagnostics.Debug.WriteLine("Close Socket Exception:" + CloseSocketError.ErrorCode.ToString());
+                }
+                closeSocket.Close();
             }
    
             // Closed again here even if it was already closed above, so the port is released on

@@ -325,23 +325,23 @@ namespace WeldMonitoringModule
             {
                 this._sockets.RemoveAt(0);  //disconnectes listening socket
             }
-            try
+            // Shutdown on a listener or an unconnected socket can throw; the socket is still
+            // closed and the loop goes on to the next.
+            foreach (Socket closeSocket in _sockets)
             {
-                // Shutdown on a listener or an unconnected socket can throw. That ends the loop
-                // early, and the sockets after it are not closed here.
-                foreach (Socket closeSocket in _sockets)
+                try
                 {
                     closeSocket.Shutdown(SocketShutdown.Both);
-                    closeSocket.Close();
                 }
-            }
-            catch (SocketException CloseSocketError)
-            {
-                System.Diagnostics.Debug.WriteLine("OPC Close Socket Exception:" + CloseSocketError.ErrorCode.ToString());
+                catch (SocketException CloseSocketError)
+                {
+                    System.Diagnostics.Debug.WriteLine("OPC Close Socket Exception:" + CloseSocketError.ErrorCode.ToString());
+                }
+                closeSocket.Close();
             }
 
             // The listener may already be closed by the loop above. It is closed again separately
-            // so it goes away even if the loop threw.
+            // because a close while listening takes it out of the list first.
             if (_listener != null)
             {
                 try

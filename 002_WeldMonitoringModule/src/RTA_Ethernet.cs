@@ -310,17 +310,17 @@ namespace WeldMonitoringModule
             {
                 _sockets.RemoveAt(0);
             }
-            try
+            foreach (Socket s in _sockets)
             {
-                foreach (Socket s in _sockets)
+                try
                 {
                     s.Shutdown(SocketShutdown.Both);
-                    s.Close();
                 }
-            }
-            catch (SocketException e)
-            {
-                Debug.WriteLine("RTA460 Close Socket Exception:" + e.ErrorCode.ToString());
+                catch (SocketException e)
+                {
+                    Debug.WriteLine("RTA460 Close Socket Exception:" + e.ErrorCode.ToString());
+                }
+                s.Close();
             }
             if (_listener != null)
             {
