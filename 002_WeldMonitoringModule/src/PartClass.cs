@@ -11,15 +11,15 @@ namespace WeldMonitoringModule
     public class PartClass : System.ICloneable
     {
         /// <summary>
-        /// Size of the buffer Serialize returns. The fields it writes take 42 bytes plus the name
-        /// and barcode lengths, so the two texts together may hold at most 58 characters.
+        /// Size of the buffer Serialize returns. The fields it writes take 82 bytes, the name and
+        /// the barcode in 20-byte slots each.
         /// </summary>
         public const Int32 iLength = 100;
         
         public UInt16               usPartID;   
         /// <summary>
-        /// The 20 here is only the starting capacity of the builder, not a maximum length.
-        /// Serialize writes whatever length the text has.
+        /// The 20 here is only the starting capacity of the builder. Serialize writes the text in
+        /// a 20-byte slot, zero-padded.
         /// </summary>
         public StringBuilder        sPartName = new StringBuilder(20);
         public StringBuilder        sPartBarCode = new StringBuilder(20);
@@ -397,8 +397,8 @@ namespace WeldMonitoringModule
         {
             // Bytes past the last field written stay zero, because a new array is zero-filled.
             Byte[] serBuffer = new Byte[iLength];              // Serialized buffer
-            // Every field is placed right after the previous one, with no padding. Offsets after
-            // the name depend on the actual text lengths.
+            // Every field is placed right after the previous one; the name and the barcode each
+            // fill a 20-byte slot.
             Int32 iBufferIndex = 0;
             String sPartNameDummy = null;
             String sPartBarCodeDummy = null;
@@ -409,8 +409,7 @@ namespace WeldMonitoringModule
 
             /// sPartName[20]
             sPartNameDummy = this.sPartName.ToString();
-            // No terminator or length prefix is written, so a reader cannot find where the name
-            // ends from this buffer alone.
+            // The bytes after the text stay zero up to the end of the slot.
             for (Int32 i = 0; i < sPartNameDummy.Length; i++)           /// iterate only over the length of the text string
             {
                 // The cast keeps only the low 8 bits of each UTF-16 character. Characters above
@@ -418,23 +417,22 @@ namespace WeldMonitoringModule
                 serBuffer[iBufferIndex] = (Byte)sPartNameDummy[i];
                 iBufferIndex++;
             }
+            iBufferIndex += 20 - sPartNameDummy.Length;
 
             /// sPartBarCode[20]
             sPartBarCodeDummy = this.sPartBarCode.ToString();
-            // The barcode starts at offset 2 plus the name length. With a 4-character name, it
-            // starts at offset 6.
+            // The barcode starts at offset 22, after the name's slot.
             for (Int32 i = 0; i < sPartBarCodeDummy.Length; i++)           /// iterate only over the length of the text string
             {
                 serBuffer[iBufferIndex] = (Byte)sPartBarCodeDummy[i];
                 iBufferIndex++;
             }
+            iBufferIndex += 20 - sPartBarCodeDummy.Length;
 
             // usNumberOfWelds;
             System.Buffer.BlockCopy(BitConverter.GetBytes(this.usNumberOfWelds), 0, serBuffer, iBufferIndex, 2);
-            // Example: a 4-character name and an 8-character barcode put usNumberOfWelds at offset
-            // 14. bMode then follows at 16, bAlarmEnable at 17, and the floats at 18 through 53.
-            // That uses 54 bytes and leaves 46 trailing zeros. With 20 characters in each text,
-            // the last float ends at offset 81.
+            // usNumberOfWelds is at offset 42, bMode at 44, bAlarmEnable at 45, and the floats at
+            // 46 through 81. That leaves 18 trailing zeros.
             iBufferIndex += 2;
 
             // bMode;

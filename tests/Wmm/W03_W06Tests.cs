@@ -233,6 +233,20 @@ namespace Tests.Wmm
         }
 
         [Fact]
+        public void W05_a_serialized_part_reads_back_its_name_without_the_barcode()
+        {
+            PartClass part = new PartClass();
+            part.usPartID = 7;
+            part.sPartName.Append("Frame");
+            part.sPartBarCode.Append("BC123");
+
+            PartClass back = part.Deserialize(part.Serialize());
+
+            Assert.Equal(7, back.usPartID);
+            Assert.Equal("Frame", back.sPartName.ToString().TrimEnd('\0'));
+        }
+
+        [Fact]
         public void W06_welds_full_and_reduced_and_weld_classes_are_uploaded_with_their_part_and_survive_a_restart()
         {
             byte[] weldClass = Enumerable.Range(0, 233).Select(i => (byte)(i % 50 + 1)).ToArray();
